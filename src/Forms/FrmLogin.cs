@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
-using JalvaTor.Framework.model.code;
 using JalvaTor.Framework.manager;
 using JalvaTor.Framework.exception;
 using System.Resources;
@@ -15,8 +14,6 @@ using JalvaTor.Framework.security;
 using JalvaTor.Framework.events;
 using System.IO;
 using JalvaTor.Framework.service;
-using Ascend.Windows.Forms;
-using Ascend.Windows.Forms.Helpers;
 
 namespace JalvaTor.Grain.Forms
 {
@@ -33,8 +30,8 @@ namespace JalvaTor.Grain.Forms
             localRm = new ResourceManager(typeof(FrmLogin));
             globalRm = GlobalContextService.GetGlobalResourseManager();
             this.isHaveUsers = isHaveUsers;
-            InitForm();
             currentArm = GlobalContextService.GetCurrentArm();
+            InitForm();
             // A missing workstation is only reported, and the form still opens.
             if (currentArm == null)
                 MessageBox.Show("error_criticalError", "error_message", MessageBoxButtons.OK);
@@ -135,6 +132,7 @@ namespace JalvaTor.Grain.Forms
                     (string)cbLogin.SelectedValue :
                     cbLogin.Text.Trim()),
                     tbPassword.Text.Trim(), currentArm,!isHaveUsers);
+                ArchiveBeforeStart();
                 // Open main menu
                 FrmMainForm frm = new FrmMainForm();
                 frm.Show();

@@ -13,8 +13,6 @@ using JalvaTor.Framework.exception;
 using JalvaTor.Framework.events;
 using JalvaTor.Grain.util.xml;
 using JalvaTor.Framework.util.xml.PojoClasses;
-using JalvaTor.Framework.model.criterion;
-using JalvaTor.Framework.model.crypt;
 using JalvaTor.Grain.models;
 
 namespace JalvaTor.Grain.manager

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using JalvaTor.Framework.util.xml.PojoClasses;
-using JalvaTor.Framework.util.exception;
 using JalvaTor.Framework.util;
 using System.IO;
 using JalvaTor.Framework.manager;
@@ -37,7 +36,7 @@ namespace JalvaTor.Grain.manager
 		protected static string _certificateSecurityName = "GRAIN";
 		protected static string _simCertificateSecurityName = "GRAIN";
 		public Certificate simProject = null;
-		public ValidateCertificate validateCertificate = null;
+		public PojoClasses.ValidateCertificate validateCertificate = null;
 		
 		/// <summary>
 		/// Созданиие объектов публикации и синхронизации

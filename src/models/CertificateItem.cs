@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using JalvaTor.Grain.dao.impl;
 using NHibernate.Mapping.Attributes;
 using JalvaTor.Framework.model;
 using JalvaTor.Framework.util.attribute;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using JalvaTor.Framework.exception;
 using JalvaTor.Framework.model;
 using JalvaTor.Framework.service;
-using JalvaTor.Framework.service.registry;
 
 namespace JalvaTor.Grain.Forms.messages {
     public partial class FrmAbout:Form {

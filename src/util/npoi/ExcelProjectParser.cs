@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using JalvaTor.Framework.model;
-using JalvaTor.Grain.Forms;
 
 namespace JalvaTor.Grain.util.npoi
 {

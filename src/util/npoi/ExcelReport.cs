@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using JalvaTor.Framework.model.to;
 
 namespace JalvaTor.Grain.util.npoi
 {

@@ -192,4 +192,22 @@ namespace JalvaTor.Grain.util.npoi
         }
 
     }
+
+    /// <summary>
+    /// Парсер для чтения файлов Excel 97-2003 (.xls)
+    /// </summary>
+    public class XlsReader : AbstractReader
+    {
+
+        public XlsReader(FileInfo file)
+        {
+            if(!file.Exists) {
+                throw new FileNotFoundException(file.FullName);
+            }
+            this.book = new HSSFWorkbook(new FileStream(file.FullName, FileMode.Open));
+            this.sheet = book.GetSheetAt(0);
+            this.sheetIndex = 0;
+        }
+
+    }
 }

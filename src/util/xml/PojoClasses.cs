@@ -11,7 +11,7 @@ using System.Runtime.InteropServices;
 
 namespace JalvaTor.Grain.util.xml
 {
-    public class PojoClasses : JalvaTor.Framework.util.xml.PojoClasses
+    public class PojoClasses
     {
         #region Certificate Package
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Xml;
-using JalvaTor.Framework.util.xml.parser;
 using JalvaTor.Framework.util.xml;
 using JalvaTor.Framework.exception;
 using System.Xml.Serialization;

@@ -1,0 +1,8 @@
+namespace JalvaTor.Framework.util.enumeration
+{
+    public enum UserRoleTitle
+    {
+        User,
+        Administrator
+    }
+}
