@@ -22,8 +22,9 @@ namespace JalvaTor.Framework.manager
         private ISessionFactory sessionFactory;
 
         /// <summary>
-        /// The configuration: Firebird dialect and driver and the framework's own classes. The
-        /// program adds its classes and the connection string before InitSessionFactory.
+        /// The configuration of the next session factory: Firebird dialect and driver and the
+        /// framework's own classes. The program adds its classes and the connection string before
+        /// InitSessionFactory.
         /// </summary>
         public Configuration cfg;
 
@@ -34,7 +35,12 @@ namespace JalvaTor.Framework.manager
 
         private NHibernateSessionManager()
         {
-            cfg = new Configuration();
+            cfg = NewConfiguration();
+        }
+
+        private static Configuration NewConfiguration()
+        {
+            Configuration cfg = new Configuration();
             cfg.SetProperty(NHibernate.Cfg.Environment.Dialect, typeof(NHibernate.Dialect.FirebirdDialect).AssemblyQualifiedName);
             cfg.SetProperty(NHibernate.Cfg.Environment.ConnectionDriver, typeof(NHibernate.Driver.FirebirdClientDriver).AssemblyQualifiedName);
             cfg.SetProperty(NHibernate.Cfg.Environment.Hbm2ddlKeyWords, "none");
@@ -42,12 +48,17 @@ namespace JalvaTor.Framework.manager
             {
                 cfg.AddInputStream(HbmSerializer.Default.Serialize(type));
             }
+            return cfg;
         }
 
+        /// <summary>
+        /// Builds the session factory from cfg, which then starts afresh for a later start.
+        /// </summary>
         public void InitSessionFactory()
         {
             CloseSession();
             sessionFactory = cfg.BuildSessionFactory();
+            cfg = NewConfiguration();
         }
 
         /// <summary>

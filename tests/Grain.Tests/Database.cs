@@ -39,6 +39,16 @@ namespace JalvaTor.Grain.Tests
         {
             FilePath = Path.Combine(Path.GetTempPath(), "grain-tests-" + Process.GetCurrentProcess().Id + ".fdb");
             Run("bash", Path.Combine(Root, "db", "create-db.sh") + " " + FilePath);
+            Configure();
+            Arm = NewArm(123, 3);
+            GlobalContextService.SetCurrentArm(Arm);
+        }
+
+        /// <summary>
+        /// Maps the program's classes on this database, as the starter does.
+        /// </summary>
+        public void Configure()
+        {
             NHibernateSessionManager sessionManager = NHibernateSessionManager.Instance;
             foreach (Type type in new[] { typeof(Acod), typeof(Certificate), typeof(CertificateItem), typeof(Ecod), typeof(Fcod), typeof(CertificateSearch), typeof(Contragent) })
             {
@@ -47,8 +57,6 @@ namespace JalvaTor.Grain.Tests
             sessionManager.cfg.SetProperty("connection.connection_string", ConnectionString);
             sessionManager.InitSessionFactory();
             GlobalContextService.SetNHibernateSessionManager(sessionManager);
-            Arm = NewArm(123, 3);
-            GlobalContextService.SetCurrentArm(Arm);
         }
 
         public string ConnectionString
@@ -121,6 +129,8 @@ namespace JalvaTor.Grain.Tests
         public void Dispose()
         {
             NHibernateSessionManager.Instance.CloseSession();
+            FirebirdSql.Data.FirebirdClient.FbConnection.ClearAllPools();
+            File.Delete(FilePath);
         }
     }
 
