@@ -28,4 +28,12 @@ for f in "$DIR"/*.sql; do
     printf '%s\n' "$out" >&2; echo "create-db.sh: $(basename "$f") failed" >&2; exit 1; }
   echo "create-db.sh: applied $(basename "$f")"
 done
+# The schemas received XML is checked against: a row of XSD_SCHEMA per db/xsd/*.xsd
+id=0
+out=$(for f in "$DIR"/xsd/*.xsd; do
+  id=$((id + 1)); printf "INSERT INTO XSD_SCHEMA (ID, FILENAME, CONTENT) VALUES (%d, '%s', '%s');\n" \
+    "$id" "$(basename "$f")" "$(sed "s/'/''/g" "$f")"
+done | sql "localhost:$DB" 2>&1) && ! grep -q 'Statement failed\|SQLSTATE' <<<"$out" || {
+  printf '%s\n' "$out" >&2; echo "create-db.sh: loading db/xsd failed" >&2; exit 1; }
+echo "create-db.sh: loaded db/xsd"
 echo "create-db.sh: created $DB"

@@ -18,19 +18,19 @@ using JalvaTor.Grain.util.helper;
 namespace JalvaTor.Grain
 {
     /// <summary>
-    /// The program's settings from App.config.
+    /// The program's settings, read from App.config once at start.
     /// </summary>
     public class AppSettings
     {
-        public CertificateType AppType
+        public AppSettings()
         {
-            get { return (CertificateType)Enum.Parse(typeof(CertificateType), ConfigurationManager.AppSettings["AppType"]); }
+            AppType = (CertificateType)Enum.Parse(typeof(CertificateType), ConfigurationManager.AppSettings["AppType"]);
+            Culture = ConfigurationManager.AppSettings["Culture"];
         }
 
-        public string Culture
-        {
-            get { return ConfigurationManager.AppSettings["Culture"]; }
-        }
+        public CertificateType AppType { get; private set; }
+
+        public string Culture { get; private set; }
     }
 
     public static class Program

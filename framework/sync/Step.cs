@@ -2,7 +2,6 @@ using System.IO;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
-using System.Web;
 using JalvaTor.Framework.events;
 using JalvaTor.Framework.exception;
 using JalvaTor.Framework.model;
@@ -105,7 +104,7 @@ namespace JalvaTor.Framework.manager
 
         public void Execute(UrlConstructor urlConstructor, string postData)
         {
-            byte[] body = Encoding.UTF8.GetBytes("certBody=" + HttpUtility.UrlEncode(postData));
+            byte[] body = Encoding.UTF8.GetBytes("certBody=" + WebUtility.UrlEncode(postData));
             Send(urlConstructor, stepSuffix, null, body, timeOut * 2);
         }
     }

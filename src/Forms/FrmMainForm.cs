@@ -3,7 +3,10 @@ using System.Windows.Forms;
 using JalvaTor.Framework.manager;
 using JalvaTor.Framework.model;
 using JalvaTor.Framework.service;
+using JalvaTor.Framework.util.enumeration;
 using JalvaTor.Grain.Forms.admin;
+using JalvaTor.Grain.Forms.admin.synchronization;
+using JalvaTor.Grain.Forms.certificate;
 using JalvaTor.Grain.Forms.messages;
 using JalvaTor.Grain.util.helper;
 
@@ -16,6 +19,7 @@ namespace JalvaTor.Grain.Forms
     public class FrmMainForm : Form
     {
         private readonly MenuStrip menu = new MenuStrip();
+        private FrmCertificates journal;
 
         public FrmMainForm()
         {
@@ -25,7 +29,9 @@ namespace JalvaTor.Grain.Forms
             IsMdiContainer = true;
             MainMenuStrip = menu;
             Controls.Add(menu);
+            AddMenu("Сертификаты", Item("Журнал сертификатов", (s, e) => OpenJournal()));
             AddMenu("Сервис",
+                Item("Синхронизация с ЦБД", OpenSynchronization),
                 Item("Настройки", OpenSettings),
                 Item("Новый пользователь", (s, e) => new FrmUser(new UserProfile { Arm = GlobalContextService.GetCurrentArm() }, 0u).ShowDialog(this)),
                 Item("Сменить пароль", (s, e) => new FrmUser(GlobalContextService.GetCurrentUser(), 1u).ShowDialog(this)),
@@ -50,9 +56,42 @@ namespace JalvaTor.Grain.Forms
             return item;
         }
 
+        private bool JournalOpen
+        {
+            get { return journal != null && !journal.IsDisposed; }
+        }
+
+        private void OpenJournal()
+        {
+            if (!JournalOpen)
+            {
+                journal = new FrmCertificates { MdiParent = this, WindowState = FormWindowState.Maximized };
+                journal.Show();
+            }
+            journal.Activate();
+        }
+
+        /// <summary>
+        /// An administrator may also write the file for the central database and restore from it.
+        /// </summary>
+        private void OpenSynchronization(object sender, EventArgs e)
+        {
+            bool admin = new UserProfileManager().IsHasRole(GlobalContextService.GetCurrentUser(), UserRoleTitle.Administrator);
+            new FrmSynchronization(admin ? 0u : 1u).ShowDialog(this);
+            if (JournalOpen)
+            {
+                journal.RefreshList();
+            }
+        }
+
         private void OpenSettings(object sender, EventArgs e)
         {
-            new FrmSettings().ShowDialog(this);
+            FrmSettings settings = new FrmSettings();
+            if (JournalOpen)
+            {
+                settings.ItemCountChange += journal.OnItemCountChange;
+            }
+            settings.ShowDialog(this);
         }
 
         /// <summary>
@@ -64,6 +103,7 @@ namespace JalvaTor.Grain.Forms
             {
                 OpenSettings(sender, e);
             }
+            OpenJournal();
         }
 
         private void FrmMainForm_FormClosed(object sender, FormClosedEventArgs e)

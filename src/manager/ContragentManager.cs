@@ -3,6 +3,7 @@ using System.Linq;
 using JalvaTor.Framework.manager;
 using JalvaTor.Grain.models;
 using JalvaTor.Framework.exception;
+using JalvaTor.Grain.util.exception;
 using NHibernate;
 
 namespace JalvaTor.Grain.manager
@@ -50,7 +51,20 @@ namespace JalvaTor.Grain.manager
             return typeof(Contragent);
         }
 
-        public Contragent InsertNew(string value, uint type) { return null; }
+        /// <summary>
+        /// Stores a contragent of that type with the title and returns it; AppAddNewReferenceElement
+        /// reference_element_exists when that type already has the title.
+        /// </summary>
+        public Contragent InsertNew(string value, uint type)
+        {
+            if (IsElementByTitleExists(value, type))
+            {
+                throw new AppAddNewReferenceElement("reference_element_exists");
+            }
+            Contragent contragent = new Contragent(type) { Title = value };
+            createModel(contragent);
+            return contragent;
+        }
 
         /// <summary>
         /// Rebuilds the whole list in one transaction: delete and insert either both commit or both
@@ -132,8 +146,7 @@ namespace JalvaTor.Grain.manager
         }
 
         /// <summary>
-        /// Only the title is compared; the type argument is not used, so a sender and a recipient
-        /// with the same title both count as a match.
+        /// Whether a row of that type has exactly this title.
         /// </summary>
         public bool IsElementByTitleExists(string title, uint type)
         {
@@ -141,8 +154,9 @@ namespace JalvaTor.Grain.manager
             {
                 ISession session = SessionManager.GetSession();
                 long cnt =
-                    session.CreateQuery("select count(o) from Contragent o where o.Title=:title")
+                    session.CreateQuery("select count(o) from Contragent o where o.Title=:title and o.Type=:type")
                         .SetParameter("title", title)
+                        .SetParameter("type", type)
                         .UniqueResult<long>();
                 return cnt > 0;
             }

@@ -11,7 +11,6 @@ using JalvaTor.Framework.util.enumeration;
 using JalvaTor.Framework.exception;
 using System.Net;
 using JalvaTor.Framework.events;
-using System.Web;
 using log4net;
 using Ionic.Zip;
 using System.Diagnostics;
@@ -491,7 +490,7 @@ namespace JalvaTor.Grain.manager
 				}
 
 				// The package is URL-encoded so it can travel as the single form field certBody.
-				string certBody = HttpUtility.UrlEncode(postData);
+				string certBody = WebUtility.UrlEncode(postData);
 
 				byte[] byteArray = Encoding.UTF8.GetBytes("certBody=" + certBody);
 

@@ -37,6 +37,8 @@ namespace JalvaTor.Grain.Tests
 
         public Database()
         {
+            // The settings are read before anything in the run can unload the configuration.
+            Assert.Equal("ru-RU", Program.appSettings.Culture);
             FilePath = Path.Combine(Path.GetTempPath(), "grain-tests-" + Process.GetCurrentProcess().Id + ".fdb");
             Run("bash", Path.Combine(Root, "db", "create-db.sh") + " " + FilePath);
             Configure();

@@ -97,13 +97,14 @@ namespace JalvaTor.Grain.Forms.controls
             if (cevent.DesiredType != typeof(System.Drawing.Font)) return;
 
             // An empty or null FSize6 falls back to 10 pt. Otherwise the string is parsed with the
-            // current culture, so "12" gives 12 pt.
+            // current culture, so "12" gives 12 pt. The row's own font family is the owner's; Mono
+            // formats as soon as the binding is added, before owner is set.
             if (string.IsNullOrEmpty((string)cevent.Value))
             {
-                cevent.Value = new Font(owner.Font.FontFamily, DEFAULT_FONT_SIZE);
+                cevent.Value = new Font(Font.FontFamily, DEFAULT_FONT_SIZE);
                 return;
             }
-            cevent.Value = new Font(owner.Font.FontFamily, float.Parse((string)cevent.Value));
+            cevent.Value = new Font(Font.FontFamily, float.Parse((string)cevent.Value));
         }
 
         private void FontSizeParse(object sender, System.Windows.Forms.ConvertEventArgs cevent)

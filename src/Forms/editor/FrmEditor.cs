@@ -9,8 +9,6 @@ using System.Resources;
 using System.Text;
 using System.Windows.Forms;
 using JalvaTor.Grain.action;
-using JalvaTor.Grain.address.json.Request;
-using JalvaTor.Grain.address.json.Result;
 using JalvaTor.Grain.Forms.certificate;
 using JalvaTor.Grain.Forms.controls;
 using JalvaTor.Grain.Forms.events;
@@ -31,8 +29,6 @@ using System.Collections;
 using System.Globalization;
 using System.Threading;
 using log4net;
-using JalvaTor.Framework.util.helper;
-using JalvaTor.Framework.attribute;
 
 #endregion
 
@@ -63,7 +59,6 @@ namespace JalvaTor.Grain.Forms.editor
         private ToolStripMenuItem mi_add_recipient;
         private ToolStripMenuItem mi_choose_sender;
         private ToolStripMenuItem mi_add_sender;
-        private FormSettings currentSettings;
         private ToolStripMenuItem mi_choose_servicemark;
         private FrmCertificates frmCertificates;
         private string filePath;
@@ -113,7 +108,7 @@ namespace JalvaTor.Grain.Forms.editor
 
         /// <summary>
         /// Only modes 0 and 1 change the title. Every mode except 4 gets at least one empty item so
-        /// the table has a row to edit. Excel import is offered only in modes 0 to 2.
+        /// the table has a row to edit. Excel and SIM import are offered only in modes 0 to 2.
         /// </summary>
         private void InitFrom(uint formMode)
         {
@@ -131,6 +126,7 @@ namespace JalvaTor.Grain.Forms.editor
                 currentCertificate.AddCertificateItem();
             }
             this.btnExcel.Visible = formMode <= 2u;
+            this.btnSim.Visible = formMode <= 2u;
         }
 
         /// <summary>
@@ -212,6 +208,7 @@ namespace JalvaTor.Grain.Forms.editor
             bindingBelmevelInfo.Parse += FontSizeParse;
             this.tbBelmevelInfo.DataBindings.Add(bindingBelmevelInfo);
             this.dtIssued.DataBindings.Add("Text", this.bsCertificate, "Issued", false, DataSourceUpdateMode.OnValidation);
+            this.tbExpert.DataBindings.Add("Text", this.bsCertificate, "Expert", false, DataSourceUpdateMode.OnValidation);
 
             this.tbBelmevelCity.DataBindings.Add("Text", this.bsCertificate, "BelmevelCity", false, DataSourceUpdateMode.OnValidation);
             // With DataSourceUpdateMode.Never, FSize8 only feeds the font. It changes in the model
@@ -377,6 +374,7 @@ namespace JalvaTor.Grain.Forms.editor
             {
                 try
                 {
+                    this.BeforeSave();
                     ValidateForm();
                     this.currentAction.SaveCertificateFromEditor(this.currentCertificate);
                 }
@@ -694,8 +692,8 @@ namespace JalvaTor.Grain.Forms.editor
                     mi_add_sender.Visible = false;
                     mi_choose_recipient.Visible = false;
                     mi_add_recipient.Visible = false;
-                    mi_choose_servicemark.Visible = false;
-                    toolStripSeparator3.Visible = false;
+                    mi_choose_servicemark.Visible = true;
+                    toolStripSeparator3.Visible = true;
                 }
                 else
                 {
@@ -795,14 +793,14 @@ namespace JalvaTor.Grain.Forms.editor
         {
             ContextMenuStrip SelectedControl = ((ToolStripMenuItem)sender).Owner as ContextMenuStrip;
             object objTag = SelectedControl.SourceControl;
-            if (objTag is TextBoxBase)
+            if (objTag is TextBoxBase && !(objTag as TextBoxBase).ReadOnly)
             {
                 TextBoxBase textBox = objTag as TextBoxBase;
                 int selectionStart = textBox.SelectionStart;
                 int selectionLength = textBox.SelectionLength;
                 textBox.Text = textBox.Text.Remove(selectionStart, selectionLength);
                 textBox.SelectionStart = selectionStart;
-                textBox.DataBindings["Text"].WriteValue();
+                textBox.DataBindings["Text"]?.WriteValue();
             }
         }
 
@@ -827,7 +825,7 @@ namespace JalvaTor.Grain.Forms.editor
                     {
                         (objTag as TextBoxBase).Paste();
                     }
-                    (objTag as TextBoxBase).DataBindings["Text"].WriteValue();
+                    (objTag as TextBoxBase).DataBindings["Text"]?.WriteValue();
                 }
             }
         }
@@ -850,7 +848,7 @@ namespace JalvaTor.Grain.Forms.editor
             if (objTag is TextBoxBase)
             {
                 (objTag as TextBoxBase).Cut();
-                (objTag as TextBoxBase).DataBindings["Text"].WriteValue();
+                (objTag as TextBoxBase).DataBindings["Text"]?.WriteValue();
             }
         }
 
@@ -866,7 +864,7 @@ namespace JalvaTor.Grain.Forms.editor
             if (objTag is TextBoxBase)
             {
                 (objTag as TextBoxBase).Font = new Font((objTag as TextBoxBase).Font.FontFamily, result);
-                (objTag as TextBoxBase).DataBindings["Font"].WriteValue();
+                (objTag as TextBoxBase).DataBindings["Font"]?.WriteValue();
             }
         }
 
@@ -897,7 +895,7 @@ namespace JalvaTor.Grain.Forms.editor
                 this.tlpMain.Refresh();
             }
             else
-                ErrorMessage.Show("message_warning", "Количество товаров в сертификате ограниченно 300 записями. Добавление товара невозможно");
+                ErrorMessage.Show("message_warning", "Количество товаров в сертификате ограничено 300 записями. Добавление товара невозможно");
         }
 
         public void OnInsertCertificateItemString(object sender, EventArgs e)
@@ -907,7 +905,7 @@ namespace JalvaTor.Grain.Forms.editor
                 InsertCertificateItem(sender as CertificateItemString);
             }
             else
-                ErrorMessage.Show("message_warning", "Количество товаров в сертификате ограниченно 300 записями. Добавление товара невозможно");
+                ErrorMessage.Show("message_warning", "Количество товаров в сертификате ограничено 300 записями. Добавление товара невозможно");
         }
 
         /// <summary>
@@ -993,7 +991,7 @@ namespace JalvaTor.Grain.Forms.editor
                 }
                 catch (Exception ex)
                 {
-                    ErrorMessage.ShowAndLog("Ошибка при просмотре акта", ex);
+                    ErrorMessage.ShowAndLog("Ошибка при просмотре сертификата", ex);
                     e.Cancel = true;
                 }
             }
@@ -1139,7 +1137,7 @@ namespace JalvaTor.Grain.Forms.editor
             OpenFileDialog f = new OpenFileDialog();
 
             f.Filter = "XLS|*.xls|XLSX|*.xlsx";
-            f.Title = @"Выбирите Excel-файл";
+            f.Title = @"Выберите Excel-файл";
             f.RestoreDirectory = true;
             if (f.ShowDialog() == DialogResult.OK)
             {
@@ -1293,7 +1291,7 @@ namespace JalvaTor.Grain.Forms.editor
             }
 
             OpenFileDialog dialog = new OpenFileDialog();
-            dialog.Title = "Выбирите файл";
+            dialog.Title = "Выберите файл";
             dialog.InitialDirectory = Path.GetDirectoryName(Application.ExecutablePath);
             if (dialog.ShowDialog() == DialogResult.OK)
             {
@@ -2201,7 +2199,7 @@ namespace JalvaTor.Grain.Forms.editor
             // tlpGrafa11_2
             // 
             resources.ApplyResources(this.tlpGrafa11_2, "tlpGrafa11_2");
-            this.tlpGrafa11_2.Controls.Add(this.lbGrafa11_date, 0, 0);
+            this.tlpGrafa11_2.Controls.Add(this.lbGrafa11_date, 1, 0);
             this.tlpGrafa11_2.Controls.Add(this.lbGrafa11_place, 0, 0);
             this.tlpGrafa11_2.Name = "tlpGrafa11_2";
             // 

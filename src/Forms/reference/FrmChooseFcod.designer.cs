@@ -10,8 +10,6 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using NHibernate.Criterion;
-using JalvaTor.Framework.cache;
-using JalvaTor.Framework.criterion;
 using JalvaTor.Grain.action;
 using JalvaTor.Grain.models;
 
@@ -212,8 +210,6 @@ namespace JalvaTor.Grain.Forms.reference
             ColumnCode = new DataGridViewTextBoxColumn();
             ColumnDesc = new DataGridViewTextBoxColumn();           
 
-            dgvFcod.Columns.AddRange(new DataGridViewColumn[]{ColumnId, ColumnType, ColumnCode, ColumnDesc});
-
             // 
             // Column Id
             // 
@@ -251,6 +247,10 @@ namespace JalvaTor.Grain.Forms.reference
             ColumnDesc.ReadOnly = true;
             ColumnDesc.Visible = true;
             ColumnDesc.Width = 400;
+
+            // Added once named and bound: under Mono adding a column may already bind the rows and
+            // raise CurrentCellChanged, which reads the cells by these names.
+            dgvFcod.Columns.AddRange(new DataGridViewColumn[]{ColumnId, ColumnType, ColumnCode, ColumnDesc});
         }
 
         private void FillGrid(IList<Fcod> list)

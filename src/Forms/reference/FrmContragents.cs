@@ -9,12 +9,10 @@ using System.Resources;
 using JalvaTor.Grain;
 using JalvaTor.Grain.Forms.events;
 using JalvaTor.Grain.Forms.messages;
-using JalvaTor.Framework.sessionmanager;
 using JalvaTor.Framework.util;
 using JalvaTor.Grain.util.reference;
 using JalvaTor.Grain.action;
 using JalvaTor.Grain.models;
-using JalvaTor.Grain.models.reference;
 
 namespace JalvaTor.Grain.Forms.reference {
 	public partial class FrmContragents : Form {
@@ -72,6 +70,10 @@ namespace JalvaTor.Grain.Forms.reference {
             // localized texts and sizes by the current UI culture.
             this.SetCultureInfo(Program.appSettings.Culture);
 			this.InitializeComponent();
+            // A resx gives Mono no LayoutSettings, so the pager gets a style per column here for
+            // UpdatePageLayer to size.
+            while (this.tlpPager.ColumnStyles.Count < this.tlpPager.ColumnCount)
+                this.tlpPager.ColumnStyles.Add(new ColumnStyle());
 		}
 
         private void SetCultureInfo(String culture) {
@@ -110,18 +112,12 @@ namespace JalvaTor.Grain.Forms.reference {
         }
 
 		/// <summary>
-		/// Clears the quick-jump box first. The Title condition is set only when the grid has a
-		/// current cell bound to a property; otherwise the previous Title value stays in effect.
+		/// Clears the quick-jump box first, then searches by the title text (all rows when blank).
 		/// </summary>
 		public void btnSearch_Click(object sender, EventArgs e) {
             this.tbFilter.Text = "";
             if(!String.IsNullOrEmpty(this.filterInfo.Text.Trim())) {
-                var currentColumn = "";
-                if(this.dgvContragents.CurrentCell != null)
-                    currentColumn = this.dgvContragents.CurrentCell.OwningColumn.DataPropertyName;
-                
-                if(!String.IsNullOrEmpty(currentColumn))
-                    this.currentAction.getExpression("Title").ExpValue = this.filterInfo.Text.Trim();
+                this.currentAction.getExpression("Title").ExpValue = this.filterInfo.Text.Trim();
             }
             else {
 				this.currentAction.getExpression("Title").ExpValue = null;
@@ -131,6 +127,9 @@ namespace JalvaTor.Grain.Forms.reference {
 
             this.currentAction.find();
 
+            // Mono's grid fails when the new list is shorter than the old position, so each new
+            // list starts at the first row.
+            this.bsContragents.Position = 0;
 			this.bsContragents.DataSource = this.currentAction.List;
             // If find() refills the same list object, the assignment above raises no change, so
             // the grid is told to reread it.
@@ -450,6 +449,7 @@ namespace JalvaTor.Grain.Forms.reference {
             // The list is wrapped in a new BindingList so that DataSource always receives a new
             // object. BindingSource raises DataSourceChanged only when the source object differs,
             // and that event is what rebuilds the pager.
+            this.bsContragents.Position = 0;
             this.bsContragents.DataSource = new BindingList<Contragent>(this.currentAction.List);
         }
 
@@ -465,6 +465,7 @@ namespace JalvaTor.Grain.Forms.reference {
             this.currentAction.first();
             // SelectPos is kept in step with the action's own move.
             this.currentAction.getScroller().SelectPos = 1;
+            this.bsContragents.Position = 0;
             this.bsContragents.DataSource = new BindingList<Contragent>(this.currentAction.List);
         }
 
@@ -472,6 +473,7 @@ namespace JalvaTor.Grain.Forms.reference {
         {
             this.currentAction.prev();
             this.currentAction.getScroller().SelectPos -= 1;
+            this.bsContragents.Position = 0;
             this.bsContragents.DataSource = new BindingList<Contragent>(this.currentAction.List);
         }
 
@@ -479,6 +481,7 @@ namespace JalvaTor.Grain.Forms.reference {
         {
             this.currentAction.next();
             this.currentAction.getScroller().SelectPos += 1;
+            this.bsContragents.Position = 0;
             this.bsContragents.DataSource = new BindingList<Contragent>(this.currentAction.List);
         }
 
@@ -487,6 +490,7 @@ namespace JalvaTor.Grain.Forms.reference {
             this.currentAction.last();
             // SelectPos is the 1-based page, so 2500 rows at 1000 per page give Ceiling(2.5) = 3.
             this.currentAction.getScroller().SelectPos = (int)Math.Ceiling((Single)this.currentAction.getScroller().AllRowCount / (Single)this.currentAction.getScroller().RowCount);
+            this.bsContragents.Position = 0;
             this.bsContragents.DataSource = new BindingList<Contragent>(this.currentAction.List);
         }
 

@@ -63,7 +63,8 @@ namespace JalvaTor.Grain.Forms.reference {
 			this.ColumnCode.DataPropertyName = "Code";
 			this.ColumnTitle.DataPropertyName = "Title";
 			this.ColumnTitle.Width = 300;
-			this.ColumnType.DataPropertyName = "Type";
+			// Ecod has no type, so that column stays hidden.
+			this.ColumnType.Visible = false;
 		}
 
 		#region handlers
@@ -89,7 +90,7 @@ namespace JalvaTor.Grain.Forms.reference {
 			// Jumps to the first row whose value in the remembered column starts with the text,
 			// ignoring case; "ab" matches "Abc". The remembered column index is kept.
 			DataGridViewRow row = dgvEcod.Rows.Cast<DataGridViewRow>()
-						.Where(r => r.Cells[selectedColumn].Value != null && ((string)r.Cells[selectedColumn].Value).ToLower().StartsWith(tbFilter.Text.Trim().ToLower()))
+						.Where(r => r.Cells[selectedColumn].Value != null && r.Cells[selectedColumn].Value.ToString().ToLower().StartsWith(tbFilter.Text.Trim().ToLower()))
 						.FirstOrDefault();
 			if (row != null)
 				dgvEcod.CurrentCell = dgvEcod[columnIdx, row.Index];
@@ -157,6 +158,8 @@ namespace JalvaTor.Grain.Forms.reference {
 			// Whitespace-only search text is passed as null rather than as an empty string.
 			currentAction.getExpression("Title").ExpValue = (string.IsNullOrEmpty(tbSearch.Text.Trim())) ? null : tbSearch.Text.Trim();
 			currentAction.find();
+			// Mono's grid fails when the new list is shorter than the old position.
+			bsEcod.Position = 0;
 			bsEcod.DataSource = currentAction.List;
 			bsEcod.ResetBindings(false);
 		}

@@ -91,9 +91,13 @@ namespace JalvaTor.Grain.util.npoi
             while (this.reader.HasNextRow())
             {
                 IRow currentRow = this.reader.NextRow();
+                if (currentRow == null)
+                {
+                    continue;
+                }
 
                 // Получаем коммент из ячейки с номерами товаров.
-                comment = currentRow.GetCell(0).CellComment;
+                comment = currentRow.GetCell(0)?.CellComment;
                 // Учитываем еще проверку на 12 графу.
                 string val = reader.GetString(currentRow.GetCell(0));
 
@@ -172,7 +176,7 @@ namespace JalvaTor.Grain.util.npoi
             // when the rows ran out.
             int rowNum = reader.GetCurrentRowNumber() - 1;
            
-            comment = this.reader.GetCell(rowNum, 0).CellComment;
+            comment = this.reader.GetCell(rowNum, 0)?.CellComment;
 
             if ((comment != null && !string.IsNullOrEmpty(comment.String.String) && comment.String.String.Equals("Grafa12"))
                 || (!string.IsNullOrEmpty(reader.GetString(reader.GetCell(rowNum, 0))) && reader.GetString(reader.GetCell(rowNum, 0)).Equals("12. Certification")))

@@ -68,8 +68,8 @@ namespace JalvaTor.Grain.util.npoi
         /// <returns></returns>
         public virtual ICell GetCell(int row, int column) 
         {
-            // The row must exist; GetRow gives null for an empty row.
-            return GetRow(row).GetCell(column);
+            // A row or cell that does not exist gives null.
+            return GetRow(row)?.GetCell(column);
         }
 
         /// <summary>
@@ -163,7 +163,7 @@ namespace JalvaTor.Grain.util.npoi
         public virtual void SetSheet(int sheetIndex)
         {
             if (sheetIndex >= this.book.NumberOfSheets) {
-                throw new AppException("Неправильный формат книги Excel, лист №" + sheetIndex + "не найден");
+                throw new AppException("Неправильный формат книги Excel, лист №" + sheetIndex + " не найден");
             }
             // The row position is not reset; call SetCurrentRow after switching sheets.
             this.sheetIndex = sheetIndex;
@@ -185,7 +185,7 @@ namespace JalvaTor.Grain.util.npoi
             if(!file.Exists) {
                 throw new FileNotFoundException(file.FullName);
             }
-            this.book = new XSSFWorkbook(new FileStream(file.FullName, FileMode.Open));
+            this.book = new XSSFWorkbook(new FileStream(file.FullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
             // Reading starts on the first sheet at row 0, the default value of rowNumber.
             this.sheet = book.GetSheetAt(0);
             this.sheetIndex = 0;
@@ -204,7 +204,7 @@ namespace JalvaTor.Grain.util.npoi
             if(!file.Exists) {
                 throw new FileNotFoundException(file.FullName);
             }
-            this.book = new HSSFWorkbook(new FileStream(file.FullName, FileMode.Open));
+            this.book = new HSSFWorkbook(new FileStream(file.FullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
             this.sheet = book.GetSheetAt(0);
             this.sheetIndex = 0;
         }

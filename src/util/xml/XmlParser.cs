@@ -271,12 +271,12 @@ namespace JalvaTor.Grain.util.xml
                 XmlReader reader = XmlReader.Create(new StringReader(elm.OuterXml));
                 cert = (Certificate)ser.Deserialize(reader);
 
-                // Dates are not mapped by the serializer and are read from attributes with the
-                // current culture. A missing created or modified date becomes DateTime.MinValue; a
-                // missing issued date becomes the current time.
-                cert.Created = elm.Attributes.GetNamedItem("created") == null ? DateTime.MinValue : DateTime.Parse(elm.Attributes.GetNamedItem("created").InnerText);
-                cert.Modified = elm.Attributes.GetNamedItem("modified") == null ? DateTime.MinValue : DateTime.Parse(elm.Attributes.GetNamedItem("modified").InnerText);
-                cert.Issued = elm.Attributes.GetNamedItem("issued") == null ? DateTime.Now : DateTime.Parse(elm.Attributes.GetNamedItem("issued").InnerText);
+                // Dates are not mapped by the serializer and are read from the attributes. A
+                // missing created or modified date becomes DateTime.MinValue; a missing issued
+                // date becomes the current time.
+                cert.Created = GetDate(elm, "created") ?? DateTime.MinValue;
+                cert.Modified = GetDate(elm, "modified") ?? DateTime.MinValue;
+                cert.Issued = GetDate(elm, "issued") ?? DateTime.Now;
             }
             catch (Exception ex)
             {
@@ -377,10 +377,10 @@ namespace JalvaTor.Grain.util.xml
 
                     // Unlike ParseSimProject, a missing issued date here is MinValue and a missing
                     // modified or actDate is null.
-                    result.Created = cert.Attributes.GetNamedItem("created") == null ? DateTime.MinValue : DateTime.Parse(cert.Attributes.GetNamedItem("created").InnerText);
-                    result.Modified = cert.Attributes.GetNamedItem("modified") == null ? (DateTime?)null : DateTime.Parse(cert.Attributes.GetNamedItem("modified").InnerText);
-                    result.Issued = cert.Attributes.GetNamedItem("issued") == null ? DateTime.MinValue : DateTime.Parse(cert.Attributes.GetNamedItem("issued").InnerText);
-                    result.ActDate = cert.Attributes.GetNamedItem("actDate") == null ? (DateTime?)null : DateTime.Parse(cert.Attributes.GetNamedItem("actDate").InnerText);
+                    result.Created = GetDate(cert, "created") ?? DateTime.MinValue;
+                    result.Modified = GetDate(cert, "modified");
+                    result.Issued = GetDate(cert, "issued") ?? DateTime.MinValue;
+                    result.ActDate = GetDate(cert, "actDate");
                     result.Arm = arm;
 
                     certPackage.certificates.Add(result);
@@ -394,6 +394,16 @@ namespace JalvaTor.Grain.util.xml
             }
 
             return certPackage;
+        }
+
+        /// <summary>
+        /// A date attribute as the certificate writes it (dd.MM.yyyy); null when it is missing or
+        /// empty (an unset date is written empty).
+        /// </summary>
+        private static DateTime? GetDate(XmlElement element, string name)
+        {
+            string text = element.GetAttribute(name);
+            return text.Trim().Length == 0 ? (DateTime?)null : DateUtil.GetDateFromString(text);
         }
 
         public static PojoClasses.ValidateCertificate ParseValidateCertificate(string content, string schema)

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.Resources;
 using System.Reflection;
 
-using JalvaTor.Grain.Forms.cryptography;
 using JalvaTor.Framework.manager;
 using JalvaTor.Framework.model;
 using JalvaTor.Grain.util.exception;
@@ -353,6 +352,7 @@ namespace JalvaTor.Grain.Forms.admin.synchronization
                     if (currentArm == null)
                     {
                         ErrorMessage.Show("message_error", "error_current_armundefined");
+                        return;
                     }
 
                     DirectoryInfo d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory + "send");
@@ -509,8 +509,8 @@ namespace JalvaTor.Grain.Forms.admin.synchronization
         private void RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
             this.btnStart.Enabled = true;
-            this.btnFromCdb.Enabled = true;
-            this.btnInFile.Enabled = true;
+            // "In file" and "from CDB" only in mode 0
+            this.InitForm();
         }
 
         #endregion
