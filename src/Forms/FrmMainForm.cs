@@ -7,7 +7,9 @@ using JalvaTor.Framework.util.enumeration;
 using JalvaTor.Grain.Forms.admin;
 using JalvaTor.Grain.Forms.admin.synchronization;
 using JalvaTor.Grain.Forms.certificate;
+using JalvaTor.Grain.Forms.events;
 using JalvaTor.Grain.Forms.messages;
+using JalvaTor.Grain.Forms.reference;
 using JalvaTor.Grain.util.helper;
 
 namespace JalvaTor.Grain.Forms
@@ -30,6 +32,11 @@ namespace JalvaTor.Grain.Forms
             MainMenuStrip = menu;
             Controls.Add(menu);
             AddMenu("Сертификаты", Item("Журнал сертификатов", (s, e) => OpenJournal()));
+            AddMenu("Справочники",
+                Item("Страны", (s, e) => new FrmAcod().ShowDialog(this)),
+                Item("Виды упаковки", (s, e) => new FrmEcod((uint)FormMode.IndependentMode).ShowDialog(this)),
+                Item("Отправители", (s, e) => new FrmContragents(0u, 0u).ShowDialog(this)),
+                Item("Получатели", (s, e) => new FrmContragents(0u, 1u).ShowDialog(this)));
             AddMenu("Сервис",
                 Item("Синхронизация с ЦБД", OpenSynchronization),
                 Item("Настройки", OpenSettings),
