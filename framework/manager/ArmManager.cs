@@ -109,11 +109,9 @@ namespace JalvaTor.Framework.manager
 
         public static void Save(int armId, int? userId, IDictionary<string, string> values)
         {
-            try
+            SessionManager.InTransaction(session =>
             {
-                ISession session = SessionManager.GetSession();
-                SessionManager.BeginTransaction();
-                Dictionary<string, Setting> stored = Query(session, armId, userId).List().ToDictionary(s => s.Name);
+                Dictionary<string, Setting> stored = Query(session, armId, userId).List().ToDictionary(st => st.Name);
                 foreach (KeyValuePair<string, string> pair in values)
                 {
                     Setting setting;
@@ -124,17 +122,7 @@ namespace JalvaTor.Framework.manager
                     setting.Value = pair.Value;
                     session.SaveOrUpdate(setting);
                 }
-                SessionManager.CommitTransaction();
-            }
-            catch
-            {
-                SessionManager.RollbackTransaction();
-                throw;
-            }
-            finally
-            {
-                SessionManager.CloseSession();
-            }
+            });
         }
 
         private static IQueryOver<Setting, Setting> Query(ISession session, int armId, int? userId)

@@ -2,6 +2,7 @@ using System;
 using NHibernate;
 using NHibernate.Cfg;
 using NHibernate.Mapping.Attributes;
+using JalvaTor.Framework.exception;
 using JalvaTor.Framework.model;
 
 namespace JalvaTor.Framework.manager
@@ -107,6 +108,34 @@ namespace JalvaTor.Framework.manager
             if (tx != null && tx.IsActive)
             {
                 tx.Rollback();
+                CloseSession();
+            }
+        }
+
+        /// <summary>
+        /// Runs the work in a transaction of the thread's session, rolled back on any error, and
+        /// closes the session.
+        /// </summary>
+        public void InTransaction(Action<ISession> work)
+        {
+            try
+            {
+                ISession session = GetSession();
+                if (session == null)
+                {
+                    throw new AppException("error_database_connection");
+                }
+                BeginTransaction();
+                work(session);
+                CommitTransaction();
+            }
+            catch (Exception)
+            {
+                RollbackTransaction();
+                throw;
+            }
+            finally
+            {
                 CloseSession();
             }
         }

@@ -76,22 +76,7 @@ namespace JalvaTor.Framework.manager
         /// </summary>
         protected void InTransaction(Action<ISession> work)
         {
-            try
-            {
-                ISession session = OpenSession();
-                SessionManager.BeginTransaction();
-                work(session);
-                SessionManager.CommitTransaction();
-            }
-            catch (Exception)
-            {
-                SessionManager.RollbackTransaction();
-                throw;
-            }
-            finally
-            {
-                SessionManager.CloseSession();
-            }
+            SessionManager.InTransaction(work);
         }
 
         public virtual Scroller<T> getList(Scroller<T> scroller, ICollection<Expression> filters, ICollection<SortField> sorts)

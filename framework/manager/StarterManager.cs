@@ -25,11 +25,6 @@ namespace JalvaTor.Framework.manager
     /// </summary>
     public class StarterManager : IStarterManager
     {
-        private NHibernateSessionManager SessionManager
-        {
-            get { return NHibernateSessionManager.Instance; }
-        }
-
         public IcodInfo LoadIcodFromDisk(string fullPath)
         {
             XmlDocument doc = XmlParser.Instance.LoadXml(File.ReadAllText(fullPath));
@@ -43,7 +38,7 @@ namespace JalvaTor.Framework.manager
         public Arm AddNewArm(IcodInfo info, string version)
         {
             Arm arm = new Arm { Idx = info.armNr, Version = version };
-            Save(session =>
+            NHibernateSessionManager.Instance.InTransaction(session =>
             {
                 arm.Belmevel = session.QueryOver<Belmevel>().Where(b => b.Idx == info.belmevelNr).Take(1).SingleOrDefault()
                     ?? new Belmevel { Idx = info.belmevelNr };
@@ -58,7 +53,7 @@ namespace JalvaTor.Framework.manager
         {
             arm.Version = version;
             SetBelmevel(arm.Belmevel, info);
-            Save(session =>
+            NHibernateSessionManager.Instance.InTransaction(session =>
             {
                 session.Update(arm.Belmevel);
                 session.Update(arm);
@@ -80,29 +75,9 @@ namespace JalvaTor.Framework.manager
                 return null;
             }
             ArmIcod icod = new ArmIcod { Arm = arm, Icod = File.ReadAllBytes(filePath), Created = DateTime.Now, IcodInfo = info };
-            Save(session => session.Save(icod));
+            NHibernateSessionManager.Instance.InTransaction(session => session.Save(icod));
             arm.ArmIcod = icod;
             return icod;
-        }
-
-        private void Save(Action<ISession> work)
-        {
-            try
-            {
-                ISession session = SessionManager.GetSession();
-                SessionManager.BeginTransaction();
-                work(session);
-                SessionManager.CommitTransaction();
-            }
-            catch (Exception)
-            {
-                SessionManager.RollbackTransaction();
-                throw;
-            }
-            finally
-            {
-                SessionManager.CloseSession();
-            }
         }
     }
 }

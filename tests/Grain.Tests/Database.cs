@@ -100,18 +100,7 @@ namespace JalvaTor.Grain.Tests
         /// </summary>
         public void Execute(Action<ISession> work)
         {
-            NHibernateSessionManager sessionManager = NHibernateSessionManager.Instance;
-            try
-            {
-                ISession session = sessionManager.GetSession();
-                sessionManager.BeginTransaction();
-                work(session);
-                sessionManager.CommitTransaction();
-            }
-            finally
-            {
-                sessionManager.CloseSession();
-            }
+            NHibernateSessionManager.Instance.InTransaction(work);
         }
 
         /// <summary>
