@@ -11,6 +11,7 @@ using JalvaTor.Framework.util.enumeration;
 using JalvaTor.Framework.exception;
 using System.Net;
 using JalvaTor.Framework.events;
+using System.Web;
 using log4net;
 using Ionic.Zip;
 using System.Diagnostics;
@@ -490,7 +491,7 @@ namespace JalvaTor.Grain.manager
 				}
 
 				// The package is URL-encoded so it can travel as the single form field certBody.
-				string certBody = WebUtility.UrlEncode(postData);
+				string certBody = HttpUtility.UrlEncode(postData);
 
 				byte[] byteArray = Encoding.UTF8.GetBytes("certBody=" + certBody);
 

@@ -745,7 +745,7 @@ namespace JalvaTor.Grain.models
                         break;
                     case "BelmevelInfo":
                         if (string.IsNullOrEmpty(BelmevelInfo) || string.IsNullOrEmpty(BelmevelInfo.Trim()) || BelmevelInfo.Length > 1500)
-                            _lastError = "Issuing authority обязательное поле, не должно превышать 1500 знаков.";
+                            _lastError = "Issuing authority  обязательное поле, не должно превышать 1500 знаков.";
                         break;
                     case "ActNumber":
                         if (string.IsNullOrEmpty(ActNumber) || string.IsNullOrEmpty(ActNumber.Trim()) || ActNumber.Length > 50)

@@ -144,7 +144,7 @@ namespace JalvaTor.Grain.models
                         }
                         else
                         {
-                            _lastError = "Item number не должен превышать 50 знаков.";
+                            _lastError = "Item number не должен привышать 50 знаков.";
                         }
                         break;
                     case "Marking":
@@ -153,7 +153,7 @@ namespace JalvaTor.Grain.models
                         }
                         else
                         {
-                            _lastError = "Markings and numbers не должно превышать 500 знаков.";
+                            _lastError = "Markings and numbers не должно привышать 500 знаков.";
                         }
                         break;
                     case "PackageCount":
@@ -162,7 +162,7 @@ namespace JalvaTor.Grain.models
                         }
                         else
                         {
-                            _lastError = "Number and kind of packages не должно превышать 500 знаков.";
+                            _lastError = "Number and kind of packages не должно привышать 500 знаков.";
                         }
                         break;
                     case "Title":
@@ -172,7 +172,7 @@ namespace JalvaTor.Grain.models
                         }
                         else
                         {
-                            _lastError = "Description of goods обязательное поле, не должно превышать 20000 знаков.";
+                            _lastError = "Description of goods обязательное поле, не должно привышать 20000 знаков.";
                         }
                         break;
                     case "Weight":
@@ -181,7 +181,7 @@ namespace JalvaTor.Grain.models
                         }
                         else
                         {
-                            _lastError = "Gross and net mass не должно превышать 500 знаков.";
+                            _lastError = "Gross and net mass не должно привышать 500 знаков.";
                         }
                         break;
                     default:

@@ -895,7 +895,7 @@ namespace JalvaTor.Grain.Forms.editor
                 this.tlpMain.Refresh();
             }
             else
-                ErrorMessage.Show("message_warning", "Количество товаров в сертификате ограничено 300 записями. Добавление товара невозможно");
+                ErrorMessage.Show("message_warning", "Количество товаров в сертификате ограниченно 300 записями. Добавление товара невозможно");
         }
 
         public void OnInsertCertificateItemString(object sender, EventArgs e)
@@ -905,7 +905,7 @@ namespace JalvaTor.Grain.Forms.editor
                 InsertCertificateItem(sender as CertificateItemString);
             }
             else
-                ErrorMessage.Show("message_warning", "Количество товаров в сертификате ограничено 300 записями. Добавление товара невозможно");
+                ErrorMessage.Show("message_warning", "Количество товаров в сертификате ограниченно 300 записями. Добавление товара невозможно");
         }
 
         /// <summary>
@@ -1137,7 +1137,7 @@ namespace JalvaTor.Grain.Forms.editor
             OpenFileDialog f = new OpenFileDialog();
 
             f.Filter = "XLS|*.xls|XLSX|*.xlsx";
-            f.Title = @"Выберите Excel-файл";
+            f.Title = @"Выбирите Excel-файл";
             f.RestoreDirectory = true;
             if (f.ShowDialog() == DialogResult.OK)
             {
@@ -1291,7 +1291,7 @@ namespace JalvaTor.Grain.Forms.editor
             }
 
             OpenFileDialog dialog = new OpenFileDialog();
-            dialog.Title = "Выберите файл";
+            dialog.Title = "Выбирите файл";
             dialog.InitialDirectory = Path.GetDirectoryName(Application.ExecutablePath);
             if (dialog.ShowDialog() == DialogResult.OK)
             {

@@ -163,7 +163,7 @@ namespace JalvaTor.Grain.util.npoi
         public virtual void SetSheet(int sheetIndex)
         {
             if (sheetIndex >= this.book.NumberOfSheets) {
-                throw new AppException("Неправильный формат книги Excel, лист №" + sheetIndex + " не найден");
+                throw new AppException("Неправильный формат книги Excel, лист №" + sheetIndex + "не найден");
             }
             // The row position is not reset; call SetCurrentRow after switching sheets.
             this.sheetIndex = sheetIndex;
