@@ -12,9 +12,6 @@ if [ ! -f "$OUT/Data/DBGRAIN.FDB" ]; then
 fi
 # The program names the database <exe dir>\Data\DBGRAIN.FDB; Firebird takes that name literally.
 ln -sfn "$OUT/Data/DBGRAIN.FDB" "$(dirname "$OUT")/net48\\Data\\DBGRAIN.FDB"
-if [ -z "${DISPLAY:-}" ]; then
-  [ -S /tmp/.X11-unix/X99 ] || { (setsid nohup Xvfb :99 -screen 0 1280x1024x24 >/tmp/xvfb-99.log 2>&1 &); sleep 1; }
-  export DISPLAY=:99
-fi
+. ./xvfb.sh
 cd "$OUT"
 MONO_IOMAP=all exec mono GZCT-1.exe
