@@ -25,14 +25,7 @@ namespace JalvaTor.Framework.manager
 
         public ArmFileVersion GetArmFileVersion(Arm arm, string fileName)
         {
-            try
-            {
-                return OpenSession().QueryOver<ArmFileVersion>().Where(v => v.Arm == arm && v.FileName == fileName).Take(1).SingleOrDefault();
-            }
-            finally
-            {
-                SessionManager.CloseSession();
-            }
+            return Read(session => session.QueryOver<ArmFileVersion>().Where(v => v.Arm == arm && v.FileName == fileName).Take(1).SingleOrDefault());
         }
     }
 }

@@ -33,9 +33,8 @@ namespace JalvaTor.Framework.manager
         /// </summary>
         public Arm GetArm()
         {
-            try
+            return Read(session =>
             {
-                ISession session = OpenSession();
                 Arm arm = session.QueryOver<Arm>().OrderBy(a => a.Id).Asc.Take(1).SingleOrDefault();
                 if (arm != null)
                 {
@@ -46,11 +45,7 @@ namespace JalvaTor.Framework.manager
                     }
                 }
                 return arm;
-            }
-            finally
-            {
-                SessionManager.CloseSession();
-            }
+            });
         }
 
         public void LoadArmSettings(Arm arm)

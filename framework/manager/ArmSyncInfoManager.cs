@@ -18,14 +18,7 @@ namespace JalvaTor.Framework.manager
 
         public ArmSyncInfo GetLastArmSyncInfo(Arm arm)
         {
-            try
-            {
-                return OpenSession().QueryOver<ArmSyncInfo>().Where(i => i.Arm == arm).OrderBy(i => i.Id).Desc.Take(1).SingleOrDefault();
-            }
-            finally
-            {
-                SessionManager.CloseSession();
-            }
+            return Read(session => session.QueryOver<ArmSyncInfo>().Where(i => i.Arm == arm).OrderBy(i => i.Id).Desc.Take(1).SingleOrDefault());
         }
     }
 }

@@ -36,16 +36,24 @@ namespace JalvaTor.Framework.manager
             return session;
         }
 
-        public virtual T getModelById(object id)
+        /// <summary>
+        /// Runs the reading work in the thread's session and closes it afterwards.
+        /// </summary>
+        protected TResult Read<TResult>(Func<ISession, TResult> work)
         {
             try
             {
-                return (T)OpenSession().Get(getModelClass(), Convert.ToInt32(id));
+                return work(OpenSession());
             }
             finally
             {
                 SessionManager.CloseSession();
             }
+        }
+
+        public virtual T getModelById(object id)
+        {
+            return Read(session => (T)session.Get(getModelClass(), Convert.ToInt32(id)));
         }
 
         public virtual void createModel(T model)
@@ -81,9 +89,9 @@ namespace JalvaTor.Framework.manager
 
         public virtual Scroller<T> getList(Scroller<T> scroller, ICollection<Expression> filters, ICollection<SortField> sorts)
         {
-            try
+            return Read(session =>
             {
-                ICriteria criteria = OpenSession().CreateCriteria(getModelClass());
+                ICriteria criteria = session.CreateCriteria(getModelClass());
                 if (filters != null)
                 {
                     foreach (Expression e in filters)
@@ -96,11 +104,7 @@ namespace JalvaTor.Framework.manager
                     }
                 }
                 return GetPage(criteria, scroller, sorts);
-            }
-            finally
-            {
-                SessionManager.CloseSession();
-            }
+            });
         }
 
         /// <summary>

@@ -27,14 +27,7 @@ namespace JalvaTor.Framework.manager
 
         public IList<UserProfile> GetUserListByArm(Arm arm)
         {
-            try
-            {
-                return OpenSession().QueryOver<UserProfile>().Where(u => u.Arm == arm).OrderBy(u => u.Login).Asc.List();
-            }
-            finally
-            {
-                SessionManager.CloseSession();
-            }
+            return Read(session => session.QueryOver<UserProfile>().Where(u => u.Arm == arm).OrderBy(u => u.Login).Asc.List());
         }
 
         public void LoadUserSettings(UserProfile user)

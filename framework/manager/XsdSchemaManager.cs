@@ -20,14 +20,7 @@ namespace JalvaTor.Framework.manager
         /// </summary>
         public XsdSchema GetXsdSchemaByFileName(string fileName)
         {
-            try
-            {
-                return OpenSession().QueryOver<XsdSchema>().Where(x => x.FileName == fileName).Take(1).SingleOrDefault();
-            }
-            finally
-            {
-                SessionManager.CloseSession();
-            }
+            return Read(session => session.QueryOver<XsdSchema>().Where(x => x.FileName == fileName).Take(1).SingleOrDefault());
         }
     }
 }

@@ -53,22 +53,6 @@ namespace JalvaTor.Grain.manager
 
         #region Reading
 
-        /// <summary>
-        /// Runs the work in a session, closed afterwards; the certificates it returns have their
-        /// goods loaded.
-        /// </summary>
-        private TResult Read<TResult>(Func<ISession, TResult> work)
-        {
-            try
-            {
-                return work(OpenSession());
-            }
-            finally
-            {
-                SessionManager.CloseSession();
-            }
-        }
-
         private static IList<Certificate> WithItems(IList<Certificate> list)
         {
             foreach (Certificate c in list)
