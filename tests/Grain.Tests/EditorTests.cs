@@ -191,7 +191,10 @@ namespace JalvaTor.Grain.Tests
             Type(F<TextBoxBase>("tbRecipient"), "Buyer Ltd");
             Assert.Contains("Элемент добавлен в справочник", Menu("tbRecipient", "mi_add_recipient").Single());
             Menu("tbServiceMark", "mi_choose_servicemark", Choose("dgvFcod", "ColumnCode", "A"));
-            Type(F<TextBoxBase>("tbExpert"), "Иванов");
+            // typed, with the focus left in the box
+            F<TextBoxBase>("tbRefNoNr").Text = "000077";
+            F<TextBoxBase>("tbExpert").Focus();
+            F<TextBoxBase>("tbExpert").Text = "Иванов";
 
             Type(Cell(0, "tbTitle"), "wheat");
             Type(Cell(0, "tbPackageCount"), "10");
@@ -207,8 +210,8 @@ namespace JalvaTor.Grain.Tests
             Assert.Empty(Press("btnSave"));
 
             Certificate saved = cm.GetByBlankNr(db.Arm, 7);
-            Assert.Equal(new[] { "ООО Зерно", "Buyer Ltd", "по договору 5", "Иванов", "12" },
-                new[] { saved.Sender, saved.Recipient, saved.SupportInfo, saved.Expert, saved.FSize6 });
+            Assert.Equal(new[] { "ООО Зерно", "Buyer Ltd", "по договору 5", "Иванов", "12", "000077" },
+                new[] { saved.Sender, saved.Recipient, saved.SupportInfo, saved.Expert, saved.FSize6, saved.GetRefNoNr() });
             Assert.Equal(new[] { "wheat", "oats" }, saved.Items.Select(i => i.Title));
             Assert.All(saved.Items, i => Assert.Equal("10 мешок", i.PackageCount));
             Assert.True(ContragentManager.Instance.IsElementByTitleExists("Buyer Ltd", 1));
@@ -291,9 +294,12 @@ namespace JalvaTor.Grain.Tests
             Open(0, c);
             Type(Cell(0, "tbTitle"), "wheat");
             F<TabControl>("tabControl1").SelectedIndex = 1;
-            string page = F<FastReport.Preview.PreviewControl>("previewControl1").PageText;
-            Assert.Contains("ООО Зерно", page);
-            Assert.Contains("wheat", page);
+            FastReport.Preview.PreviewControl preview = F<FastReport.Preview.PreviewControl>("previewControl1");
+            Assert.Contains("ООО Зерно", preview.PageText);
+            Assert.Contains("wheat", preview.PageText);
+            // the painted area holds every line
+            Label page = F<Label>(preview, "page");
+            Assert.True(page.ClientSize.Height - page.Padding.Vertical >= TextRenderer.MeasureText(page.Text, page.Font).Height);
         }
 
         [Fact]

@@ -16,6 +16,8 @@ namespace JalvaTor.Grain.Tests
     {
         public static void Init()
         {
+            // as Program.Main sets it
+            Application.SetCompatibleTextRenderingDefault(false);
             GlobalContextService.SetGlobalResourseManager(new GlobalResourceManager(new CultureInfo("ru-RU")));
         }
 

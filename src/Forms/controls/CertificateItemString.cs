@@ -40,6 +40,10 @@ namespace JalvaTor.Grain.Forms.controls
             // The value follows the designer's MinimumSize, so it can only be read after
             // InitializeComponent.
             DEFAULT_MIN_HEIGHT = this.MinimumSize.Height;
+            // Mono's RichTextBox never raises ContentsResized, so each text change drives that
+            // handler with the height the box's text now takes.
+            foreach (RichTextBox box in new[] { tbTitle, tbPackageCount, tbWeight, tbMarking })
+                box.TextChanged += (sender, e) => richTextBox_ContentsResized(box, new ContentsResizedEventArgs(new Rectangle(0, 0, box.Width, MacroStringUtils.GetRichTextBoxHeight(box))));
         }
 
         public CertificateItemString(CertificateItem item, Certificate certificate)

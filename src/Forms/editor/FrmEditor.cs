@@ -303,13 +303,15 @@ namespace JalvaTor.Grain.Forms.editor
         #region Event Handling
 
         /// <summary>
-        /// Form.Validate(false) runs validation even when AutoValidate is off, so the focused
+        /// ValidateChildren runs validation even when AutoValidate is off, so the focused
         /// control's OnValidation bindings write to the certificate and panel1_Validating rebuilds
         /// ReferenceNo before anything below reads them.
         /// </summary>
         private void btnSave_Click(object sender, EventArgs e)
         {
-            this.Validate(false);
+            // Mono leaves Validate(false) out (it only prints a message); ValidateChildren raises
+            // the same Validating events.
+            this.ValidateChildren();
             Arm currentArm = GlobalContextService.GetCurrentArm();
             IArmManager armManager = ArmManager.Instance;
             armManager.LoadArmSettings(currentArm);
@@ -568,9 +570,9 @@ namespace JalvaTor.Grain.Forms.editor
             this.tlpTable_1.Controls.Clear();
             this.tlpTable_1.RowCount = this.itemStrings.Count;
             this.tlpTable_1.RowStyles.Clear();
-            this.tlpTable_1.RowStyles.Add(new RowStyle(SizeType.AutoSize));
             for (int index = 0; index < this.itemStrings.Count; ++index)
             {
+                this.tlpTable_1.RowStyles.Add(new RowStyle(SizeType.AutoSize));
                 tlpTable_1.Controls.Add(itemStrings[index], 0, index);
                 itemStrings[index].Dock = DockStyle.Top;
                 itemStrings[index].Width = this.tlpTable_1.Width;
@@ -873,7 +875,7 @@ namespace JalvaTor.Grain.Forms.editor
         /// <summary>
         /// ReferenceNo is the three parts trimmed and joined with no separator; for example, "12",
         /// "34" and "567" give "1234567". It runs on every validation of the panel, including
-        /// Validate(false) in btnSave_Click.
+        /// ValidateChildren in btnSave_Click.
         /// </summary>
         private void panel1_Validating(object sender, CancelEventArgs e)
         {

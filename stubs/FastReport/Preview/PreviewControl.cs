@@ -22,7 +22,10 @@ namespace FastReport.Preview
             BackColor = Color.White,
             BorderStyle = BorderStyle.FixedSingle,
             Padding = new Padding(20),
-            Font = new Font(FontFamily.GenericMonospace, 9f)
+            Font = new Font(FontFamily.GenericMonospace, 9f),
+            // Under Mono, with SetCompatibleTextRenderingDefault(false) the label is measured
+            // shorter than it paints and its last line is not drawn; GDI+ does both alike.
+            UseCompatibleTextRendering = true
         };
         private bool toolbarVisible = true;
         private Point pageOffset = new Point(10, 10);
