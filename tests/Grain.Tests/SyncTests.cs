@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using CentralServer;
 using JalvaTor.Framework.exception;
@@ -205,6 +207,46 @@ namespace JalvaTor.Grain.Tests
             Assert.Equal("9.0.0.0", e.NewVerion);
             PointAt(Start());
             new SynchronizationManager(db.Arm).CheckVersion();
+        }
+
+        /// <summary>
+        /// The version step from the form, run by NewProgramIsHandedToTheUpdater as a process of its
+        /// own (mono Grain.Tests.exe), since the step ends the program with Environment.Exit.
+        /// </summary>
+        private static void Main()
+        {
+            SyncTests test = new SyncTests(new Database());
+            test.PointAt(test.Start("--program-version", "9.9.9.9", "--data", Folder("GZCT-1-setup.exe", "new program")));
+            FrmSynchronization form = new FrmSynchronization(0);
+            Ui.Run(() =>
+            {
+                form.Show();
+                ((Button)form.Controls.Find("btnStart", true)[0]).PerformClick();
+            }).ForEach(Console.WriteLine);
+        }
+
+        [Fact]
+        public void NewProgramIsHandedToTheUpdater()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory, log = Path.Combine(dir, "Updater.log");
+            string installer = Path.Combine(Path.GetTempPath(), "GZCT-1-setup.exe");
+            File.Delete(installer);
+            File.Delete(log);
+            using (Process step = Process.Start(new ProcessStartInfo("mono", "Grain.Tests.exe") { WorkingDirectory = dir, UseShellExecute = false }))
+            {
+                if (!step.WaitForExit(120000))
+                {
+                    step.Kill();
+                }
+                File.Delete(Path.Combine(Path.GetTempPath(), "grain-tests-" + step.Id + ".fdb"));
+                Assert.Equal(255, step.ExitCode); // Environment.Exit(-1)
+            }
+            Assert.Equal("new program", File.ReadAllText(installer));
+            for (int i = 0; i < 100 && !File.Exists(log); i++)
+            {
+                Thread.Sleep(100);
+            }
+            Assert.Contains("install \"" + installer + "\" for GZCT-1", File.ReadAllText(log));
         }
 
         [Fact]
