@@ -146,6 +146,17 @@ namespace JalvaTor.Grain.Tests
         }
 
         [Fact]
+        public void PlainUserCannotPickTheArchiveFolder()
+        {
+            Admin(Current(100)).Role = (int)UserRoleTitle.User;
+            using (FrmSettings form = new FrmSettings())
+            {
+                form.Show();
+                Assert.False(Find<Button>(form, "btnChoosePath").Enabled);
+            }
+        }
+
+        [Fact]
         public void ReferenceRangeWithStartAboveEndIsRefused()
         {
             Arm arm = Admin(Current(100)).Arm;

@@ -76,6 +76,7 @@ namespace JalvaTor.Grain.Forms.admin
             tbReferenceStart.Enabled = isAdmin;
             tbReferenceEnds.Enabled = isAdmin;
             tbPath.Enabled = isAdmin;
+            btnChoosePath.Enabled = isAdmin;
             cbCreateArchWhenStart.Enabled = isAdmin;
             cbCreateArchWhenFinished.Enabled = isAdmin;
             cbReferBlankNr.Enabled = isAdmin;
