@@ -70,6 +70,14 @@ namespace JalvaTor.Framework.exception
         public CertificateError CertificateError { get; private set; }
 
         /// <summary>
+        /// The message with the server's error texts under it.
+        /// </summary>
+        public override string Message
+        {
+            get { string errors = GetErrorString(); return errors.Length == 0 ? base.Message : base.Message + Environment.NewLine + errors; }
+        }
+
+        /// <summary>
         /// The server's error texts, one a line.
         /// </summary>
         public string GetErrorString()

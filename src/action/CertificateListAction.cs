@@ -41,14 +41,21 @@ namespace JalvaTor.Grain.action
         }
 
         /// <summary>
+        /// The editor's save goes on to the central database (the online edit).
+        /// </summary>
+        public bool SaveOnline { get; set; }
+
+        /// <summary>
         /// Saves the editor's certificate for the current workstation: its goods in their order
-        /// without empty rows, its blank and reference number checked for uniqueness. getModel
-        /// gives the saved certificate.
+        /// without empty rows, its blank and reference number checked for uniqueness (a number
+        /// changed by editing as a new one's), then, when SaveOnline, validated and saved in the
+        /// central database. getModel gives the saved certificate.
         /// </summary>
         public void SaveCertificateFromEditor(Certificate certificate)
         {
             CertificateManager manager = CertificateManager.Instance;
             bool isNew = certificate.Id == 0;
+            Certificate stored = isNew ? null : manager.getModelById(certificate.Id);
             certificate.Arm = GlobalContextService.GetCurrentArm();
             if (isNew)
             {
@@ -64,16 +71,21 @@ namespace JalvaTor.Grain.action
             {
                 certificate.Items.Remove(empty);
             }
-            if (!manager.CheckUniqueBlankNo(certificate.BlankNo, isNew))
+            if (!manager.CheckUniqueBlankNo(certificate.BlankNo, stored == null || stored.BlankNo != certificate.BlankNo))
             {
                 throw new AppValidateException("error_certificate_blankno_notunique");
             }
-            if (!manager.CheckUniqueReferenceNo(certificate.GetRefNoNr(), certificate.GetRefNoBelmevelNr(), isNew))
+            if (!manager.CheckUniqueReferenceNo(certificate.GetRefNoNr(), certificate.GetRefNoBelmevelNr(),
+                stored == null || stored.GetRefNoBelmevelNr() + stored.GetRefNoNr() != certificate.GetRefNoBelmevelNr() + certificate.GetRefNoNr()))
             {
                 throw new AppValidateException("error_certificate_referenceno_notunique");
             }
             certificate.Sync = 0;
             model = manager.SaveCertificate(certificate);
+            if (SaveOnline)
+            {
+                model = manager.SendOnline(model, certificate.Arm, model.CertificateStatus);
+            }
         }
 
         /// <summary>

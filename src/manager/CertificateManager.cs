@@ -368,7 +368,8 @@ namespace JalvaTor.Grain.manager
         }
 
         /// <summary>
-        /// An unsaved duplicate of an issued certificate, under a new blank.
+        /// An unsaved duplicate of an issued certificate, under a new blank and a new reference
+        /// number from the current workstation's range.
         /// </summary>
         public Certificate GetDuplicateCertificate(int id)
         {
@@ -380,6 +381,7 @@ namespace JalvaTor.Grain.manager
             Certificate duplicate = original.Clone();
             duplicate.DuplicateFor = original.ReferenceNo;
             duplicate.BlankNo = GenerateBlankNr(original.Arm);
+            duplicate.ReferenceNo = GenerateReferenceNr(original.Arm, original.IssuedIn, ArmSettingsHelper.ReferenceNrStart, ArmSettingsHelper.ReferenceNrEnd);
             return duplicate;
         }
 
@@ -510,10 +512,16 @@ namespace JalvaTor.Grain.manager
         }
 
         /// <summary>
-        /// Copies the file to the certificate's document path and saves its name and comment.
+        /// Copies the file to the certificate's document path and saves its name and comment. A
+        /// certificate not yet stored is stored first, as its Id names the path.
         /// </summary>
         public void SetUploadFile(string fileName, string filePath, string comment, Certificate certificate)
         {
+            if (certificate.Id == 0)
+            {
+                certificate.Created = DateTime.Now;
+                SaveCertificate(certificate);
+            }
             Directory.CreateDirectory(Path.GetDirectoryName(GetDocumentPath(certificate)));
             File.Copy(filePath, GetDocumentPath(certificate), true);
             certificate.FileName = fileName;
@@ -673,7 +681,7 @@ namespace JalvaTor.Grain.manager
         /// Has the central database validate the certificate, then stores it there with its
         /// document and marks it synced; on a failure the certificate goes back to oldStatus.
         /// </summary>
-        private Certificate SendOnline(Certificate certificate, Arm arm, CertificateStatus oldStatus)
+        public Certificate SendOnline(Certificate certificate, Arm arm, CertificateStatus oldStatus)
         {
             try
             {

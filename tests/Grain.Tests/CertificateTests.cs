@@ -25,7 +25,7 @@ namespace JalvaTor.Grain.Tests
             this.db = db;
             db.Clear("CertificateSearch", "Certificate");
             db.Arm.ArmSettings.SetInt("ReferenceNrStart", 40);
-            db.Arm.ArmSettings.SetInt("ReferenceNrEnd", 42);
+            db.Arm.ArmSettings.SetInt("ReferenceNrEnd", 43);
         }
 
         /// <summary>
@@ -108,13 +108,17 @@ namespace JalvaTor.Grain.Tests
             Assert.Equal(original.ReferenceNo, duplicate.DuplicateFor);
             Assert.Equal(2, duplicate.BlankNo);
             Assert.Equal("wheat", Assert.Single(duplicate.Items).Title);
+            // a number of its own, from the range
+            Assert.EndsWith("000041", duplicate.ReferenceNo);
             duplicate = manager.CreateDuplicateCertificate(duplicate);
-            Assert.Equal(CertificateStatus.DUPLICATE, manager.getModelById(original.Id).CertificateStatus);
+            Certificate duplicated = manager.getModelById(original.Id);
+            Assert.Equal(new object[] { CertificateStatus.DUPLICATE, duplicate.ReferenceNo }, new object[] { duplicated.CertificateStatus, duplicated.HasDuplicate });
+            Assert.Equal(duplicate.Id, manager.GetCertificateByRefNo(duplicate.ReferenceNo).Id);
 
-            Certificate second = manager.DoIssue(SaveNew(3, "000041", "rye"), "Петров", db.Arm);
+            Certificate second = manager.DoIssue(SaveNew(3, "000042", "rye"), "Петров", db.Arm);
             Certificate replacement = manager.GetReplaceByCertificate(second.Id, "RUSSIA", "Взамен");
             Assert.Equal(second.ReferenceNo, replacement.ReplacementFor);
-            Assert.EndsWith("000042", replacement.ReferenceNo);
+            Assert.EndsWith("000043", replacement.ReferenceNo);
             Assert.Equal("Взамен " + second.ReferenceNo, replacement.SupportInfo);
             replacement = manager.CreateReplaceBy(replacement, db.Arm);
             Certificate replaced = manager.getModelById(second.Id);
@@ -143,6 +147,14 @@ namespace JalvaTor.Grain.Tests
             Assert.True(manager.CheckUniqueReferenceNo("000041", "124", true));
             Assert.Equal("error_certificate_blankno_notunique", Assert.Throws<AppValidateException>(() => SaveNew(7, "000043")).Message);
             Assert.Equal("error_certificate_referenceno_notunique", Assert.Throws<AppValidateException>(() => SaveNew(9, "000041")).Message);
+
+            // a number changed by editing is checked as a new one's
+            Certificate edited = manager.GetByBlankNr(db.Arm, 8);
+            edited.BlankNo = 7;
+            Assert.Equal("error_certificate_blankno_notunique", Assert.Throws<AppValidateException>(() => new CertificateListAction().SaveCertificateFromEditor(edited)).Message);
+            edited.BlankNo = 9;
+            edited.ReferenceNo = (DateTime.Now.Year % 10) + "123000041";
+            Assert.Equal("error_certificate_referenceno_notunique", Assert.Throws<AppValidateException>(() => new CertificateListAction().SaveCertificateFromEditor(edited)).Message);
         }
 
         [Fact]

@@ -46,6 +46,8 @@ namespace JalvaTor.Grain.Tests
             Ui.Init();
             XmlParser.Init();
             db.Clear("CertificateSearch", "Certificate", "Contragent", "Ecod", "Fcod");
+            db.Arm.ArmSettings.SetInt("ReferenceNrStart", 60);
+            db.Arm.ArmSettings.SetInt("ReferenceNrEnd", 69);
         }
 
         public void Dispose()
@@ -109,6 +111,19 @@ namespace JalvaTor.Grain.Tests
             editor = new FrmEditor(mode, certificate, journal) { currentAction = action };
             editor.Show();
             return editor;
+        }
+
+        /// <summary>Runs the journal's Онлайн command on the certificate; the editor it opens, if any, is the one tested.</summary>
+        private List<string> Online(string item, Certificate certificate)
+        {
+            journal.Show();
+            journal.RefreshList();
+            DataGridView grid = (DataGridView)journal.Controls.Find("dgvCertificates", true).Single();
+            grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => ((Certificate)r.DataBoundItem).Id == certificate.Id).Cells[0];
+            ToolStripDropDownButton online = (ToolStripDropDownButton)((ToolStrip)journal.Controls.Find("tsMain", true).Single()).Items["ddOnline"];
+            List<string> texts = Ui.Run(online.DropDownItems[item].PerformClick);
+            editor = Application.OpenForms.OfType<FrmEditor>().SingleOrDefault() ?? editor;
+            return texts;
         }
 
         private List<string> Press(string button, Action<Form> onDialog = null)
@@ -343,20 +358,24 @@ namespace JalvaTor.Grain.Tests
             Certificate original = cm.DoIssue(Saved(15), "Петров", db.Arm);
             Certificate duplicate = cm.GetDuplicateCertificate(original.Id);
             Open(3, duplicate);
+            Assert.Equal(duplicate.GetRefNoNr().Trim(), F<TextBoxBase>("tbRefNoNr").Text);
             Assert.False(F<Control>("tbSender").Enabled || Cell(0, "tbTitle").Enabled);
             Assert.True(F<Control>("tbBlankNr").Enabled);
             Assert.False(F<ToolStripButton>("btnExcel").Available || F<ToolStripButton>("btnSim").Available);
             Assert.Empty(Press("btnSave"));
-            Assert.Equal(CertificateStatus.DUPLICATE, cm.getModelById(original.Id).CertificateStatus);
+            Certificate duplicated = cm.getModelById(original.Id);
             Certificate saved = cm.GetByBlankNr(db.Arm, duplicate.BlankNo);
+            Assert.NotEqual(original.ReferenceNo, saved.ReferenceNo);
+            Assert.Equal(new object[] { CertificateStatus.DUPLICATE, saved.ReferenceNo }, new object[] { duplicated.CertificateStatus, duplicated.HasDuplicate });
             Assert.Equal(new object[] { original.ReferenceNo, "wheat", 1u }, new object[] { saved.DuplicateFor, saved.Items.Single().Title, saved.Sync });
         }
 
         [Fact]
         public void OnlineEditSavesTheActButNoFile()
         {
+            PointAtServer();
             Certificate c = Saved(16);
-            Open(2, c);
+            Assert.Empty(Online("miEditOnline", c));
             Assert.False(F<Control>("btnUploadFile1").Enabled || F<Control>("rtbFileComment").Enabled);
             Assert.True(F<ToolStripButton>("btnExcel").Available);
             F<CheckBox>("cbActNotPresent").Checked = false;
@@ -364,6 +383,47 @@ namespace JalvaTor.Grain.Tests
             Assert.Empty(Press("btnSave"));
             Certificate saved = cm.getModelById(c.Id);
             Assert.Equal(new object[] { 1u, "А-17", DateTime.Today }, new object[] { saved.ActPresent, saved.ActNumber, saved.ActDate.Value.Date });
+            // and in the central database
+            Assert.Equal(1u, saved.Sync);
+            Assert.Contains(server.Log, l => l.StartsWith("POST /save 200 1 of 1"));
+        }
+
+        [Fact]
+        public void OnlineRefusalsShowTheServersReasons()
+        {
+            PointAtServer();
+            Certificate c = New(17);
+            c.ReferenceNo = "5999000017";
+            c.Sender = "ООО Зерно";
+            c.Recipient = "Buyer Ltd";
+            c.AddCertificateItem().Title = "wheat";
+            new CertificateListAction().SaveCertificateFromEditor(c);
+            string reason = "Регистрационный номер 5999000017 выдан не ТПП 123";
+            Assert.Contains(reason, Online("miIssueOnline", c).Single());
+            Online("miEditOnline", c);
+            Assert.Contains(reason, Press("btnSave").Single());
+            Assert.True(editor.Visible);
+            Assert.Equal(0u, cm.getModelById(c.Id).Sync);
+        }
+
+        [Fact]
+        public void FileAttachedToANewCertificateKeepsItsId()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "акт-" + Guid.NewGuid() + ".txt");
+            File.WriteAllText(path, "акт");
+            Certificate c = New(18);
+            c.Arm = db.Arm;
+            Open(0, c);
+            Press("btnUploadFile", d =>
+            {
+                F<Label>(d, "lbChoosePath").Text = Path.GetFileName(path);
+                d.GetType().GetField("filePath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(d, path);
+                F<Button>(d, "btnStart").PerformClick();
+            });
+            Certificate saved = cm.GetByBlankNr(db.Arm, 18);
+            Assert.Equal("акт", File.ReadAllText(CertificateManager.GetDocumentPath(saved)));
+            Assert.Equal(Path.GetFileName(path), saved.FileName);
+            File.Delete(CertificateManager.GetDocumentPath(saved));
         }
     }
 }

@@ -19,11 +19,14 @@ namespace JalvaTor.Grain.Tests
         private readonly CertificateManager manager = CertificateManager.Instance;
         private readonly UserProfile previousUser = GlobalContextService.GetCurrentUser();
         private readonly UserProfile user;
+        private readonly Database db;
         private FrmCertificates form;
 
         public JournalTests(Database db)
         {
+            this.db = db;
             db.Clear("CertificateSearch", "Certificate");
+            db.Arm.ArmSettings.SetBool("ReferBlankNr", false);
             db.Arm.ArmSettings.SetInt("ReferenceNrStart", 40);
             db.Arm.ArmSettings.SetInt("ReferenceNrEnd", 49);
             user = new UserProfile { Arm = db.Arm, Login = "petrov" };
@@ -187,6 +190,9 @@ namespace JalvaTor.Grain.Tests
         {
             Certificate draft = Draft(1);
             Open();
+            // the settings offer no blank number, then the next one
+            Assert.Equal(0, Editor("btnNew", 1).Item2.BlankNo);
+            db.Arm.ArmSettings.SetBool("ReferBlankNr", true);
             Tuple<uint, Certificate> created = Editor("btnNew", 1);
             Assert.Equal(0u, created.Item1);
             Assert.Equal(0, created.Item2.Id);

@@ -423,7 +423,7 @@ namespace JalvaTor.Grain.Forms.certificate
         private Certificate OpenEditor(uint mode, Certificate certificate)
         {
             FrmEditor editor = new FrmEditor(mode, certificate, this);
-            editor.currentAction = new CertificateListAction();
+            editor.currentAction = new CertificateListAction { SaveOnline = mode == 2u };
             editor.currentAction.setModel(certificate);
             editor.CertificateChanged += OnCertificateChanged;
             editor.Show();
@@ -431,8 +431,8 @@ namespace JalvaTor.Grain.Forms.certificate
         }
 
         /// <summary>
-        /// A new certificate of the workstation under the next blank and reference number, with
-        /// the workstation's expert, chamber and place.
+        /// A new certificate of the workstation under the next reference number and, when the
+        /// settings say to offer it, the next blank, with the workstation's expert, chamber and place.
         /// </summary>
         private Certificate NewCertificate()
         {
@@ -440,7 +440,7 @@ namespace JalvaTor.Grain.Forms.certificate
             return new Certificate
             {
                 Arm = arm,
-                BlankNo = currentManager.GenerateBlankNr(arm),
+                BlankNo = ArmSettingsHelper.ReferBlankNr ? currentManager.GenerateBlankNr(arm) : 0,
                 ReferenceNo = currentManager.GenerateReferenceNr(arm, DefaultCountry, ArmSettingsHelper.ReferenceNrStart, ArmSettingsHelper.ReferenceNrEnd),
                 Issued = DateTime.Today,
                 Expert = ArmSettingsHelper.Expert,
