@@ -392,11 +392,8 @@ namespace JalvaTor.Grain.Tests
         public void OnlineRefusalsShowTheServersReasons()
         {
             PointAtServer();
-            Certificate c = New(17);
+            Certificate c = Saved(17);
             c.ReferenceNo = "5999000017";
-            c.Sender = "ООО Зерно";
-            c.Recipient = "Buyer Ltd";
-            c.AddCertificateItem().Title = "wheat";
             new CertificateListAction().SaveCertificateFromEditor(c);
             string reason = "Регистрационный номер 5999000017 выдан не ТПП 123";
             Assert.Contains(reason, Online("miIssueOnline", c).Single());
