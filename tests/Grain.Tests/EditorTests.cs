@@ -245,6 +245,8 @@ namespace JalvaTor.Grain.Tests
             Assert.True(editor.Visible);
         }
 
+        private const string Wheat = "пшеница продовольственная третьего класса урожая прошлого года, насыпью в вагонах";
+
         [Fact]
         public void ExcelFileImportedIntoTheEditor()
         {
@@ -254,7 +256,7 @@ namespace JalvaTor.Grain.Tests
             sheet.CreateRow(1).CreateCell(0).SetCellValue("ООО Зерно");
             sheet.CreateRow(5).CreateCell(0).SetCellValue("Buyer Ltd");
             IRow row = sheet.CreateRow(10);
-            string[] goods = { "1", "M1", "10 мешков", "пшеница", "1000" };
+            string[] goods = { "1", "M1", "10 мешков", Wheat, "1000" };
             for (int col = 0; col < 5; col++)
             {
                 row.CreateCell(col).SetCellValue(goods[col]);
@@ -269,7 +271,9 @@ namespace JalvaTor.Grain.Tests
             Open(0, New(9));
             Assert.Single(Press("btnExcel", PickFile(path)));
             Assert.Equal("ООО Зерно", F<TextBoxBase>("tbSender").Text);
-            Assert.Equal(new[] { "пшеница", "урожай 2024 года" }, Rows.Select(r => F<TextBoxBase>(r, "tbTitle").Text));
+            Assert.Equal(new[] { Wheat, "урожай 2024 года" }, Rows.Select(r => F<TextBoxBase>(r, "tbTitle").Text));
+            // as tall as the title's three lines at the row's width
+            Assert.Equal(MacroStringUtils.GetRichTextBoxHeight((RichTextBox)Cell(0, "tbTitle")), Rows[0].Height);
             Assert.Equal("10 мешков", Cell(0, "tbPackageCount").Text);
             Assert.Equal(9, editor.currentCertificate.BlankNo);
         }
@@ -339,8 +343,9 @@ namespace JalvaTor.Grain.Tests
         [Fact]
         public void ViewModeChangesNothing()
         {
-            Certificate c = Saved(14);
+            Certificate c = Saved(14, goods: string.Join(" ", Enumerable.Repeat(Wheat, 3)));
             Open(4, c);
+            Assert.Equal(MacroStringUtils.GetRichTextBoxHeight((RichTextBox)Cell(0, "tbTitle")), Rows[0].Height);
             Assert.False(F<Control>("tbSender").Enabled || F<Control>("tbBlankNr").Enabled || Cell(0, "tbTitle").Enabled);
             Assert.False(F<ToolStripButton>("btnExcel").Available || F<ToolStripButton>("btnSim").Available);
             Assert.Single(Rows);
@@ -410,16 +415,23 @@ namespace JalvaTor.Grain.Tests
             File.WriteAllText(path, "акт");
             Certificate c = New(18);
             c.Arm = db.Arm;
+            c.Sender = "ООО Зерно";
+            c.Recipient = "Buyer Ltd";
+            c.AddCertificateItem().Title = "wheat";
             Open(0, c);
             Press("btnUploadFile", d =>
             {
                 F<Label>(d, "lbChoosePath").Text = Path.GetFileName(path);
                 d.GetType().GetField("filePath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(d, path);
+                F<RichTextBox>(d, "tbFileComment").Text = "Фитосанитарный сертификат, копия";
                 F<Button>(d, "btnStart").PerformClick();
             });
             Certificate saved = cm.GetByBlankNr(db.Arm, 18);
             Assert.Equal("акт", File.ReadAllText(CertificateManager.GetDocumentPath(saved)));
-            Assert.Equal(Path.GetFileName(path), saved.FileName);
+            // and kept by the editor's save
+            Assert.Empty(Press("btnSave"));
+            saved = cm.GetByBlankNr(db.Arm, 18);
+            Assert.Equal(new[] { Path.GetFileName(path), "Фитосанитарный сертификат, копия" }, new[] { saved.FileName, saved.FileComment });
             File.Delete(CertificateManager.GetDocumentPath(saved));
         }
     }

@@ -41,9 +41,16 @@ namespace JalvaTor.Grain.Forms.controls
             // InitializeComponent.
             DEFAULT_MIN_HEIGHT = this.MinimumSize.Height;
             // Mono's RichTextBox never raises ContentsResized, so each text change drives that
-            // handler with the height the box's text now takes.
+            // handler with the height the box's text now takes. Text set before the handle exists
+            // (rows built from items) stays wrapped at the box's first width, as Mono lays it out
+            // again on a change of size or of Multiline but not on creating the handle; so once the
+            // handle exists Multiline is set again and the box measured at its real width.
             foreach (RichTextBox box in new[] { tbTitle, tbPackageCount, tbWeight, tbMarking })
-                box.TextChanged += (sender, e) => richTextBox_ContentsResized(box, new ContentsResizedEventArgs(new Rectangle(0, 0, box.Width, MacroStringUtils.GetRichTextBoxHeight(box))));
+            {
+                EventHandler measure = (sender, e) => richTextBox_ContentsResized(box, new ContentsResizedEventArgs(new Rectangle(0, 0, box.Width, MacroStringUtils.GetRichTextBoxHeight(box))));
+                box.TextChanged += measure;
+                box.HandleCreated += (sender, e) => { box.Multiline = true; measure(sender, e); };
+            }
         }
 
         public CertificateItemString(CertificateItem item, Certificate certificate)

@@ -1270,6 +1270,9 @@ namespace JalvaTor.Grain.Forms.editor
         {
             FrmUploadFile frm = new FrmUploadFile(currentCertificate);
             frm.ShowDialog();
+            // The boxes show what the dialog stored, so the next save keeps it.
+            tbFileName.Text = currentCertificate.FileName;
+            rtbFileComment.Text = currentCertificate.FileComment;
         }
 
         /// <summary>
