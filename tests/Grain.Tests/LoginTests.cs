@@ -96,6 +96,9 @@ namespace JalvaTor.Grain.Tests
             Admin(Current(100));
             Assert.Contains(Rm("error_login_incorrect"), Assert.Single(LogIn(true, "admin", "wrong")));
             Assert.Equal(0, CloseMainWindows());
+            // the list holds the workstation's users, so the right password lets one in
+            Assert.Empty(LogIn(true, "admin", "secret"));
+            Assert.Equal(1, CloseMainWindows());
         }
 
         [Fact]
@@ -189,6 +192,13 @@ namespace JalvaTor.Grain.Tests
             GlobalContextService.SetCurrentUser(user);
             Assert.Empty(EditUser(user, 1, "ivanov", "two", "two"));
             Assert.Equal("two", Users(arm).Single(u => u.Login == "ivanov").Password);
+
+            // with no current user the form says so on opening, and an edit is still saved
+            GlobalContextService.SetCurrentUser(null);
+            List<string> edit = null;
+            Assert.Contains(Rm("error_current_userundefined"), Assert.Single(Ui.Run(() => edit = EditUser(user, 0, "ivanov", "three", "three"))));
+            Assert.Empty(edit);
+            Assert.Equal("three", Users(arm).Single(u => u.Login == "ivanov").Password);
         }
 
         [Fact]

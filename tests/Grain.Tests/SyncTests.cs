@@ -111,13 +111,21 @@ namespace JalvaTor.Grain.Tests
             new WebClient().DownloadString("http://127.0.0.1:" + server.Port + "/admin/change?belmevelNr=123&armNr=3&blankNo=41&status=8");
             Cert(42, CertificateStatus.ISSUED);
 
-            FrmSynchronization form = new FrmSynchronization(0);
+            // a user who is not an administrator
+            FrmSynchronization form = new FrmSynchronization(1);
             List<string> dialogs = Ui.Run(() =>
             {
                 form.Show();
                 ((Button)form.Controls.Find("btnStart", true)[0]).PerformClick();
             });
             string log = form.Controls.Find("rtbLog", true)[0].Text;
+            for (int i = 0; i < 100 && !form.Controls.Find("btnStart", true)[0].Enabled; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            // the wait window has ended, and the file and restore buttons stay off
+            Assert.Equal("True/False/False", string.Join("/", new[] { "btnStart", "btnInFile", "btnFromCdb" }.Select(b => form.Controls.Find(b, true)[0].Enabled)));
             form.Close();
 
             // no dialog but the wait window

@@ -113,7 +113,7 @@ namespace JalvaTor.Grain.Forms.admin
                     //update user
                     this.currentAction.updateModel();
 
-                    if (this.user.Id == this.currentUser.Id)
+                    if (this.currentUser != null && this.user.Id == this.currentUser.Id)
                     {
                         //if the current user was modified, update it
                         GlobalContextService.SetCurrentUser(this.user);
