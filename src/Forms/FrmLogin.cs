@@ -34,7 +34,7 @@ namespace JalvaTor.Grain.Forms
             InitForm();
             // A missing workstation is only reported, and the form still opens.
             if (currentArm == null)
-                MessageBox.Show("error_criticalError", "error_message", MessageBoxButtons.OK);
+                ErrorMessage.Show("message_error", "error_current_armundefined");
         }
 
         private void InitForm()
@@ -65,11 +65,13 @@ namespace JalvaTor.Grain.Forms
                 // The handler is subscribed after binding, so filling the list does not raise it.
                 cbLogin.SelectedValueChanged += new EventHandler(cbLogin_SelectedValueChanged);
             }
-            catch (AppException)
+            catch (AppException ae)
             {
+                ErrorMessage.ShowAndLog(ae.Message, ae);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ErrorMessage.ShowAndLog("error_check_usersbyarm", ex);
             }
         }
 
@@ -85,11 +87,13 @@ namespace JalvaTor.Grain.Forms
                 // The handler is subscribed after binding, so filling the list does not raise it.
                 cbArm.SelectedValueChanged += new EventHandler(cbArm_SelectedValueChanged);
             }
-            catch (AppException)
+            catch (AppException ae)
             {
+                ErrorMessage.ShowAndLog(ae.Message, ae);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ErrorMessage.ShowAndLog("error_system", ex);
             }
         }
 

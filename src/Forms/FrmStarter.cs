@@ -59,6 +59,8 @@ namespace JalvaTor.Grain.Forms
 
 		private bool isHaveCriticalError;
 
+		private readonly Font printFont = new Font("Microsoft Sans Serif", 10f);
+
 		private string connectionString = string.Concat("Server=localhost;Database=", Path.GetDirectoryName(Application.ExecutablePath), "\\Data\\DBGRAIN.FDB;User=SYSDBA;Password=<db-password>; charset=UTF8");
 
 		public event SetCurrentArmEventHandler SetCurrentArm
@@ -82,6 +84,10 @@ namespace JalvaTor.Grain.Forms
 			if (disposing && components != null)
 			{
 				components.Dispose();
+			}
+			if (disposing)
+			{
+				printFont.Dispose();
 			}
 			base.Dispose(disposing);
 		}
@@ -175,16 +181,14 @@ namespace JalvaTor.Grain.Forms
 		/// </summary>
 		private void PrintInfo(string value)
 		{
-			System.Drawing.Font font = new System.Drawing.Font("Microsoft Sans Serif", 10f);
-			rtbInfo.SelectionFont = font;
+			rtbInfo.SelectionFont = printFont;
 			rtbInfo.SelectionColor = Color.Black;
 			rtbInfo.SelectedText = value;
 		}
 
 		private void PrintWarning(string value)
 		{
-			System.Drawing.Font font = new System.Drawing.Font("Microsoft Sans Serif", 10f);
-			rtbInfo.SelectionFont = font;
+			rtbInfo.SelectionFont = printFont;
 			rtbInfo.SelectionColor = Color.Blue;
 			rtbInfo.SelectedText = value;
 			isHaveWarning = true;
@@ -192,8 +196,7 @@ namespace JalvaTor.Grain.Forms
 
 		private void PrintError(string value)
 		{
-			System.Drawing.Font font = new System.Drawing.Font("Microsoft Sans Serif", 10f);
-			rtbInfo.SelectionFont = font;
+			rtbInfo.SelectionFont = printFont;
 			rtbInfo.SelectionColor = Color.Orange;
 			rtbInfo.SelectedText = value;
 			isHaveError = true;
@@ -201,8 +204,7 @@ namespace JalvaTor.Grain.Forms
 
 		private void PrintCriticalError(string value)
 		{
-			System.Drawing.Font font = new System.Drawing.Font("Microsoft Sans Serif", 10f);
-			rtbInfo.SelectionFont = font;
+			rtbInfo.SelectionFont = printFont;
 			rtbInfo.SelectionColor = Color.Red;
 			rtbInfo.SelectedText = value;
 			isHaveCriticalError = true;
@@ -261,7 +263,11 @@ namespace JalvaTor.Grain.Forms
 			}
 			// A DefaultInstance value that is not a string throws here. CheckAppication reports
 			// that as error_check_localdatabase.
-			string fbInstance = (string)fbRootKey.GetValue("DefaultInstance");
+			string fbInstance;
+			using (fbRootKey)
+			{
+				fbInstance = (string)fbRootKey.GetValue("DefaultInstance");
+			}
 			if (string.IsNullOrEmpty(fbInstance))
 			{
 				PrintCriticalError(localRm.GetString("label_app_firebird_notfound") + Environment.NewLine);
@@ -341,6 +347,7 @@ namespace JalvaTor.Grain.Forms
 						}
 					};
 					runFbServerProcess.Start();
+					runFbServerProcess.Dispose();
 				}
 				catch (Exception)
 				{

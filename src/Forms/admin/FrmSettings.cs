@@ -255,7 +255,7 @@ namespace JalvaTor.Grain.Forms.admin
             }
             catch (AppException ex)
             {
-                log.Error(ex.Message, ex);
+                ErrorMessage.ShowAndLog(ex.Message, ex);
             }
         }
 
@@ -264,27 +264,29 @@ namespace JalvaTor.Grain.Forms.admin
         /// </summary>
         private void btnChoosePath_Click(object sender, EventArgs e)
         {
-            FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
-            folderBrowserDialog.Description = "Выбор каталога для хранения архива." +
-                (string.IsNullOrEmpty(tbPath.Text) ? "" : "\nТекущий путь к каталогу: " + tbPath.Text);
-            folderBrowserDialog.SelectedPath = string.IsNullOrEmpty(tbPath.Text) ? AppDomain.CurrentDomain.BaseDirectory : tbPath.Text;
-            folderBrowserDialog.ShowNewFolderButton = true;
-            if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
+            using (FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog())
             {
-                try
+                folderBrowserDialog.Description = "Выбор каталога для хранения архива." +
+                    (string.IsNullOrEmpty(tbPath.Text) ? "" : "\nТекущий путь к каталогу: " + tbPath.Text);
+                folderBrowserDialog.SelectedPath = string.IsNullOrEmpty(tbPath.Text) ? AppDomain.CurrentDomain.BaseDirectory : tbPath.Text;
+                folderBrowserDialog.ShowNewFolderButton = true;
+                if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
                 {
-                    // The chosen folder is copied into the read-only box only after it passes
-                    // validation. On failure the box keeps its old path.
-                    ValidateArchivePath(tbPath.Text, folderBrowserDialog.SelectedPath);
-                    ttArchivePath.RemoveAll();
+                    try
+                    {
+                        // The chosen folder is copied into the read-only box only after it passes
+                        // validation. On failure the box keeps its old path.
+                        ValidateArchivePath(tbPath.Text, folderBrowserDialog.SelectedPath);
+                        ttArchivePath.RemoveAll();
+                    }
+                    catch (AppException ex)
+                    {
+                        ttArchivePath.Show("Необходимо корректно заполнить путь.", tbPath);
+                        ErrorMessage.Show(ex.Message, ex);
+                        return;
+                    }
+                    tbPath.Text = folderBrowserDialog.SelectedPath;
                 }
-                catch (AppException ex)
-                {
-                    ttArchivePath.Show("Необходимо корректно заполнить путь.", tbPath);
-                    ErrorMessage.Show(ex.Message, ex);
-                    return;
-                }
-                tbPath.Text = folderBrowserDialog.SelectedPath;
             }
         }
 

@@ -124,7 +124,7 @@ namespace JalvaTor.Grain.Forms.admin
             // 
             resources.ApplyResources(this.tlpChild3, "tlpChild3");
             this.tlpChild3.Controls.Add(this.tbPassword2, 0, 0);
-            this.tlpChild3.Controls.Add(this.lbPassword2, 0, 0);
+            this.tlpChild3.Controls.Add(this.lbPassword2, 1, 0);
             this.tlpChild3.Name = "tlpChild3";
             // 
             // tbPassword2
