@@ -85,20 +85,16 @@ namespace JalvaTor.Grain.manager
                 }
                 SessionManager.BeginTransaction();
 
-                // The delete is committed on its own, before any insert. If an insert fails later,
-                // the old rows are already gone and the directory is left partly filled.
+                // The delete and every record commit together: if an insert fails, the rollback in
+                // the catch brings the old rows back.
                 DeleteAllRows(session);
 
-                SessionManager.CommitTransaction();
-
-                // Each record gets its own transaction, so records inserted before a failure stay
-                // committed; the rollback in the catch undoes only the failing record.
                 foreach (Acod acod in list)
                 {
-                    SessionManager.BeginTransaction();
                     createModelInTransaction(session, acod);
-                    SessionManager.CommitTransaction();
                 }
+
+                SessionManager.CommitTransaction();
             }
             catch (Exception e)
             {
@@ -155,8 +151,11 @@ namespace JalvaTor.Grain.manager
         {
             // The content is read as UTF-8. An empty file leaves the directory and the saved
             // version untouched.
-            StreamReader sr = new StreamReader(e.Content, Encoding.UTF8);
-            string acodStream = sr.ReadToEnd();
+            string acodStream;
+            using (StreamReader sr = new StreamReader(e.Content, Encoding.UTF8))
+            {
+                acodStream = sr.ReadToEnd();
+            }
             if (string.IsNullOrEmpty(acodStream))
                 return;
             try
@@ -166,25 +165,10 @@ namespace JalvaTor.Grain.manager
                 IList<Acod> acodList = XmlParser.ParseAcod(acodStream, "acod.xsd");
                 if (acodList == null || acodList.Count == 0)
                     return;
-                //удаление существующих записей
-                ClearReference();
+                // The records are replaced in one transaction, so a record that fails to insert
+                // leaves the directory and its saved version as they were.
+                InsertNewData(acodList);
 
-                //Добавляем записи
-                foreach (Acod acod in acodList)
-                {
-                    try
-                    {
-                        // A record that fails to insert is skipped silently and the loop goes on,
-                        // so the directory can end up with fewer rows than the file.
-                        createModel(acod);
-                    }
-                    catch (Exception)
-                    {
-                        //обработка ошибок валидации
-                    }
-                }
-
-                // The version is saved even when some records were skipped.
                 SaveReferenceFileVersion(arm, e.FileVersion);
             }
             catch (AppParseException ae)
@@ -215,15 +199,20 @@ namespace JalvaTor.Grain.manager
                 session.Delete("FROM Acod acod");
                 SessionManager.GetSession().Flush();
                 SessionManager.CommitTransaction();
-                session.Close();
             }
             catch (AppException ae)
             {
+                SessionManager.RollbackTransaction();
                 throw ae;
             }
             catch (Exception e)
             {
+                SessionManager.RollbackTransaction();
                 throw new AppException("system_error", e);
+            }
+            finally
+            {
+                SessionManager.CloseSession();
             }
         }
 

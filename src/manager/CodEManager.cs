@@ -34,7 +34,7 @@ namespace JalvaTor.Grain.manager
         }
 
         /// <summary>
-        /// The delete commits on its own, then each row in its own transaction.
+        /// The delete and every row commit together, or all roll back.
         /// </summary>
         public void InsertNewData(IList<Ecod> list)
         {
@@ -48,13 +48,11 @@ namespace JalvaTor.Grain.manager
                 SessionManager.BeginTransaction();
                 session.Delete("FROM Ecod ec");
                 session.Flush();
-                SessionManager.CommitTransaction();
                 foreach (Ecod ecod in list)
                 {
-                    SessionManager.BeginTransaction();
                     createModelInTransaction(session, ecod);
-                    SessionManager.CommitTransaction();
                 }
+                SessionManager.CommitTransaction();
             }
             catch (Exception ex)
             {
@@ -72,7 +70,11 @@ namespace JalvaTor.Grain.manager
         /// </summary>
         public void UpdateReference(Arm arm, InternetSyncEventArgs.ReferenceFileRecieveEventArgs e)
         {
-            string content = new StreamReader(e.Content, Encoding.UTF8).ReadToEnd();
+            string content;
+            using (StreamReader reader = new StreamReader(e.Content, Encoding.UTF8))
+            {
+                content = reader.ReadToEnd();
+            }
             if (string.IsNullOrEmpty(content))
             {
                 return;

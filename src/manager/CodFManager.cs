@@ -61,19 +61,16 @@ namespace JalvaTor.Grain.manager
                     throw new AppException("error_database_connection");
                 }
 
-                // The delete commits on its own, so a failure while inserting leaves the table
-                // partly filled, not restored.
+                // The delete and every row commit together, so a failure while inserting rolls
+                // back to the old table.
                 SessionManager.BeginTransaction();
                 DeleteAllRows(session);
-                SessionManager.CommitTransaction();
 
                 foreach (Fcod fcod in list)
                 {
-                    // Each row commits separately; rows saved before a failure stay.
-                    SessionManager.BeginTransaction();
                     createModelInTransaction(session, fcod);
-                    SessionManager.CommitTransaction();
                 }
+                SessionManager.CommitTransaction();
 
 
             }
@@ -112,8 +109,11 @@ namespace JalvaTor.Grain.manager
         /// </summary>
         public void UpdateReference(Arm arm, InternetSyncEventArgs.ReferenceFileRecieveEventArgs e)
         {
-            StreamReader reader = new StreamReader(e.Content, Encoding.UTF8);
-            string content = reader.ReadToEnd();
+            string content;
+            using (StreamReader reader = new StreamReader(e.Content, Encoding.UTF8))
+            {
+                content = reader.ReadToEnd();
+            }
 
             if (string.IsNullOrEmpty(content))
             {
@@ -129,22 +129,9 @@ namespace JalvaTor.Grain.manager
                     return;
                 }
 
-                // The table is cleared only after a non-empty parse, so a bad file never empties
-                // it.
-                ClearReference();
-                foreach (Fcod fcod in fcodList)
-                {
-                    try
-                    {
-                        // Rows that fail to save are skipped silently, and the version is still
-                        // recorded below.
-                        createModel(fcod);
-
-                    }
-                    catch (Exception)
-                    {
-                    }
-                }
+                // The table is replaced only after a non-empty parse, so a bad file never empties
+                // it; a row that fails to save leaves the old table and the version as they were.
+                InsertNewData(fcodList);
 
                 SaveReferenceFileVersion(arm, e.FileVersion);
 
@@ -199,15 +186,20 @@ namespace JalvaTor.Grain.manager
                 session.Delete("FROM Fcod fcod");
                 SessionManager.GetSession().Flush();
                 SessionManager.CommitTransaction();
-                session.Close();
             }
             catch (AppException ex)
             {
+                SessionManager.RollbackTransaction();
                 throw ex;
             }
             catch (Exception ex)
             {
+                SessionManager.RollbackTransaction();
                 throw new AppException("system_error", ex);
+            }
+            finally
+            {
+                SessionManager.CloseSession();
             }
         }
 

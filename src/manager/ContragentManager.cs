@@ -121,8 +121,8 @@ namespace JalvaTor.Grain.manager
             }
         }
         /// <summary>
-        /// Unlike FillContragentList, nothing here rolls back or closes the session when an error
-        /// occurs.
+        /// Like FillContragentList, an error rolls the delete back, and the session is always
+        /// closed afterwards.
         /// </summary>
         public void Clear()
         {
@@ -133,15 +133,20 @@ namespace JalvaTor.Grain.manager
                 session.Delete("from Contragent");
                 SessionManager.GetSession().Flush();
                 SessionManager.CommitTransaction();
-                session.Close();
             }
             catch (AppException ae)
             {
+                SessionManager.RollbackTransaction();
                 throw ae;
             }
             catch (Exception e)
             {
+                SessionManager.RollbackTransaction();
                 throw new AppException("system_error", e);
+            }
+            finally
+            {
+                SessionManager.CloseSession();
             }
         }
 

@@ -1,9 +1,15 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text;
+using JalvaTor.Framework.events.InternetSyncEventArgs;
 using JalvaTor.Framework.exception;
+using JalvaTor.Framework.manager;
+using JalvaTor.Framework.util.xml.PojoClasses;
 using JalvaTor.Grain.action;
 using JalvaTor.Grain.manager;
 using JalvaTor.Grain.models;
+using JalvaTor.Grain.util.xml;
 using Xunit;
 
 namespace JalvaTor.Grain.Tests
@@ -62,10 +68,24 @@ namespace JalvaTor.Grain.Tests
             CodAManager.Instance.InsertNewData(new List<Acod> { new Acod { Code = "RU", Title = "Russia" }, new Acod { Code = "BY", Title = "Belarus" } });
             CodAManager.Instance.InsertNewData(new List<Acod> { new Acod { Code = "KZ", Title = "Kazakhstan" } });
             Assert.Equal("KZ", Assert.Single(new CodAListAction().List).Code);
+            // a record the database refuses (a three-letter code) leaves the old book whole
+            Assert.Throws<AppException>(() => CodAManager.Instance.InsertNewData(new List<Acod> { new Acod { Code = "BY", Title = "Belarus" }, new Acod { Code = "RUS", Title = "Russia" } }));
+            Assert.Equal("KZ", Assert.Single(new CodAListAction().List).Code);
 
             CodFManager.Instance.InsertNewData(new List<Fcod> { NewFcod(2, "A", "a"), NewFcod(2, "B", "b") });
             CodFManager.Instance.InsertNewData(new List<Fcod> { NewFcod(1, "C", "c") });
             Assert.Equal("C", Assert.Single(new CodFListAction().List).Code);
+
+            // an update whose second row the database refuses (a part above its column's range)
+            // keeps the old rows and the stored version
+            XmlParser.Init();
+            ArmManager.Instance.FixArmFileVersion(db.Arm);
+            int version = ArmFileVersionManager.Instance.GetArmFileVersion(db.Arm, "fcod.xml").Version;
+            string file = "<DATAPACKET><ROWDATA><ROW part=\"1\" code=\"D\" en=\"d\"/><ROW part=\"3000000000\" code=\"E\" en=\"e\"/></ROWDATA></DATAPACKET>";
+            Assert.Throws<AppException>(() => CodFManager.Instance.UpdateReference(db.Arm, new ReferenceFileRecieveEventArgs(
+                new FileVersion { name = "fcod.xml", version = (version + 1).ToString() }, new MemoryStream(Encoding.UTF8.GetBytes(file)))));
+            Assert.Equal("C", Assert.Single(new CodFListAction().List).Code);
+            Assert.Equal(version, ArmFileVersionManager.Instance.GetArmFileVersion(db.Arm, "fcod.xml").Version);
         }
 
         [Fact]
