@@ -104,7 +104,7 @@ namespace JalvaTor.Grain.models
         /// <summary>
         /// ReferenceNo layout: the first char is the year, chars 1..3 the chamber number and the
         /// rest the certificate number. For "5123000045" the parts are "5", "123" and "000045". A
-        /// non-empty value shorter than 4 chars makes Substring throw.
+        /// non-empty value shorter than 4 chars makes GetRefNoBelmevelNr's Substring throw.
         /// </summary>
         public string GetRefNoYNr()//год
         {
@@ -124,12 +124,12 @@ namespace JalvaTor.Grain.models
         }
 
         /// <summary>
-        /// Everything after the fourth char. The ReferenceNo check below requires exactly 6 digits
-        /// here, so a valid reference is 10 chars long.
+        /// Everything after the fourth char, or an empty string when there is none. The ReferenceNo
+        /// check below requires exactly 6 digits here, so a valid reference is 10 chars long.
         /// </summary>
         public string GetRefNoNr()//номер
         {
-            if (!string.IsNullOrEmpty(ReferenceNo))
+            if (!string.IsNullOrEmpty(ReferenceNo) && ReferenceNo.Length >= 4)
                 return ReferenceNo.Substring(4);
             return "";
         }

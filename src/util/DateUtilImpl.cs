@@ -42,6 +42,11 @@ namespace JalvaTor.Grain.util
             Calendar cal = CultureInfo.InvariantCulture.Calendar;
             DateTime specifiedDate = cal.AddMonths(date1, 3);
 
+            // A missing date2 is not in the period.
+            if (!date2.HasValue)
+            {
+                return false;
+            }
             DateTime date = (DateTime)date2;
             // date2 before date1 fails; equal times pass.
             if (date.CompareTo(date1) == -1)
@@ -63,6 +68,10 @@ namespace JalvaTor.Grain.util
             Calendar cal = CultureInfo.InvariantCulture.Calendar;
             DateTime specifiedDate = cal.AddMonths(date1, 6);
 
+            if (!date2.HasValue)
+            {
+                return false;
+            }
             DateTime date = (DateTime)date2;
             if (date.CompareTo(date1) == -1)
             {

@@ -94,6 +94,9 @@ namespace JalvaTor.Grain.Tests
         {
             Certificate c = SaveNew(1, "000040");
             Assert.Throws<AppValidateException>(() => manager.DoIssue(c, "Петров", db.Arm));
+            c.ReferenceNo = "51";
+            Assert.Equal("Поле номер сертификата должно содержать 6 знаков.", Assert.Throws<AppValidateException>(() => manager.DoIssue(c, "Петров", db.Arm)).Message);
+            c.ReferenceNo = (DateTime.Now.Year % 10) + "123000040";
             c.AddCertificateItem().Title = "wheat";
             c.Sender = " ";
             Assert.Throws<AppValidateException>(() => manager.DoIssue(c, "Петров", db.Arm));

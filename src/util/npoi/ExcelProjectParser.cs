@@ -73,7 +73,7 @@ namespace JalvaTor.Grain.util.npoi
             if (!string.IsNullOrEmpty(validate))
             {
                 // Добавляем запись в результат парсинга.
-                result.addResultRecord(7, 3, validate, null, certificate.SupportInfo);         
+                result.addResultRecord(8, 3, validate, null, certificate.SupportInfo);         
             }
 
             // Получаем значение товаров.
@@ -148,7 +148,7 @@ namespace JalvaTor.Grain.util.npoi
                     if (!string.IsNullOrEmpty(validate))
                     {
                        // Добавляем запись в результат парсинга.
-                        result.addResultRecord(rowIdx, 1, validate, null, item.PackageCount);
+                        result.addResultRecord(rowIdx, 2, validate, null, item.PackageCount);
                     }
 
                     // Проверяем значения на корректность ввода.
@@ -159,7 +159,7 @@ namespace JalvaTor.Grain.util.npoi
                     if (!string.IsNullOrEmpty(validate))
                     {
                         // Добавляем запись в результат парсинга.
-                        result.addResultRecord(rowIdx, 2, validate, null, item.Title);
+                        result.addResultRecord(rowIdx, 3, validate, null, item.Title);
                     }
                     item.rowNumber = rowIdx;
                     // И добавляем его в кссллекцию.

@@ -165,11 +165,12 @@ namespace JalvaTor.Grain.util.xml
                     this.driveCapacity = ((ulong)disk["Size"] / 1048576).ToString();
                     this.freeSpace = ((ulong)disk["FreeSpace"] / 1048576).ToString();
 
-                    RegistryKey parentKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\NET Framework Setup\NDP", false);
-                    // Each subkey name under NDP is appended, so netVersion lists every runtime
-                    // entry separated by spaces.
-                    foreach (string subKey in parentKey.GetSubKeyNames()) {
-                        this.netVersion += subKey + " ";
+                    using (RegistryKey parentKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\NET Framework Setup\NDP", false)) {
+                        // Each subkey name under NDP is appended, so netVersion lists every runtime
+                        // entry separated by spaces.
+                        foreach (string subKey in parentKey.GetSubKeyNames()) {
+                            this.netVersion += subKey + " ";
+                        }
                     }
                     this.netVersion = this.netVersion.Trim();
                     if (this.netVersion.Length > 128) {
