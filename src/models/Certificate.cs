@@ -104,7 +104,7 @@ namespace JalvaTor.Grain.models
         /// <summary>
         /// ReferenceNo layout: the first char is the year, chars 1..3 the chamber number and the
         /// rest the certificate number. For "5123000045" the parts are "5", "123" and "000045". A
-        /// non-empty value shorter than 4 chars makes GetRefNoBelmevelNr's Substring throw.
+        /// value shorter than 4 chars has empty chamber and number parts.
         /// </summary>
         public string GetRefNoYNr()//год
         {
@@ -114,11 +114,11 @@ namespace JalvaTor.Grain.models
         }
 
         /// <summary>
-        /// Needs at least 4 chars in ReferenceNo. Returns an empty string for null or empty.
+        /// Returns an empty string when ReferenceNo has fewer than 4 chars.
         /// </summary>
         public string GetRefNoBelmevelNr()//ТПП номер
         {
-            if (!string.IsNullOrEmpty(ReferenceNo))
+            if (!string.IsNullOrEmpty(ReferenceNo) && ReferenceNo.Length >= 4)
                 return ReferenceNo.Substring(1, 3);
             return "";
         }
