@@ -222,6 +222,12 @@ namespace JalvaTor.Grain.Tests
             RowMenu(Rows[0], "mi_filldown_packageCount");
             RowMenu(Rows[1], "mi_font_size_12");
             Assert.All(Rows, r => Assert.Equal(12f, F<TextBoxBase>(r, "tbWeight").Font.Size));
+            // the notes box is bound to nothing
+            F<TextBoxBase>("tbNotes").Text = "примечание";
+            F<TextBoxBase>("tbNotes").SelectAll();
+            Menu("tbNotes", "mi_contragent_cut");
+            Menu("tbNotes", "mi_contragent_font12");
+            Assert.Equal(12f, F<TextBoxBase>("tbNotes").Font.Size);
             Assert.Empty(Press("btnSave"));
 
             Certificate saved = cm.GetByBlankNr(db.Arm, 7);

@@ -124,15 +124,23 @@ namespace JalvaTor.Grain.Tests
         [Fact]
         public void ServiceMarksListSortJumpAndChoose()
         {
-            CodFManager.Instance.InsertNewData(new[] { "B вторая 2", "A первая 2", "C третья 2", "D иная 1" }
-                .Select(x => x.Split(' ')).Select(x => new Fcod { Code = x[0], Description = x[1], Type = uint.Parse(x[2]) }).ToList());
+            CodFManager.Instance.InsertNewData(new[] { "B вторая 2", "A первая 2", "C третья 2", "D иная 1", "E  2" }
+                .Select(x => x.Split(' ')).Select(x => new Fcod { Code = x[0], Description = x[1] == "" ? null : x[1], Type = uint.Parse(x[2]) }).ToList());
             using (FrmChooseFcod form = new FrmChooseFcod(2))
             {
                 Fcod chosen = null;
                 form.ChooseModel += (s, e) => chosen = e.ChoosenModel;
                 form.Show();
                 Assert.Equal("Служебные отметки", form.Text);
-                ListSortJump(form, "dgvFcod", "ColumnCode", new[] { "A", "B", "C" }, "b", "B");
+                DataGridView g = ListSortJump(form, "dgvFcod", "ColumnCode", new[] { "A", "B", "C", "E" }, "b", "B");
+                // a jump along the descriptions, one of them empty
+                g.CurrentCell = g["ColumnDesc", 0];
+                Get<TextBox>(form, "tbFilter").Text = "втор";
+                Assert.Equal("B", g.CurrentRow.Cells["ColumnCode"].Value);
+                // a header's double-click (row -1, which .NET reports and Mono's grid does not) chooses nothing
+                form.GetType().GetMethod("dgvFcod_CellDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { g, new DataGridViewCellEventArgs(g.Columns["ColumnCode"].Index, -1) });
+                Assert.Null(chosen);
                 Click(form, "btnChoose");
                 Assert.Equal("вторая", chosen.Description);
             }

@@ -272,16 +272,17 @@ namespace JalvaTor.Grain.Forms.certificate
             }
 
             //выбор файла и запись в таблицу
-            var d = new OpenFileDialog()
+            using (var d = new OpenFileDialog()
             {
                 Title = "Выбирите файл",
                 InitialDirectory = Path.GetDirectoryName(Application.ExecutablePath)
-            };
-
-            if (d.ShowDialog() == DialogResult.OK)
+            })
             {
-                lbChoosePath.Text = d.SafeFileName;
-                filePath = d.FileName;
+                if (d.ShowDialog() == DialogResult.OK)
+                {
+                    lbChoosePath.Text = d.SafeFileName;
+                    filePath = d.FileName;
+                }
             }
         }
 

@@ -597,6 +597,7 @@ namespace JalvaTor.Grain.Forms.controls
             child.ChooseModel += new FrmEcod.ChooseModelEventHandler(OnChoosePackage);
             // The dialog is modal; OnChoosePackage runs while it is open.
             child.ShowDialog();
+            child.Dispose();
         }
 
         private void OnChoosePackage(object sender, ChooseEventArgs<Ecod> e)

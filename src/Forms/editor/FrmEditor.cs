@@ -856,7 +856,7 @@ namespace JalvaTor.Grain.Forms.editor
 
         /// <summary>
         /// A missing Tag falls back to 10 points. The new font keeps the family but not the style,
-        /// and WriteValue stores the size through FontSizeParse.
+        /// and WriteValue stores the size through FontSizeParse where the box has a Font binding.
         /// </summary>
         private void mi_font_size_Click(object sender, EventArgs e)
         {

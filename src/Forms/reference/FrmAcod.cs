@@ -87,6 +87,9 @@ namespace JalvaTor.Grain.Forms.reference
 
         private void dgvAcod_DoubleClick(object sender, EventArgs e)
         {
+            // A double-click on a column header sorts; it chooses nothing.
+            System.Drawing.Point point = dgvAcod.PointToClient(Control.MousePosition);
+            if (dgvAcod.HitTest(point.X, point.Y).Type == DataGridViewHitTestType.ColumnHeader) return;
             this.btnChoose_Click(sender, null);
         }
 

@@ -322,6 +322,11 @@ namespace JalvaTor.Grain.Forms.reference
 
         private void dgvFcod_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
+            // A double-click on a column header (row -1) sorts; it chooses nothing.
+            if (e.RowIndex < 0)
+            {
+                return;
+            }
             this.btnOk_Click(sender, null);
         }
 
@@ -366,7 +371,7 @@ namespace JalvaTor.Grain.Forms.reference
                 {
                     return;
                 }
-                DataGridViewRow firstRow = dgvFcod.Rows.Cast<DataGridViewRow>().Where(r => ((String)(r.Cells[this.selectedColumn].Value)).ToLower().Contains(tbFilter.Text.Trim().ToLower())).FirstOrDefault();
+                DataGridViewRow firstRow = dgvFcod.Rows.Cast<DataGridViewRow>().Where(r => r.Cells[this.selectedColumn].Value != null && ((String)(r.Cells[this.selectedColumn].Value)).ToLower().Contains(tbFilter.Text.Trim().ToLower())).FirstOrDefault();
                 if (firstRow != null)
                 {
                     dgvFcod.CurrentCell = dgvFcod[this.columnIdx, firstRow.Index];                          

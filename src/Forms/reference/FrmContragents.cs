@@ -146,6 +146,7 @@ namespace JalvaTor.Grain.Forms.reference {
 			// When the editor reports a change, the list here is reloaded.
 			frmContragent.UpdateList += new FrmContragent.UpdateListEventHandler(OnUpdateList);
 			frmContragent.ShowDialog();
+			frmContragent.Dispose();
 		}
 
 		private void btnEdit_Click(object sender, EventArgs e) {
@@ -169,6 +170,7 @@ namespace JalvaTor.Grain.Forms.reference {
 			frmContragent.Owner = this;
 			frmContragent.UpdateList += new FrmContragent.UpdateListEventHandler(OnUpdateList);
 			frmContragent.ShowDialog();
+			frmContragent.Dispose();
 		}
 
 		private void btnDelete_Click(object sender, EventArgs e) {
@@ -193,6 +195,11 @@ namespace JalvaTor.Grain.Forms.reference {
 		}
 
 		private void dgvContragents_CellDoubleClick(object sender, DataGridViewCellEventArgs e) {
+			// A double-click on a column header (row -1) sorts; it chooses nothing. Choose passes
+			// no arguments.
+			if (e != null && e.RowIndex < 0)
+				return;
+
 			if (dgvContragents.CurrentRow == null)
 				return;
 
@@ -220,7 +227,7 @@ namespace JalvaTor.Grain.Forms.reference {
 		}
 
 		private void btnChoose_Click(object sender, EventArgs e) {
-			// The arguments are null because the handler works only from CurrentRow.
+			// The arguments are null; the handler then works only from CurrentRow.
 			this.dgvContragents_CellDoubleClick(null, null);
 		}
 

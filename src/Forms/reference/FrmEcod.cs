@@ -128,6 +128,8 @@ namespace JalvaTor.Grain.Forms.reference {
 			Close();
 		}
 		private void dgvEcod_CellDoubleClick(object sender, DataGridViewCellEventArgs e) {
+			// A double-click on a column header (row -1) sorts; it chooses nothing.
+			if (e.RowIndex < 0) return;
 			if (dgvEcod.CurrentRow == null) return;
 			if (dgvEcod.CurrentRow.Index < 0) return;
 			if (dgvEcod.CurrentRow.Cells[ColumnId.Name].Value == null) return;
@@ -146,7 +148,7 @@ namespace JalvaTor.Grain.Forms.reference {
 			if (dgvEcod.CurrentRow.Cells[ColumnId.Name].Value == null) return;
 			Ecod ecod = (Ecod)dgvEcod.CurrentRow.DataBoundItem;
 			if (ecod == null) {
-				MessageBox.Show("error.delete.package.modelnotfound", "message.error", MessageBoxButtons.OK);
+				MessageBox.Show(localRm.GetString("error.delete.package.modelnotfound"), localRm.GetString("message.error"), MessageBoxButtons.OK);
 				return;
 			}
 			currentAction.setModel(ecod);
