@@ -179,7 +179,6 @@ namespace JalvaTor.Grain.Forms
         {
             //Create archive before login
             Arm currentArm = GlobalContextService.GetCurrentArm();
-            // This reads the current workstation again into a local that hides the field.
             // Archiving stops when it is null.
             if (currentArm == null)
             {

@@ -35,8 +35,8 @@ namespace JalvaTor.Grain.Forms
             AddMenu("Справочники",
                 Item("Страны", (s, e) => new FrmAcod().ShowDialog(this)),
                 Item("Виды упаковки", (s, e) => new FrmEcod((uint)FormMode.IndependentMode).ShowDialog(this)),
-                Item("Отправители", (s, e) => new FrmContragents(0u, 0u).ShowDialog(this)),
-                Item("Получатели", (s, e) => new FrmContragents(0u, 1u).ShowDialog(this)));
+                Item("Отправители", (s, e) => new FrmContragents((uint)FormMode.IndependentMode, 0).ShowDialog(this)),
+                Item("Получатели", (s, e) => new FrmContragents((uint)FormMode.IndependentMode, 1).ShowDialog(this)));
             AddMenu("Сервис",
                 Item("Синхронизация с ЦБД", OpenSynchronization),
                 Item("Настройки", OpenSettings),

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.IO;
 using System.Management;
 using System.Resources;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using log4net;
 using Microsoft.Win32;
@@ -43,8 +42,6 @@ namespace JalvaTor.Grain.Forms
 
 		private Button btnContinue;
 
-		private SetCurrentArmEventHandler av;
-
 		private bool isHaveUsers;
 
 		private ResourceManager localRm;
@@ -61,23 +58,9 @@ namespace JalvaTor.Grain.Forms
 
 		private readonly Font printFont = new Font("Microsoft Sans Serif", 10f);
 
-		private string connectionString = string.Concat("Server=localhost;Database=", Path.GetDirectoryName(Application.ExecutablePath), "\\Data\\DBGRAIN.FDB;User=SYSDBA;Password=<db-password>; charset=UTF8");
+		private string connectionString = "Server=localhost;Database=" + Path.GetDirectoryName(Application.ExecutablePath) + "\\Data\\DBGRAIN.FDB;User=SYSDBA;Password=<db-password>; charset=UTF8";
 
-		public event SetCurrentArmEventHandler SetCurrentArm
-		{
-			// Add and remove lock on the instance so concurrent subscribers do not lose each
-			// other.
-			[MethodImpl(MethodImplOptions.Synchronized)]
-			add
-			{
-				av += value;
-			}
-			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove
-			{
-				av -= value;
-			}
-		}
+		public event SetCurrentArmEventHandler SetCurrentArm;
 
 		protected override void Dispose(bool disposing)
 		{
@@ -135,16 +118,16 @@ namespace JalvaTor.Grain.Forms
 
 		public virtual void OnSetCurrentArm(Arm arm)
 		{
-			if (av != null)
+			if (SetCurrentArm != null)
 			{
-				av(this, new JalvaTor.Grain.Forms.events.ChooseEventArgs<Arm>(arm));
+				SetCurrentArm(this, new ChooseEventArgs<Arm>(arm));
 			}
 		}
 
 		public FrmStarter()
 		{
 			InitializeComponent();
-			localRm = new ResourceManager(typeof(JalvaTor.Grain.Forms.FrmStarter));
+			localRm = new ResourceManager(typeof(FrmStarter));
 		}
 
 		private void FrmStarter_Shown(object sender, EventArgs e)
@@ -252,7 +235,7 @@ namespace JalvaTor.Grain.Forms
 			}
 			catch (Exception ex)
 			{
-				log.Error((object)"label_app_firebird_notfound", ex);
+				log.Error("label_app_firebird_notfound", ex);
 			}
 			// A missing key and a failure to open it are both reported as "not found".
 			if (fbRootKey == null)
@@ -485,8 +468,7 @@ namespace JalvaTor.Grain.Forms
 			CheckAppConfig();
 			try
 			{
-				bool firebird = CheckFirebird();
-				if (!firebird)
+				if (!CheckFirebird())
 				{
 					EndCheckAppication();
 					return;
@@ -500,22 +482,21 @@ namespace JalvaTor.Grain.Forms
 			}
 			try
 			{
-				bool icod = CheckIcod();
-				if (!icod)
+				if (!CheckIcod())
 				{
 					EndCheckAppication();
 					return;
 				}
 			}
-			catch (AppException appex)
+			catch (AppException ex)
 			{
-				ErrorMessage.ShowAndLog("error_check_icod", appex);
+				ErrorMessage.ShowAndLog("error_check_icod", ex);
 				InterruptChecking();
 				return;
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				ErrorMessage.ShowAndLog("error_check_icod", ex2);
+				ErrorMessage.ShowAndLog("error_check_icod", ex);
 				InterruptChecking();
 				return;
 			}
@@ -523,15 +504,15 @@ namespace JalvaTor.Grain.Forms
 			{
 				CheckUsersByArm();
 			}
-			catch (AppException appex2)
+			catch (AppException ex)
 			{
-				ErrorMessage.ShowAndLog("error_check_usersbyarm", appex2);
+				ErrorMessage.ShowAndLog("error_check_usersbyarm", ex);
 				InterruptChecking();
 				return;
 			}
-			catch (Exception ex3)
+			catch (Exception ex)
 			{
-				ErrorMessage.ShowAndLog("error_check_usersbyarm", ex3);
+				ErrorMessage.ShowAndLog("error_check_usersbyarm", ex);
 				InterruptChecking();
 				return;
 			}

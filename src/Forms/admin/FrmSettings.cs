@@ -21,7 +21,7 @@ namespace JalvaTor.Grain.Forms.admin
         protected static readonly ILog log = LogManager.GetLogger(typeof(FrmSettings));
 
         public delegate void ItemCountChangeEventHandler(object sender, EventArgs e);
-        new public event ItemCountChangeEventHandler ItemCountChange;
+        public event ItemCountChangeEventHandler ItemCountChange;
 
         IUserProfileManager userProfileManager = new UserProfileManager();
         IArmManager armManager = ArmManager.Instance;
@@ -294,16 +294,15 @@ namespace JalvaTor.Grain.Forms.admin
         {
             if (isItemCountChange)
             {
-                this.OnItemCountChangeEventHandler();
+                this.OnItemCountChange();
             }
         }
 
-        public virtual void OnItemCountChangeEventHandler()
+        public virtual void OnItemCountChange()
         {
-            EventArgs e = new EventArgs();
             if (ItemCountChange != null)
             {
-                ItemCountChange(this, e);
+                ItemCountChange(this, new EventArgs());
             }
         }
 

@@ -39,9 +39,9 @@ namespace JalvaTor.Grain.Forms.admin
 
         private void SetCultureInfo(string culture)
         {
-            CultureInfo objCI = new CultureInfo(culture);
-            Thread.CurrentThread.CurrentCulture = objCI;
-            Thread.CurrentThread.CurrentUICulture = objCI;
+            CultureInfo cultureInfo = new CultureInfo(culture);
+            Thread.CurrentThread.CurrentCulture = cultureInfo;
+            Thread.CurrentThread.CurrentUICulture = cultureInfo;
         }
 
         private void InitForm()

@@ -42,9 +42,9 @@ namespace JalvaTor.Grain.Forms.messages {
 		private void FrmErrorMessage_Load(object sender, EventArgs e) {
 			// Title and content are resource keys, resolved only when the form loads.
 			this.Text = _globalRm.GetString(_title);
-			string tmp = _globalRm.GetString(_content);
+			string text = _globalRm.GetString(_content);
 			// Adds a closing full stop when missing: "Save failed" becomes "Save failed.".
-			lbContent.Text = (!tmp.EndsWith(".")) ? tmp + "." : tmp;
+			lbContent.Text = (!text.EndsWith(".")) ? text + "." : text;
 			lbSupportInfo.Text = _globalRm.GetString(_suppurtInfo);
 			// The details link appears only when there is exception text to show.
 			linkSupportInfo.Visible = !string.IsNullOrEmpty(GetStackTrace());

@@ -61,7 +61,7 @@ namespace JalvaTor.Grain.Forms.admin.synchronization
         private SynchronizationManager synchronizationManager;
         private readonly IGlobalResourceManager globalRm;
 
-        private global::JalvaTor.Framework.model.Arm currentArm;
+        private Arm currentArm;
 
         protected override void Dispose(bool disposing)
         {
@@ -203,8 +203,8 @@ namespace JalvaTor.Grain.Forms.admin.synchronization
 
         private void InitForm()
         {
-            this.btnInFile.Enabled = this.formMode == 0u;
-            this.btnFromCdb.Enabled = this.formMode == 0u;
+            this.btnInFile.Enabled = this.formMode == 0;
+            this.btnFromCdb.Enabled = this.formMode == 0;
         }
 
         private void FrmSynchronization_Load(object sender, EventArgs e)
@@ -326,14 +326,7 @@ namespace JalvaTor.Grain.Forms.admin.synchronization
             updater.StartInfo.Arguments = "\"" + programUpdateFilePath + "\" "
                 + Program.GetApplicationName();
 
-            try
-            {
-                updater.Start();
-            }
-            catch (Exception)
-            {
-                throw;
-            }
+            updater.Start();
 
             NHibernateSessionManager.Instance.CloseSession();
             Environment.Exit(-1);
@@ -416,14 +409,14 @@ namespace JalvaTor.Grain.Forms.admin.synchronization
                         d.Create();
                     }
 
-                    SaveFileDialog fbd = new SaveFileDialog();
-                    fbd.Title = this.localRm.GetString("select_folder_for_archive");
-                    fbd.InitialDirectory = d.FullName;
-                    fbd.FileName = "DataFromServer";
-                    fbd.Filter = this.localRm.GetString("archive_file_ext");
-                    fbd.DefaultExt = "cod";
+                    SaveFileDialog saveDialog = new SaveFileDialog();
+                    saveDialog.Title = this.localRm.GetString("select_folder_for_archive");
+                    saveDialog.InitialDirectory = d.FullName;
+                    saveDialog.FileName = "DataFromServer";
+                    saveDialog.Filter = this.localRm.GetString("archive_file_ext");
+                    saveDialog.DefaultExt = "cod";
 
-                    if (fbd.ShowDialog() == DialogResult.OK)
+                    if (saveDialog.ShowDialog() == DialogResult.OK)
                     {
                         this.btnStart.Enabled = false;
                         this.btnFromCdb.Enabled = false;
@@ -431,11 +424,11 @@ namespace JalvaTor.Grain.Forms.admin.synchronization
 
                         Application.DoEvents();
                         this.bgwFromCbd.RunWorkerAsync("label_fromcdb_file");
-                        this.synchronizationManager.DoRestore(fbd.FileName);
+                        this.synchronizationManager.DoRestore(saveDialog.FileName);
 
                         this.bgwFromCbd.CancelAsync();
                         this.rtbLog.AppendText(this.localRm.GetString("label_data_downloaded_file") + " " +
-                            fbd.FileName + Environment.NewLine + Environment.NewLine);
+                            saveDialog.FileName + Environment.NewLine + Environment.NewLine);
                         Application.DoEvents();
                     }
                 }
@@ -467,9 +460,9 @@ namespace JalvaTor.Grain.Forms.admin.synchronization
         public void OnSaveNewIcod(object sender, EventArgs e)
         {
             this.rtbLog.AppendText(globalRm.GetString("label_trytosave_icodfile") + Environment.NewLine + Environment.NewLine);
-            System.Windows.Forms.Application.DoEvents();
+            Application.DoEvents();
             string icodfile = System.IO.Path.GetDirectoryName(Application.ExecutablePath) + "\\Data\\i.cod";
-            System.IO.FileStream fs;
+            FileStream fs;
 
             Arm currentArm = GlobalContextService.GetCurrentArm();
             if (currentArm == null)
@@ -477,11 +470,11 @@ namespace JalvaTor.Grain.Forms.admin.synchronization
                 ErrorMessage.Show("message_error", "error_current_armundefined");
             }
 
-            fs = new System.IO.FileStream(icodfile, System.IO.FileMode.Create, System.IO.FileAccess.Write);
+            fs = new FileStream(icodfile, FileMode.Create, FileAccess.Write);
             fs.Write(currentArm.ArmIcod.Icod, 0, currentArm.ArmIcod.Icod.Length);
             fs.Close();
             this.rtbLog.AppendText(globalRm.GetString("label_saved_icodfile_successfully") + " " + icodfile + Environment.NewLine + Environment.NewLine);
-            System.Windows.Forms.Application.DoEvents();
+            Application.DoEvents();
 
             this.OnSavedNewIcod();
         }
