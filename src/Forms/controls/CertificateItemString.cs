@@ -82,9 +82,9 @@ namespace JalvaTor.Grain.Forms.controls
 
         private void SetCultureInfo(string culture)
         {
-            CultureInfo ruCulture = new CultureInfo(culture);
-            Thread.CurrentThread.CurrentCulture = ruCulture;
-            Thread.CurrentThread.CurrentUICulture = ruCulture;
+            CultureInfo cultureInfo = new CultureInfo(culture);
+            Thread.CurrentThread.CurrentCulture = cultureInfo;
+            Thread.CurrentThread.CurrentUICulture = cultureInfo;
         }
         private void SetMacroString()
         {
@@ -94,12 +94,12 @@ namespace JalvaTor.Grain.Forms.controls
                 return;
             // owner.Tag must hold a boxed uint, or the unboxing throws. Values 0 to 2 leave the
             // row editable; 3 and above disable every field and the menu.
-            tbItemOrder.Enabled = ((uint)owner.Tag) < 3u;
-            tbPackageCount.Enabled = ((uint)owner.Tag) < 3u;
-            tbTitle.Enabled = ((uint)owner.Tag) < 3u;
-            tbWeight.Enabled = ((uint)owner.Tag) < 3u;
-            tbMarking.Enabled = ((uint)owner.Tag) < 3u;
-            cmsMacroString.Enabled = ((uint)owner.Tag) < 3u;
+            tbItemOrder.Enabled = (uint)owner.Tag < 3;
+            tbPackageCount.Enabled = (uint)owner.Tag < 3;
+            tbTitle.Enabled = (uint)owner.Tag < 3;
+            tbWeight.Enabled = (uint)owner.Tag < 3;
+            tbMarking.Enabled = (uint)owner.Tag < 3;
+            cmsMacroString.Enabled = (uint)owner.Tag < 3;
         }
 
         private void FontFormat(object sender, System.Windows.Forms.ConvertEventArgs cevent)
@@ -190,17 +190,17 @@ namespace JalvaTor.Grain.Forms.controls
         /// </summary>
         private void MinimizeCtrl(int newSize, RichTextBox sender)
         {
-            int pc = Math.Max(MacroStringUtils.GetRichTextBoxHeight(this.tbPackageCount), newSize);
-            int t = Math.Max(MacroStringUtils.GetRichTextBoxHeight(this.tbTitle), newSize);
-            int w = Math.Max(MacroStringUtils.GetRichTextBoxHeight(this.tbWeight), newSize);
-            int m = Math.Max(MacroStringUtils.GetRichTextBoxHeight(this.tbMarking), newSize);
+            int packageCountHeight = Math.Max(MacroStringUtils.GetRichTextBoxHeight(this.tbPackageCount), newSize);
+            int titleHeight = Math.Max(MacroStringUtils.GetRichTextBoxHeight(this.tbTitle), newSize);
+            int weightHeight = Math.Max(MacroStringUtils.GetRichTextBoxHeight(this.tbWeight), newSize);
+            int markingHeight = Math.Max(MacroStringUtils.GetRichTextBoxHeight(this.tbMarking), newSize);
             // минимальная высота строки позициии, поэтому устанавливаем MinimumSize
             // вычисляем максимальную высоту реч тбх и ставим ее равной this.Height
             int max = Math.Max(
-                Math.Max(pc, t),
-                Math.Max(Math.Max(w, m), DEFAULT_MIN_HEIGHT));
-            int h = this.Height = max;
-            this.MinimumSize = new Size(0, Math.Max(h, DEFAULT_MIN_HEIGHT));
+                Math.Max(packageCountHeight, titleHeight),
+                Math.Max(Math.Max(weightHeight, markingHeight), DEFAULT_MIN_HEIGHT));
+            this.Height = max;
+            this.MinimumSize = new Size(0, Math.Max(max, DEFAULT_MIN_HEIGHT));
         }
 
         private void MaximizeCtrl(int newSize, RichTextBox sender)
@@ -236,7 +236,7 @@ namespace JalvaTor.Grain.Forms.controls
                 // the box, so a sub-line change does not resize the row. For example, with a 20 px
                 // line and no border, the box must be 19 px or more taller than its content. An
                 // unknown name gives 0, so the test then always passes.
-                if (GetRichTextBoxHeightLines(((Control)ctrl).Name, 1) - 1 <= ctrl.Height - e.NewRectangle.Height)
+                if (GetRichTextBoxHeightLines(ctrl.Name, 1) - 1 <= ctrl.Height - e.NewRectangle.Height)
                     this.MinimizeCtrl(e.NewRectangle.Height, sender as RichTextBox);
             }
         }
@@ -257,11 +257,11 @@ namespace JalvaTor.Grain.Forms.controls
             // The checked size follows tbTitle, since only its font is bound. Items with a null
             // Tag, including the ones CreateMenu adds, are unchecked. Any other non-separator item
             // must be a ToolStripMenuItem with a string Tag.
-            float tbHeight = tbTitle.Font.Size;
+            float titleFontSize = tbTitle.Font.Size;
             foreach (ToolStripItem m in ((ContextMenuStrip)sender).Items)
             {
                 if (m is ToolStripSeparator) { continue; }
-                if (m.Tag != null && float.Parse((string)m.Tag) == tbHeight)
+                if (m.Tag != null && float.Parse((string)m.Tag) == titleFontSize)
                 {
                     ((ToolStripMenuItem)m).Checked = true;
                     continue;
@@ -464,16 +464,16 @@ namespace JalvaTor.Grain.Forms.controls
         public void richTextBox_MouseWheel(object sender, MouseEventArgs e)
         {
             // The caret position is kept across the owner's wheel handling and then restored.
-            int c = 0;
+            int caretPosition = 0;
             if (sender is RichTextBox)
             {
-                c = (sender as RichTextBox).SelectionStart;
+                caretPosition = (sender as RichTextBox).SelectionStart;
             }
             owner.OnRichTextBox_MouseWheel(sender, e);
 
             if (sender is RichTextBox)
             {
-                (sender as RichTextBox).SelectionStart = c;
+                (sender as RichTextBox).SelectionStart = caretPosition;
             }
         }
 
@@ -482,20 +482,20 @@ namespace JalvaTor.Grain.Forms.controls
         {
             // The menu item's Owner is the context menu, and SourceControl is the box that opened
             // it.
-            object c = (((ToolStripMenuItem)sender).Owner as ContextMenuStrip).SourceControl;
-            if (c is TextBoxBase)
+            object sourceControl = (((ToolStripMenuItem)sender).Owner as ContextMenuStrip).SourceControl;
+            if (sourceControl is TextBoxBase)
             {
-                (c as TextBoxBase).Cut();
-                (c as TextBoxBase).DataBindings["Text"].WriteValue();
+                (sourceControl as TextBoxBase).Cut();
+                (sourceControl as TextBoxBase).DataBindings["Text"].WriteValue();
             }
         }
 
         private void copyToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            object c = (((ToolStripMenuItem)sender).Owner as ContextMenuStrip).SourceControl;
-            if (c is TextBoxBase)
+            object sourceControl = (((ToolStripMenuItem)sender).Owner as ContextMenuStrip).SourceControl;
+            if (sourceControl is TextBoxBase)
             {
-                (c as TextBoxBase).Copy();
+                (sourceControl as TextBoxBase).Copy();
             }
         }
 
@@ -503,27 +503,27 @@ namespace JalvaTor.Grain.Forms.controls
         {
             if (!Clipboard.GetDataObject().GetDataPresent(DataFormats.Text))
                 return;
-            object c = (((ToolStripMenuItem)sender).Owner as ContextMenuStrip).SourceControl;
-            if (c is TextBoxBase)
+            object sourceControl = (((ToolStripMenuItem)sender).Owner as ContextMenuStrip).SourceControl;
+            if (sourceControl is TextBoxBase)
             {
-                if (c is RichTextBox)
+                if (sourceControl is RichTextBox)
                 {
-                    (c as RichTextBox).Paste(DataFormats.GetFormat(DataFormats.UnicodeText));
+                    (sourceControl as RichTextBox).Paste(DataFormats.GetFormat(DataFormats.UnicodeText));
                 }
                 else
                 {
-                    (c as TextBoxBase).Paste();
+                    (sourceControl as TextBoxBase).Paste();
                 }
-                (c as TextBoxBase).DataBindings["Text"].WriteValue();
+                (sourceControl as TextBoxBase).DataBindings["Text"].WriteValue();
             }
         }
 
         private void deleteToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            object c = (((ToolStripMenuItem)sender).Owner as ContextMenuStrip).SourceControl;
-            if (c is TextBoxBase)
+            object sourceControl = (((ToolStripMenuItem)sender).Owner as ContextMenuStrip).SourceControl;
+            if (sourceControl is TextBoxBase)
             {
-                TextBoxBase textBox = c as TextBoxBase;
+                TextBoxBase textBox = sourceControl as TextBoxBase;
                 int selection = textBox.SelectionStart;
                 int strLength = textBox.SelectionLength;
                 // A zero-length selection leaves the text unchanged. Assigning Text moves the
@@ -536,10 +536,10 @@ namespace JalvaTor.Grain.Forms.controls
 
         private void selectAllToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            object c = (((ToolStripMenuItem)sender).Owner as ContextMenuStrip).SourceControl;
-            if (c is TextBoxBase)
+            object sourceControl = (((ToolStripMenuItem)sender).Owner as ContextMenuStrip).SourceControl;
+            if (sourceControl is TextBoxBase)
             {
-                (c as TextBoxBase).SelectAll();
+                (sourceControl as TextBoxBase).SelectAll();
             }
         }
 
@@ -577,14 +577,12 @@ namespace JalvaTor.Grain.Forms.controls
         {
             Font rtbFont = ctrl.Font;
 
-            int Lines = line_count;
-
-            int BorderWidth = ctrl.Bounds.Height - ctrl.ClientSize.Height;
+            int borderHeight = ctrl.Bounds.Height - ctrl.ClientSize.Height;
 
             // One line is measured as a space in the box font, times line_count, plus the border
             // (Bounds minus client height). For example, a 17 px line, 2 lines and no border give
             // 34.
-            float height = TextRenderer.MeasureText(" ", rtbFont).Height * Lines + BorderWidth;
+            float height = TextRenderer.MeasureText(" ", rtbFont).Height * line_count + borderHeight;
             return (int)height;
         }
 
@@ -592,7 +590,7 @@ namespace JalvaTor.Grain.Forms.controls
         {
             // сохранить внесенные изменения
             SaveChanges();
-            FrmEcod child = new FrmEcod(1u);
+            FrmEcod child = new FrmEcod((uint)FormMode.ListMode);
             child.Owner = owner;
             child.ChooseModel += new FrmEcod.ChooseModelEventHandler(OnChoosePackage);
             // The dialog is modal; OnChoosePackage runs while it is open.
@@ -621,17 +619,17 @@ namespace JalvaTor.Grain.Forms.controls
                 if (sender is TextBoxBase)
                     if (sender is RichTextBox)
                     {
-                        int s_l = (sender as TextBoxBase).TextLength;
-                        int s_s = (sender as TextBoxBase).SelectionStart;
+                        int lengthBefore = (sender as TextBoxBase).TextLength;
+                        int selectionStart = (sender as TextBoxBase).SelectionStart;
                         (sender as RichTextBox).Paste(DataFormats.GetFormat(DataFormats.UnicodeText));
                         (sender as TextBoxBase).DataBindings["Text"].WriteValue();
-                        int e_l = (sender as TextBoxBase).TextLength;
+                        int lengthAfter = (sender as TextBoxBase).TextLength;
 
                         // The new caret is the old caret plus the growth in length. For example,
                         // length 10 with the caret at 4, after pasting 3 characters, gives length
                         // 13 and the caret at 7.
-                        int newSStart = (s_s + e_l - s_l);
-                        (sender as TextBoxBase).SelectionStart = (newSStart < 0 ? 0 : newSStart);
+                        int newSelectionStart = (selectionStart + lengthAfter - lengthBefore);
+                        (sender as TextBoxBase).SelectionStart = (newSelectionStart < 0 ? 0 : newSelectionStart);
                     }
                     else
                     {
@@ -657,10 +655,10 @@ namespace JalvaTor.Grain.Forms.controls
                 if (sender is TextBoxBase && (sender as TextBoxBase).SelectedText.Length > 0)
                 {
                     // After a cut, the caret returns to where the selection began.
-                    int s_s = (sender as TextBoxBase).SelectionStart;
+                    int selectionStart = (sender as TextBoxBase).SelectionStart;
                     (sender as TextBoxBase).Cut();
                     (sender as TextBoxBase).DataBindings["Text"].WriteValue();
-                    (sender as TextBoxBase).SelectionStart = s_s;
+                    (sender as TextBoxBase).SelectionStart = selectionStart;
                 }
 
                 e.Handled = true;

@@ -57,11 +57,11 @@ namespace JalvaTor.Grain.Forms.controls
             int lines_count = ctrl.GetLineFromCharIndex(txt_length) + 1;
             // Outer height minus client height is the border and frame; 3 lines of 16 px with a 4
             // px frame gives 52.
-            int controls_height_anount = (ctrl.Bounds.Height - ctrl.ClientSize.Height);
+            int borderHeight = (ctrl.Bounds.Height - ctrl.ClientSize.Height);
 
             // One space is measured to get a single line's height in this font.
             float height_without_controls = System.Windows.Forms.TextRenderer.MeasureText(" ", font).Height * lines_count;
-            float height = height_without_controls + controls_height_anount;
+            float height = height_without_controls + borderHeight;
             return (int)height;
         }
         /// <summary>
@@ -71,13 +71,10 @@ namespace JalvaTor.Grain.Forms.controls
         public static Int32 GetRichTextBoxHeightLines(TextBoxBase ctrl, int line_count)
         {
             System.Drawing.Font font = ctrl.Font;
-            int txt_length = ctrl.Text.Length;
+            int borderHeight = (ctrl.Bounds.Height - ctrl.ClientSize.Height);
 
-            int lines_count = line_count;
-            int controls_height_anount = (ctrl.Bounds.Height - ctrl.ClientSize.Height);
-
-            float height_without_controls = System.Windows.Forms.TextRenderer.MeasureText(" ", font).Height * lines_count;
-            float height = height_without_controls + controls_height_anount;
+            float height_without_controls = System.Windows.Forms.TextRenderer.MeasureText(" ", font).Height * line_count;
+            float height = height_without_controls + borderHeight;
             return (int)height;
         }
     }

@@ -83,7 +83,7 @@ namespace JalvaTor.Grain.Forms.editor
             this.Tag = formMode;
             this.currentManager = new CertificateManager();
             this.currentCertificate = certificate;
-            InitFrom(formMode);
+            InitForm(formMode);
         }
 
         public FrmEditor(uint formMode, Certificate certificate, FrmCertificates frmCertificates)
@@ -93,7 +93,7 @@ namespace JalvaTor.Grain.Forms.editor
             this.Tag = formMode;
             this.currentManager = new CertificateManager();
             this.currentCertificate = certificate;
-            InitFrom(formMode);
+            InitForm(formMode);
         }
         #endregion
 
@@ -101,32 +101,32 @@ namespace JalvaTor.Grain.Forms.editor
 
         private void SetCultureInfo(string culture)
         {
-            CultureInfo theCultureInfo = new CultureInfo(culture);
-            Thread.CurrentThread.CurrentCulture = theCultureInfo;
-            Thread.CurrentThread.CurrentUICulture = theCultureInfo;
+            CultureInfo cultureInfo = new CultureInfo(culture);
+            Thread.CurrentThread.CurrentCulture = cultureInfo;
+            Thread.CurrentThread.CurrentUICulture = cultureInfo;
         }
 
         /// <summary>
         /// Only modes 0 and 1 change the title. Every mode except 4 gets at least one empty item so
         /// the table has a row to edit. Excel and SIM import are offered only in modes 0 to 2.
         /// </summary>
-        private void InitFrom(uint formMode)
+        private void InitForm(uint formMode)
         {
             switch (formMode)
             {
-                case 0u:
+                case 0:
                     Text += ". Новый сертификат.";
                     break;
-                case 1u:
+                case 1:
                     Text += ". Редактирование сертификата.";
                     break;
             }
-            if (formMode != 4u && currentCertificate.Items.Count == 0)
+            if (formMode != 4 && currentCertificate.Items.Count == 0)
             {
                 currentCertificate.AddCertificateItem();
             }
-            this.btnExcel.Visible = formMode <= 2u;
-            this.btnSim.Visible = formMode <= 2u;
+            this.btnExcel.Visible = formMode <= 2;
+            this.btnSim.Visible = formMode <= 2;
         }
 
         /// <summary>
@@ -146,19 +146,19 @@ namespace JalvaTor.Grain.Forms.editor
                 index++;
             }
             RenderedItemsTable();
-            this.tbSender.Enabled = formMode < 3u;
-            this.tbRecipient.Enabled = formMode < 3u;
-            this.tbServiceMark.Enabled = formMode < 3u;
-            this.tbBlankNr.Enabled = formMode < 4u;
+            this.tbSender.Enabled = formMode < 3;
+            this.tbRecipient.Enabled = formMode < 3;
+            this.tbServiceMark.Enabled = formMode < 3;
+            this.tbBlankNr.Enabled = formMode < 4;
             this.tbRefNoYNr.Enabled = false;
             this.tbRefNoBelmevelNr.Enabled = false;
-            this.tbRefNoNr.Enabled = formMode < 4u;
-            this.tbExpert.Enabled = formMode < 4u;
-            this.dtIssued.Enabled = formMode < 4u;
-            this.tbBelmevelCity.Enabled = formMode < 4u;
-            this.rtbFileComment.Enabled = formMode <= 1u;
-            this.btnUploadFile1.Enabled = formMode <= 1u;
-            this.btnDeleteFile.Enabled = formMode <= 1u;
+            this.tbRefNoNr.Enabled = formMode < 4;
+            this.tbExpert.Enabled = formMode < 4;
+            this.dtIssued.Enabled = formMode < 4;
+            this.tbBelmevelCity.Enabled = formMode < 4;
+            this.rtbFileComment.Enabled = formMode <= 1;
+            this.btnUploadFile1.Enabled = formMode <= 1;
+            this.btnDeleteFile.Enabled = formMode <= 1;
         }
 
         /// <summary>
@@ -315,7 +315,7 @@ namespace JalvaTor.Grain.Forms.editor
             Arm currentArm = GlobalContextService.GetCurrentArm();
             IArmManager armManager = ArmManager.Instance;
             armManager.LoadArmSettings(currentArm);
-            if ((uint)Tag == 0u || (uint)Tag == 1u)
+            if ((uint)Tag == 0 || (uint)Tag == 1)
             {
                 try
                 {
@@ -372,7 +372,7 @@ namespace JalvaTor.Grain.Forms.editor
                     return;
                 }
             }
-            else if ((uint)Tag == 2u)
+            else if ((uint)Tag == 2)
             {
                 try
                 {
@@ -401,7 +401,7 @@ namespace JalvaTor.Grain.Forms.editor
                     return;
                 }
             }
-            else if ((uint)Tag == 3u)
+            else if ((uint)Tag == 3)
             {
                 try
                 {
@@ -432,7 +432,7 @@ namespace JalvaTor.Grain.Forms.editor
             // remembered last blank number.
             if (currentArm != null)
             {
-                if ((uint)Tag != 1u)
+                if ((uint)Tag != 1)
                 {
                     //Запоминаем последний использованный бланк
                     currentArm.ArmSettings.SetInt("LastBlankNr", this.currentAction.getModel().BlankNo);
@@ -545,16 +545,16 @@ namespace JalvaTor.Grain.Forms.editor
         /// </summary>
         private void AddCertificateItem(CertificateItem item)
         {
-            var val = new CertificateItemString(this, item, currentCertificate);
-            itemStrings.Add(val);
+            var itemString = new CertificateItemString(this, item, currentCertificate);
+            itemStrings.Add(itemString);
             RenderedItemsTable();
         }
 
         private void AddCertificateItem()
         {
             CertificateItem item = ((Certificate)bsCertificate.DataSource).AddCertificateItem();
-            var val = new CertificateItemString(this, item, currentCertificate);
-            itemStrings.Add(val);
+            var itemString = new CertificateItemString(this, item, currentCertificate);
+            itemStrings.Add(itemString);
             RenderedItemsTable();
         }
 
@@ -591,21 +591,21 @@ namespace JalvaTor.Grain.Forms.editor
         private void ValidateForm()
         {
             bool result = true;
-            Certificate currentCertificate = bsCertificate.DataSource as Certificate;
-            if (currentCertificate == null)
+            Certificate certificate = bsCertificate.DataSource as Certificate;
+            if (certificate == null)
             {
                 return;
             }
             ResetValidationErrors();
-            m_ErrorProvider.SetError(tbRefNoNr, currentCertificate["ReferenceNo"]);
-            m_ErrorProvider.SetError(tbSender, currentCertificate["Sender"]);
-            m_ErrorProvider.SetError(tbRecipient, currentCertificate["Recipient"]);
-            m_ErrorProvider.SetError(tbServiceMark, currentCertificate["SupportInfo"]);
-            m_ErrorProvider.SetError(tbBelmevelCity, currentCertificate["BelmevelCity"]);
+            m_ErrorProvider.SetError(tbRefNoNr, certificate["ReferenceNo"]);
+            m_ErrorProvider.SetError(tbSender, certificate["Sender"]);
+            m_ErrorProvider.SetError(tbRecipient, certificate["Recipient"]);
+            m_ErrorProvider.SetError(tbServiceMark, certificate["SupportInfo"]);
+            m_ErrorProvider.SetError(tbBelmevelCity, certificate["BelmevelCity"]);
             if (!this.cbActNotPresent.Checked)
             {
-                m_ErrorProvider.SetError(tbActNumber, currentCertificate["ActNumber"]);
-                m_ErrorProvider.SetError(dtActDate, currentCertificate["ActDate"]);
+                m_ErrorProvider.SetError(tbActNumber, certificate["ActNumber"]);
+                m_ErrorProvider.SetError(dtActDate, certificate["ActDate"]);
             }
             foreach (CertificateItemString item in itemStrings)
             {
@@ -631,7 +631,7 @@ namespace JalvaTor.Grain.Forms.editor
         {
             this.Validate();
 
-            float tsFont = ((ContextMenuStrip)sender).SourceControl.Font.Size;
+            float sourceFontSize = ((ContextMenuStrip)sender).SourceControl.Font.Size;
             foreach (ToolStripItem item in ((ContextMenuStrip)sender).Items)
             {
                 // Separators carry no Checked state, and the "as" cast below would return null for
@@ -640,7 +640,7 @@ namespace JalvaTor.Grain.Forms.editor
                 {
                     continue;
                 }
-                if (item.Tag != null && float.Parse((string)(item.Tag)) == tsFont)
+                if (item.Tag != null && float.Parse((string)(item.Tag)) == sourceFontSize)
                 {
                     (item as ToolStripMenuItem).Checked = true;
                 }
@@ -650,14 +650,14 @@ namespace JalvaTor.Grain.Forms.editor
                 }
             }
             ((ContextMenuStrip)sender).SourceControl.Focus();
-            Object objContextMenu = ((ContextMenuStrip)sender).SourceControl;
-            if (objContextMenu != null)
+            Object sourceControl = ((ContextMenuStrip)sender).SourceControl;
+            if (sourceControl != null)
             {
-                if (objContextMenu is TextBoxBase)
+                if (sourceControl is TextBoxBase)
                 {
                     // Cut, copy and delete need a selection. Paste and select all stay enabled
                     // either way.
-                    if ((objContextMenu as TextBoxBase).SelectedText.Length == 0)
+                    if ((sourceControl as TextBoxBase).SelectedText.Length == 0)
                     {
                         this.cmsContragent.Items["mi_contragent_cut"].Enabled = false;
                         this.cmsContragent.Items["mi_contragent_copy"].Enabled = false;
@@ -713,7 +713,7 @@ namespace JalvaTor.Grain.Forms.editor
         {
             // The second argument is 0 for the sender and 1 for the recipient, the same pairing as
             // the kind passed to InsertNewContragentCommand.
-            FrmContragents f = new FrmContragents(1u, 0u);
+            FrmContragents f = new FrmContragents((uint)FormMode.ListMode, 0);
             f.Owner = this;
             f.ChooseModel += OnChooseSender;
             f.ShowDialog();
@@ -746,7 +746,7 @@ namespace JalvaTor.Grain.Forms.editor
 
         private void mi_choose_recipient_Click(object sender, EventArgs e)
         {
-            FrmContragents f = new FrmContragents(1u, 1u);
+            FrmContragents f = new FrmContragents((uint)FormMode.ListMode, 1);
             f.Owner = this;
             f.ChooseModel += OnChooseRecipient;
             f.ShowDialog();
@@ -779,11 +779,11 @@ namespace JalvaTor.Grain.Forms.editor
         {
             // The clipboard and font handlers are shared by cmsContragent and cmsGrafa12, so they
             // take the target from the menu's SourceControl instead of a fixed field.
-            ContextMenuStrip SelectedControl = ((ToolStripMenuItem)sender).Owner as ContextMenuStrip;
-            object objTag = SelectedControl.SourceControl;
-            if (objTag is TextBoxBase)
+            ContextMenuStrip menu = ((ToolStripMenuItem)sender).Owner as ContextMenuStrip;
+            object sourceControl = menu.SourceControl;
+            if (sourceControl is TextBoxBase)
             {
-                (objTag as TextBoxBase).SelectAll();
+                (sourceControl as TextBoxBase).SelectAll();
             }
         }
 
@@ -793,11 +793,11 @@ namespace JalvaTor.Grain.Forms.editor
         /// </summary>
         private void mi_contragent_delete_Click(object sender, EventArgs e)
         {
-            ContextMenuStrip SelectedControl = ((ToolStripMenuItem)sender).Owner as ContextMenuStrip;
-            object objTag = SelectedControl.SourceControl;
-            if (objTag is TextBoxBase && !(objTag as TextBoxBase).ReadOnly)
+            ContextMenuStrip menu = ((ToolStripMenuItem)sender).Owner as ContextMenuStrip;
+            object sourceControl = menu.SourceControl;
+            if (sourceControl is TextBoxBase && !(sourceControl as TextBoxBase).ReadOnly)
             {
-                TextBoxBase textBox = objTag as TextBoxBase;
+                TextBoxBase textBox = sourceControl as TextBoxBase;
                 int selectionStart = textBox.SelectionStart;
                 int selectionLength = textBox.SelectionLength;
                 textBox.Text = textBox.Text.Remove(selectionStart, selectionLength);
@@ -815,19 +815,19 @@ namespace JalvaTor.Grain.Forms.editor
             IDataObject iData = Clipboard.GetDataObject();
             if (iData.GetDataPresent(DataFormats.Text))
             {
-                ContextMenuStrip SelectedControl = ((ToolStripMenuItem)sender).Owner as ContextMenuStrip;
-                object objTag = SelectedControl.SourceControl;
-                if (objTag is TextBoxBase)
+                ContextMenuStrip menu = ((ToolStripMenuItem)sender).Owner as ContextMenuStrip;
+                object sourceControl = menu.SourceControl;
+                if (sourceControl is TextBoxBase)
                 {
-                    if (objTag is RichTextBox)
+                    if (sourceControl is RichTextBox)
                     {
-                        (objTag as RichTextBox).Paste(DataFormats.GetFormat(DataFormats.UnicodeText));
+                        (sourceControl as RichTextBox).Paste(DataFormats.GetFormat(DataFormats.UnicodeText));
                     }
                     else
                     {
-                        (objTag as TextBoxBase).Paste();
+                        (sourceControl as TextBoxBase).Paste();
                     }
-                    (objTag as TextBoxBase).DataBindings["Text"]?.WriteValue();
+                    (sourceControl as TextBoxBase).DataBindings["Text"]?.WriteValue();
                 }
             }
         }
@@ -835,22 +835,22 @@ namespace JalvaTor.Grain.Forms.editor
         private void mi_contragent_copy_Click(object sender, EventArgs e)
         {
 
-            ContextMenuStrip SelectedControl = ((ToolStripMenuItem)sender).Owner as ContextMenuStrip;
-            object objTag = SelectedControl.SourceControl;
-            if (objTag is TextBoxBase)
+            ContextMenuStrip menu = ((ToolStripMenuItem)sender).Owner as ContextMenuStrip;
+            object sourceControl = menu.SourceControl;
+            if (sourceControl is TextBoxBase)
             {
-                (objTag as TextBoxBase).Copy();
+                (sourceControl as TextBoxBase).Copy();
             }
         }
 
         private void mi_contragent_cut_Click(object sender, EventArgs e)
         {
-            ContextMenuStrip SelectedControl = ((ToolStripMenuItem)sender).Owner as ContextMenuStrip;
-            object objTag = SelectedControl.SourceControl;
-            if (objTag is TextBoxBase)
+            ContextMenuStrip menu = ((ToolStripMenuItem)sender).Owner as ContextMenuStrip;
+            object sourceControl = menu.SourceControl;
+            if (sourceControl is TextBoxBase)
             {
-                (objTag as TextBoxBase).Cut();
-                (objTag as TextBoxBase).DataBindings["Text"]?.WriteValue();
+                (sourceControl as TextBoxBase).Cut();
+                (sourceControl as TextBoxBase).DataBindings["Text"]?.WriteValue();
             }
         }
 
@@ -860,13 +860,13 @@ namespace JalvaTor.Grain.Forms.editor
         /// </summary>
         private void mi_font_size_Click(object sender, EventArgs e)
         {
-            float result = ((ToolStripMenuItem)sender).Tag == null ? DEFAULT_FONT_SIZE : float.Parse((string)((ToolStripMenuItem)sender).Tag);
-            ContextMenuStrip SelectedControl = ((ToolStripMenuItem)sender).Owner as ContextMenuStrip;
-            object objTag = SelectedControl.SourceControl;
-            if (objTag is TextBoxBase)
+            float fontSize = ((ToolStripMenuItem)sender).Tag == null ? DEFAULT_FONT_SIZE : float.Parse((string)((ToolStripMenuItem)sender).Tag);
+            ContextMenuStrip menu = ((ToolStripMenuItem)sender).Owner as ContextMenuStrip;
+            object sourceControl = menu.SourceControl;
+            if (sourceControl is TextBoxBase)
             {
-                (objTag as TextBoxBase).Font = new Font((objTag as TextBoxBase).Font.FontFamily, result);
-                (objTag as TextBoxBase).DataBindings["Font"]?.WriteValue();
+                (sourceControl as TextBoxBase).Font = new Font((sourceControl as TextBoxBase).Font.FontFamily, fontSize);
+                (sourceControl as TextBoxBase).DataBindings["Font"]?.WriteValue();
             }
         }
 
@@ -918,10 +918,10 @@ namespace JalvaTor.Grain.Forms.editor
         {
             if (itemStrings.Contains(currentItemString))
             {
-                int cindex = itemStrings.IndexOf(currentItemString);
-                CertificateItem item = ((Certificate)bsCertificate.DataSource).InsertCertificateItem(cindex);
-                var val = new CertificateItemString(this, item, currentCertificate);
-                itemStrings.Insert(cindex, val);
+                int index = itemStrings.IndexOf(currentItemString);
+                CertificateItem item = ((Certificate)bsCertificate.DataSource).InsertCertificateItem(index);
+                var itemString = new CertificateItemString(this, item, currentCertificate);
+                itemStrings.Insert(index, itemString);
                 RenderedItemsTable();
             }
         }
@@ -1015,16 +1015,16 @@ namespace JalvaTor.Grain.Forms.editor
                 {
                     if (sender is RichTextBox)
                     {
-                        int textLength = (sender as TextBoxBase).TextLength;
+                        int lengthBefore = (sender as TextBoxBase).TextLength;
                         int selectionStart = (sender as TextBoxBase).SelectionStart;
                         (sender as RichTextBox).Paste(DataFormats.GetFormat(DataFormats.UnicodeText));
                         (sender as TextBoxBase).DataBindings["Text"].WriteValue();
-                        int textLength2 = (sender as TextBoxBase).TextLength;
+                        int lengthAfter = (sender as TextBoxBase).TextLength;
                         // The caret moves past the pasted text. With length 10, caret 4 and 5
                         // pasted characters, the new length is 15 and the caret goes to 4 + 15 -
                         // 10 = 9. A negative result is clamped to 0.
-                        var selectionstart = selectionStart + textLength2 - textLength;
-                        (sender as TextBoxBase).SelectionStart = selectionstart < 0 ? 0 : selectionstart;
+                        var newSelectionStart = selectionStart + lengthAfter - lengthBefore;
+                        (sender as TextBoxBase).SelectionStart = newSelectionStart < 0 ? 0 : newSelectionStart;
                     }
                     else
                     {
@@ -1051,10 +1051,10 @@ namespace JalvaTor.Grain.Forms.editor
             {
                 if (sender is TextBoxBase && (sender as TextBoxBase).SelectedText.Length > 0)
                 {
-                    int selectionstart = (sender as TextBoxBase).SelectionStart;
+                    int selectionStart = (sender as TextBoxBase).SelectionStart;
                     (sender as TextBoxBase).Cut();
                     (sender as TextBoxBase).DataBindings["Text"].WriteValue();
-                    (sender as TextBoxBase).SelectionStart = selectionstart;
+                    (sender as TextBoxBase).SelectionStart = selectionStart;
                 }
                 e.Handled = true;
             }
@@ -1072,7 +1072,7 @@ namespace JalvaTor.Grain.Forms.editor
 
         private void mi_choose_servicemark_Click(object sender, EventArgs e)
         {
-            FrmChooseFcod f = new FrmChooseFcod(2u);
+            FrmChooseFcod f = new FrmChooseFcod(2);
             f.Owner = this;
             f.ChooseModel += this.OnChooseServiceMark;
             f.ShowDialog();
@@ -1082,7 +1082,6 @@ namespace JalvaTor.Grain.Forms.editor
         {
             this.tbServiceMark.Text = e.ChoosenModel.Description;
             this.tbServiceMark.DataBindings["Text"].WriteValue();
-            return;
         }
 
         private void grafa12FontSize_Click(object sender, EventArgs e)
@@ -1098,13 +1097,13 @@ namespace JalvaTor.Grain.Forms.editor
         /// <summary>
         /// Copies the value from the sender's row up to the first row, inclusive.
         /// </summary>
-        public void OnFillupPackageCount(object sender, ChooseEventArgs<string> packageCount)
+        public void OnFillupPackageCount(object sender, ChooseEventArgs<string> e)
         {
             if (sender != null && sender is CertificateItemString)
             {
                 for (int i = this.itemStrings.IndexOf(sender as CertificateItemString); i >= 0; i--)
                 {
-                    itemStrings[i].SetPackageCount(packageCount.ChoosenModel);
+                    itemStrings[i].SetPackageCount(e.ChoosenModel);
                 }
             }
         }
@@ -1112,13 +1111,13 @@ namespace JalvaTor.Grain.Forms.editor
         /// <summary>
         /// Copies the value from the sender's row down to the last row, inclusive.
         /// </summary>
-        public void OnFilldownPackageCount(object sender, ChooseEventArgs<string> packageCount)
+        public void OnFilldownPackageCount(object sender, ChooseEventArgs<string> e)
         {
             if (sender != null && sender is CertificateItemString)
             {
                 for (int i = this.itemStrings.IndexOf(sender as CertificateItemString); i < this.itemStrings.Count; i++)
                 {
-                    itemStrings[i].SetPackageCount(packageCount.ChoosenModel);
+                    itemStrings[i].SetPackageCount(e.ChoosenModel);
                 }
             }
         }
@@ -1134,7 +1133,7 @@ namespace JalvaTor.Grain.Forms.editor
 
         private void btnExcel_Click(object sender, EventArgs e)
         {
-            string filePath;
+            string excelPath;
 
             OpenFileDialog f = new OpenFileDialog();
 
@@ -1143,14 +1142,14 @@ namespace JalvaTor.Grain.Forms.editor
             f.RestoreDirectory = true;
             if (f.ShowDialog() == DialogResult.OK)
             {
-                filePath = f.FileName;
+                excelPath = f.FileName;
             }
             else
             {
-                filePath = string.Empty;
+                excelPath = string.Empty;
             }
 
-            if (string.IsNullOrEmpty(filePath))
+            if (string.IsNullOrEmpty(excelPath))
             {
                 return;
             }
@@ -1159,7 +1158,7 @@ namespace JalvaTor.Grain.Forms.editor
             {
                 // The import returns a new certificate, which replaces the current reference. The
                 // form must be refreshed before anything reads the rows again.
-                currentCertificate = currentAction.ImportCertificateFromExcel(filePath, this.currentCertificate);
+                currentCertificate = currentAction.ImportCertificateFromExcel(excelPath, this.currentCertificate);
                 RefreshFormAfterImport();
             }
             catch (AppException ex)
@@ -1194,8 +1193,8 @@ namespace JalvaTor.Grain.Forms.editor
         /// </summary>
         private void AddCertificateItemWithoutRender(CertificateItem item)
         {
-            var val = new CertificateItemString(this, item, currentCertificate);
-            itemStrings.Add(val);
+            var itemString = new CertificateItemString(this, item, currentCertificate);
+            itemStrings.Add(itemString);
         }
 
         /// <summary>
@@ -1203,16 +1202,15 @@ namespace JalvaTor.Grain.Forms.editor
         /// </summary>
         private void ValidateFormDuplicate()
         {
-            bool result = true;
-            Certificate currentCertificate = bsCertificate.DataSource as Certificate;
-            if (currentCertificate == null)
+            Certificate certificate = bsCertificate.DataSource as Certificate;
+            if (certificate == null)
             {
                 return;
             }
             ResetValidationErrors();
-            m_ErrorProvider.SetError(tbRefNoNr, currentCertificate["ReferenceNo"]);
+            m_ErrorProvider.SetError(tbRefNoNr, certificate["ReferenceNo"]);
 
-            if (!result || m_ErrorProvider.HasErrors)
+            if (m_ErrorProvider.HasErrors)
             {
                 throw new AppValidateException("Не все данные заполнены правильно");
             }
