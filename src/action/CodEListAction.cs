@@ -13,19 +13,11 @@ namespace JalvaTor.Grain.action
 	// --------------------------------------- //
 	public class CodEListAction : AbstractModelListAction<Ecod>
 	{
-		/*
-		 * (non-Javadoc)
-		 * @see JalvaTor.Grain.action.IModelListAction#getNewModel()
-		 */
 		public override Ecod getNewModel ()
 		{
 			return new Ecod ();
 		}
 
-		/*
-		 *  (non-Javadoc)
-		 * @see JalvaTor.Framework.action.AbstractModelListAction#getModelManager()
-		 */
 		protected override JalvaTor.Framework.manager.IModelManager<Ecod> getModelManager ()
 		{
 			return CodEManager.Instance;
@@ -38,10 +30,10 @@ namespace JalvaTor.Grain.action
 		/// <exception cref="AppAddNewReferenceElement">Элемент справочника уже существует</exception>
 		public void InsertNew(string value)
 		{
-			ICodEManager iCodEManager = CodEManager.Instance;
+			ICodEManager manager = CodEManager.Instance;
 			// Duplicates are checked by title before anything is built, so an existing value never
 			// reaches the database.
-			bool exist = iCodEManager.IsElementByTitleExists (value);
+			bool exist = manager.IsElementByTitleExists (value);
 
 			if (exist) {
 				throw new AppAddNewReferenceElement("reference_element_exists");
@@ -72,8 +64,8 @@ namespace JalvaTor.Grain.action
 		/// </summary>
 		public void Clear()
 		{
-			ICodEManager iCodEManager = new CodEManager ();
-			iCodEManager.ClearReference ();
+			ICodEManager manager = new CodEManager ();
+			manager.ClearReference ();
 		}
 	}
 }

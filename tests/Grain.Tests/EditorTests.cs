@@ -33,8 +33,8 @@ namespace JalvaTor.Grain.Tests
     public class EditorTests : IDisposable
     {
         private readonly Database db;
-        private readonly CertificateManager cm = CertificateManager.Instance;
-        private readonly ArmIcod icod;
+        private readonly CertificateManager manager = CertificateManager.Instance;
+        private readonly ArmIcod previousIcod;
         private readonly FrmCertificates journal = new FrmCertificates();
         private FrmEditor editor;
         private Server server;
@@ -42,7 +42,7 @@ namespace JalvaTor.Grain.Tests
         public EditorTests(Database db)
         {
             this.db = db;
-            icod = db.Arm.ArmIcod;
+            previousIcod = db.Arm.ArmIcod;
             Ui.Init();
             XmlParser.Init();
             db.Clear("CertificateSearch", "Certificate", "Contragent", "Ecod", "Fcod");
@@ -55,27 +55,27 @@ namespace JalvaTor.Grain.Tests
             editor?.Dispose();
             journal.Dispose();
             server?.Dispose();
-            db.Arm.ArmIcod = icod;
+            db.Arm.ArmIcod = previousIcod;
         }
 
-        private static T F<T>(object owner, string name)
+        private static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
-        private T F<T>(string name)
+        private T Field<T>(string name)
         {
-            return F<T>(editor, name);
+            return Field<T>(editor, name);
         }
 
         private List<CertificateItemString> Rows
         {
-            get { return F<IList<CertificateItemString>>("itemStrings").ToList(); }
+            get { return Field<IList<CertificateItemString>>("itemStrings").ToList(); }
         }
 
         private TextBoxBase Cell(int row, string box)
         {
-            return F<TextBoxBase>(Rows[row], box);
+            return Field<TextBoxBase>(Rows[row], box);
         }
 
         private static void Type(TextBoxBase box, string text)
@@ -101,7 +101,7 @@ namespace JalvaTor.Grain.Tests
             c.Recipient = "Buyer Ltd";
             c.AddCertificateItem().Title = goods;
             new CertificateListAction().SaveCertificateFromEditor(c);
-            return cm.getModelById(c.Id);
+            return manager.getModelById(c.Id);
         }
 
         private FrmEditor Open(uint mode, Certificate certificate)
@@ -128,17 +128,17 @@ namespace JalvaTor.Grain.Tests
 
         private List<string> Press(string button, Action<Form> onDialog = null)
         {
-            return Ui.Run(() => F<ToolStripButton>(button).PerformClick(), onDialog);
+            return Ui.Run(() => Field<ToolStripButton>(button).PerformClick(), onDialog);
         }
 
         /// <summary>Opens the box's menu, which must offer the item, then clicks it.</summary>
         private List<string> Menu(string box, string item, Action<Form> onDialog = null)
         {
-            ContextMenuStrip menu = F<ContextMenuStrip>("cmsContragent");
+            ContextMenuStrip menu = Field<ContextMenuStrip>("cmsContragent");
             // the source as a right click sets it (Mono's Show does not)
-            typeof(ContextMenuStrip).GetMethod("SetSourceControl", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, new object[] { F<Control>(box) });
-            menu.Show(F<Control>(box), Point.Empty);
-            ToolStripMenuItem mi = F<ToolStripMenuItem>(item);
+            typeof(ContextMenuStrip).GetMethod("SetSourceControl", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, new object[] { Field<Control>(box) });
+            menu.Show(Field<Control>(box), Point.Empty);
+            ToolStripMenuItem mi = Field<ToolStripMenuItem>(item);
             Assert.True(mi.Visible);
             menu.Close();
             return Ui.Run(() => mi.PerformClick(), onDialog);
@@ -146,7 +146,7 @@ namespace JalvaTor.Grain.Tests
 
         private static void RowMenu(CertificateItemString row, string item, Action<Form> onDialog = null)
         {
-            Ui.Run(() => F<ToolStripMenuItem>(row, item).PerformClick(), onDialog);
+            Ui.Run(() => Field<ToolStripMenuItem>(row, item).PerformClick(), onDialog);
         }
 
         /// <summary>Chooses the row showing the text in a reference book.</summary>
@@ -154,9 +154,9 @@ namespace JalvaTor.Grain.Tests
         {
             return d =>
             {
-                DataGridView g = F<DataGridView>(d, grid);
+                DataGridView g = Field<DataGridView>(d, grid);
                 g.CurrentCell = g.Rows.Cast<DataGridViewRow>().Single(r => text.Equals(r.Cells[column].Value)).Cells[column];
-                F<Button>(d, "btnChoose").PerformClick();
+                Field<Button>(d, "btnChoose").PerformClick();
             };
         }
 
@@ -203,13 +203,13 @@ namespace JalvaTor.Grain.Tests
             Open(0, New(7));
             Assert.EndsWith(". Новый сертификат.", editor.Text);
             Menu("tbSender", "mi_choose_sender", Choose("dgvContragents", "ColumnTitle", "ООО Зерно"));
-            Type(F<TextBoxBase>("tbRecipient"), "Buyer Ltd");
+            Type(Field<TextBoxBase>("tbRecipient"), "Buyer Ltd");
             Assert.Contains("Элемент добавлен в справочник", Menu("tbRecipient", "mi_add_recipient").Single());
             Menu("tbServiceMark", "mi_choose_servicemark", Choose("dgvFcod", "ColumnCode", "A"));
             // typed, with the focus left in the box
-            F<TextBoxBase>("tbRefNoNr").Text = "000077";
-            F<TextBoxBase>("tbExpert").Focus();
-            F<TextBoxBase>("tbExpert").Text = "Иванов";
+            Field<TextBoxBase>("tbRefNoNr").Text = "000077";
+            Field<TextBoxBase>("tbExpert").Focus();
+            Field<TextBoxBase>("tbExpert").Text = "Иванов";
 
             Type(Cell(0, "tbTitle"), "wheat");
             Type(Cell(0, "tbPackageCount"), "10");
@@ -221,16 +221,16 @@ namespace JalvaTor.Grain.Tests
             RowMenu(Rows[2], "mi_ms_delete");
             RowMenu(Rows[0], "mi_filldown_packageCount");
             RowMenu(Rows[1], "mi_font_size_12");
-            Assert.All(Rows, r => Assert.Equal(12f, F<TextBoxBase>(r, "tbWeight").Font.Size));
+            Assert.All(Rows, r => Assert.Equal(12f, Field<TextBoxBase>(r, "tbWeight").Font.Size));
             // the notes box is bound to nothing
-            F<TextBoxBase>("tbNotes").Text = "примечание";
-            F<TextBoxBase>("tbNotes").SelectAll();
+            Field<TextBoxBase>("tbNotes").Text = "примечание";
+            Field<TextBoxBase>("tbNotes").SelectAll();
             Menu("tbNotes", "mi_contragent_cut");
             Menu("tbNotes", "mi_contragent_font12");
-            Assert.Equal(12f, F<TextBoxBase>("tbNotes").Font.Size);
+            Assert.Equal(12f, Field<TextBoxBase>("tbNotes").Font.Size);
             Assert.Empty(Press("btnSave"));
 
-            Certificate saved = cm.GetByBlankNr(db.Arm, 7);
+            Certificate saved = manager.GetByBlankNr(db.Arm, 7);
             Assert.Equal(new[] { "ООО Зерно", "Buyer Ltd", "по договору 5", "Иванов", "12", "000077" },
                 new[] { saved.Sender, saved.Recipient, saved.SupportInfo, saved.Expert, saved.FSize6, saved.GetRefNoNr() });
             Assert.Equal(new[] { "wheat", "oats" }, saved.Items.Select(i => i.Title));
@@ -245,9 +245,9 @@ namespace JalvaTor.Grain.Tests
         {
             Open(0, New(8));
             Assert.Contains("Не все данные заполнены правильно", Press("btnSave").Single());
-            Assert.True(F<ErrorProvider>("m_ErrorProvider").IsErrorControl(F<Control>("tbSender")));
+            Assert.True(Field<ErrorProvider>("m_ErrorProvider").IsErrorControl(Field<Control>("tbSender")));
             Assert.Equal(Color.FromArgb(255, 192, 192), Cell(0, "tbTitle").BackColor);
-            Assert.Null(cm.GetByBlankNr(db.Arm, 8));
+            Assert.Null(manager.GetByBlankNr(db.Arm, 8));
             Assert.True(editor.Visible);
         }
 
@@ -276,8 +276,8 @@ namespace JalvaTor.Grain.Tests
             }
             Open(0, New(9));
             Assert.Single(Press("btnExcel", PickFile(path)));
-            Assert.Equal("ООО Зерно", F<TextBoxBase>("tbSender").Text);
-            Assert.Equal(new[] { Wheat, "урожай 2024 года" }, Rows.Select(r => F<TextBoxBase>(r, "tbTitle").Text));
+            Assert.Equal("ООО Зерно", Field<TextBoxBase>("tbSender").Text);
+            Assert.Equal(new[] { Wheat, "урожай 2024 года" }, Rows.Select(r => Field<TextBoxBase>(r, "tbTitle").Text));
             // as tall as the title's three lines at the row's width
             Assert.Equal(MacroStringUtils.GetRichTextBoxHeight((RichTextBox)Cell(0, "tbTitle")), Rows[0].Height);
             Assert.Equal("10 мешков", Cell(0, "tbPackageCount").Text);
@@ -291,17 +291,17 @@ namespace JalvaTor.Grain.Tests
             File.WriteAllText(path, "скан акта");
             Certificate c = Saved(10);
             Open(1, c);
-            Ui.Run(() => F<Button>("btnUploadFile1").PerformClick(), PickFile(path));
-            Type(F<TextBoxBase>("rtbFileComment"), "акт экспертизы");
+            Ui.Run(() => Field<Button>("btnUploadFile1").PerformClick(), PickFile(path));
+            Type(Field<TextBoxBase>("rtbFileComment"), "акт экспертизы");
             Assert.Empty(Press("btnSave"));
-            Certificate saved = cm.getModelById(c.Id);
+            Certificate saved = manager.getModelById(c.Id);
             Assert.Equal(new[] { Path.GetFileName(path), "акт экспертизы" }, new[] { saved.FileName, saved.FileComment });
             Assert.Equal("скан акта", File.ReadAllText(CertificateManager.GetDocumentPath(saved)));
 
             Open(1, saved);
-            F<Button>("btnDeleteFile").PerformClick();
+            Field<Button>("btnDeleteFile").PerformClick();
             Assert.Empty(Press("btnSave"));
-            saved = cm.getModelById(c.Id);
+            saved = manager.getModelById(c.Id);
             Assert.True(string.IsNullOrEmpty(saved.FileName) && string.IsNullOrEmpty(saved.FileComment));
             Assert.False(File.Exists(CertificateManager.GetDocumentPath(saved)));
             string documents = Path.GetDirectoryName(Application.ExecutablePath) + "\\documents";
@@ -318,12 +318,12 @@ namespace JalvaTor.Grain.Tests
             c.Sender = "ООО Зерно";
             Open(0, c);
             Type(Cell(0, "tbTitle"), "wheat");
-            F<TabControl>("tabControl1").SelectedIndex = 1;
-            FastReport.Preview.PreviewControl preview = F<FastReport.Preview.PreviewControl>("previewControl1");
+            Field<TabControl>("tabControl1").SelectedIndex = 1;
+            FastReport.Preview.PreviewControl preview = Field<FastReport.Preview.PreviewControl>("previewControl1");
             Assert.Contains("ООО Зерно", preview.PageText);
             Assert.Contains("wheat", preview.PageText);
             // the painted area holds every line
-            Label page = F<Label>(preview, "page");
+            Label page = Field<Label>(preview, "page");
             Assert.True(page.ClientSize.Height - page.Padding.Vertical >= TextRenderer.MeasureText(page.Text, page.Font).Height);
         }
 
@@ -333,15 +333,15 @@ namespace JalvaTor.Grain.Tests
             PointAtServer();
             Certificate project = Saved(12, "ООО Проект", "ячмень");
             project.Status = (int)CertificateStatus.ISSUED;
-            new SynchronizationManager(db.Arm).DoSyncCertificate(new List<Certificate> { cm.SaveCertificate(project) });
+            new SynchronizationManager(db.Arm).DoSyncCertificate(new List<Certificate> { manager.SaveCertificate(project) });
             Certificate c = New(13);
             Open(0, c);
             Assert.Single(Press("btnSim", d =>
             {
-                F<TextBox>(d, "tbProjectId").Text = project.ReferenceNo;
-                F<Button>(d, "btnOk").PerformClick();
+                Field<TextBox>(d, "tbProjectId").Text = project.ReferenceNo;
+                Field<Button>(d, "btnOk").PerformClick();
             }));
-            Assert.Equal("ООО Проект", F<TextBoxBase>("tbSender").Text);
+            Assert.Equal("ООО Проект", Field<TextBoxBase>("tbSender").Text);
             Assert.Equal("ячмень", Cell(0, "tbTitle").Text);
             Assert.Equal(new object[] { 13, c.ReferenceNo }, new object[] { editor.currentCertificate.BlankNo, editor.currentCertificate.ReferenceNo });
         }
@@ -352,30 +352,30 @@ namespace JalvaTor.Grain.Tests
             Certificate c = Saved(14, goods: string.Join(" ", Enumerable.Repeat(Wheat, 3)));
             Open(4, c);
             Assert.Equal(MacroStringUtils.GetRichTextBoxHeight((RichTextBox)Cell(0, "tbTitle")), Rows[0].Height);
-            Assert.False(F<Control>("tbSender").Enabled || F<Control>("tbBlankNr").Enabled || Cell(0, "tbTitle").Enabled);
-            Assert.False(F<ToolStripButton>("btnExcel").Available || F<ToolStripButton>("btnSim").Available);
+            Assert.False(Field<Control>("tbSender").Enabled || Field<Control>("tbBlankNr").Enabled || Cell(0, "tbTitle").Enabled);
+            Assert.False(Field<ToolStripButton>("btnExcel").Available || Field<ToolStripButton>("btnSim").Available);
             Assert.Single(Rows);
             int changed = 0;
             editor.CertificateChanged += (s, e) => changed++;
             Assert.Empty(Press("btnSave"));
             Assert.Equal(1, changed);
-            Assert.Equal(c.Modified, cm.getModelById(c.Id).Modified);
+            Assert.Equal(c.Modified, manager.getModelById(c.Id).Modified);
         }
 
         [Fact]
         public void DuplicateKeepsTheGoodsAndIsCreatedOnline()
         {
             PointAtServer();
-            Certificate original = cm.DoIssue(Saved(15), "Петров", db.Arm);
-            Certificate duplicate = cm.GetDuplicateCertificate(original.Id);
+            Certificate original = manager.DoIssue(Saved(15), "Петров", db.Arm);
+            Certificate duplicate = manager.GetDuplicateCertificate(original.Id);
             Open(3, duplicate);
-            Assert.Equal(duplicate.GetRefNoNr().Trim(), F<TextBoxBase>("tbRefNoNr").Text);
-            Assert.False(F<Control>("tbSender").Enabled || Cell(0, "tbTitle").Enabled);
-            Assert.True(F<Control>("tbBlankNr").Enabled);
-            Assert.False(F<ToolStripButton>("btnExcel").Available || F<ToolStripButton>("btnSim").Available);
+            Assert.Equal(duplicate.GetRefNoNr().Trim(), Field<TextBoxBase>("tbRefNoNr").Text);
+            Assert.False(Field<Control>("tbSender").Enabled || Cell(0, "tbTitle").Enabled);
+            Assert.True(Field<Control>("tbBlankNr").Enabled);
+            Assert.False(Field<ToolStripButton>("btnExcel").Available || Field<ToolStripButton>("btnSim").Available);
             Assert.Empty(Press("btnSave"));
-            Certificate duplicated = cm.getModelById(original.Id);
-            Certificate saved = cm.GetByBlankNr(db.Arm, duplicate.BlankNo);
+            Certificate duplicated = manager.getModelById(original.Id);
+            Certificate saved = manager.GetByBlankNr(db.Arm, duplicate.BlankNo);
             Assert.NotEqual(original.ReferenceNo, saved.ReferenceNo);
             Assert.Equal(new object[] { CertificateStatus.DUPLICATE, saved.ReferenceNo }, new object[] { duplicated.CertificateStatus, duplicated.HasDuplicate });
             Assert.Equal(new object[] { original.ReferenceNo, "wheat", 1u }, new object[] { saved.DuplicateFor, saved.Items.Single().Title, saved.Sync });
@@ -387,12 +387,12 @@ namespace JalvaTor.Grain.Tests
             PointAtServer();
             Certificate c = Saved(16);
             Assert.Empty(Online("miEditOnline", c));
-            Assert.False(F<Control>("btnUploadFile1").Enabled || F<Control>("rtbFileComment").Enabled);
-            Assert.True(F<ToolStripButton>("btnExcel").Available);
-            F<CheckBox>("cbActNotPresent").Checked = false;
-            Type(F<TextBoxBase>("tbActNumber"), "А-17");
+            Assert.False(Field<Control>("btnUploadFile1").Enabled || Field<Control>("rtbFileComment").Enabled);
+            Assert.True(Field<ToolStripButton>("btnExcel").Available);
+            Field<CheckBox>("cbActNotPresent").Checked = false;
+            Type(Field<TextBoxBase>("tbActNumber"), "А-17");
             Assert.Empty(Press("btnSave"));
-            Certificate saved = cm.getModelById(c.Id);
+            Certificate saved = manager.getModelById(c.Id);
             Assert.Equal(new object[] { 1u, "А-17", DateTime.Today }, new object[] { saved.ActPresent, saved.ActNumber, saved.ActDate.Value.Date });
             // and in the central database
             Assert.Equal(1u, saved.Sync);
@@ -411,7 +411,7 @@ namespace JalvaTor.Grain.Tests
             Online("miEditOnline", c);
             Assert.Contains(reason, Press("btnSave").Single());
             Assert.True(editor.Visible);
-            Assert.Equal(0u, cm.getModelById(c.Id).Sync);
+            Assert.Equal(0u, manager.getModelById(c.Id).Sync);
         }
 
         [Fact]
@@ -427,16 +427,16 @@ namespace JalvaTor.Grain.Tests
             Open(0, c);
             Press("btnUploadFile", d =>
             {
-                F<Label>(d, "lbChoosePath").Text = Path.GetFileName(path);
+                Field<Label>(d, "lbChoosePath").Text = Path.GetFileName(path);
                 d.GetType().GetField("filePath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(d, path);
-                F<RichTextBox>(d, "tbFileComment").Text = "Фитосанитарный сертификат, копия";
-                F<Button>(d, "btnStart").PerformClick();
+                Field<RichTextBox>(d, "tbFileComment").Text = "Фитосанитарный сертификат, копия";
+                Field<Button>(d, "btnSave").PerformClick();
             });
-            Certificate saved = cm.GetByBlankNr(db.Arm, 18);
+            Certificate saved = manager.GetByBlankNr(db.Arm, 18);
             Assert.Equal("акт", File.ReadAllText(CertificateManager.GetDocumentPath(saved)));
             // and kept by the editor's save
             Assert.Empty(Press("btnSave"));
-            saved = cm.GetByBlankNr(db.Arm, 18);
+            saved = manager.GetByBlankNr(db.Arm, 18);
             Assert.Equal(new[] { Path.GetFileName(path), "Фитосанитарный сертификат, копия" }, new[] { saved.FileName, saved.FileComment });
             File.Delete(CertificateManager.GetDocumentPath(saved));
         }

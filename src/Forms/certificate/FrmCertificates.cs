@@ -137,16 +137,16 @@ namespace JalvaTor.Grain.Forms.certificate
                 new ToolStripMenuItem("Вернуть из выданных", null, (s, e) => Run(c => currentManager.DoIssueReturnOnline(c, Expert(), CurrentArm(), c.CertificateStatus)), "miIssueReturnOnline"),
                 new ToolStripMenuItem("Аннулировать", null, (s, e) => Run(c => currentManager.DoCancelOnline(c, Expert(), CurrentArm(), c.CertificateStatus)), "miCancelOnline"),
                 new ToolStripMenuItem("Испорчен", null, (s, e) => Run(c => currentManager.DoCorruptOnline(c, Expert(), CurrentArm(), c.CertificateStatus)), "miCorruptOnline"),
-                new ToolStripMenuItem("Изменить", null, (s, e) => Run(c => OpenEditor(2u, c)), "miEditOnline"),
-                new ToolStripMenuItem("Дубликат", null, (s, e) => Run(c => OpenEditor(3u, currentManager.GetDuplicateCertificate(c.Id))), "miDuplicateOnline")
+                new ToolStripMenuItem("Изменить", null, (s, e) => Run(c => OpenEditor(2, c)), "miEditOnline"),
+                new ToolStripMenuItem("Дубликат", null, (s, e) => Run(c => OpenEditor(3, currentManager.GetDuplicateCertificate(c.Id))), "miDuplicateOnline")
             });
             tsMain.Items.AddRange(new[]
             {
                 Command("btnRefresh", "Обновить", (s, e) => RefreshList()),
                 new ToolStripSeparator(),
-                Command("btnNew", "Новый", (s, e) => Try(() => OpenEditor(0u, NewCertificate()))),
-                Command("btnEdit", "Изменить", (s, e) => Run(c => OpenEditor(1u, c))),
-                Command("btnView", "Открыть", (s, e) => Run(c => OpenEditor(4u, c))),
+                Command("btnNew", "Новый", (s, e) => Try(() => OpenEditor(0, NewCertificate()))),
+                Command("btnEdit", "Изменить", (s, e) => Run(c => OpenEditor(1, c))),
+                Command("btnView", "Открыть", (s, e) => Run(c => OpenEditor(4, c))),
                 new ToolStripSeparator(),
                 Command("btnIssue", "Выдать", (s, e) => Run(c => currentManager.DoIssue(c, Expert(), CurrentArm()))),
                 Command("btnIssueReturn", "Вернуть из выданных", (s, e) => Run(c => currentManager.DoIssueReturn(c, Expert(), CurrentArm()))),
@@ -423,7 +423,7 @@ namespace JalvaTor.Grain.Forms.certificate
         private Certificate OpenEditor(uint mode, Certificate certificate)
         {
             FrmEditor editor = new FrmEditor(mode, certificate, this);
-            editor.currentAction = new CertificateListAction { SaveOnline = mode == 2u };
+            editor.currentAction = new CertificateListAction { SaveOnline = mode == 2 };
             editor.currentAction.setModel(certificate);
             editor.CertificateChanged += OnCertificateChanged;
             editor.Show();

@@ -19,12 +19,12 @@ namespace JalvaTor.Grain.Forms.certificate
         /// </summary>
         private System.ComponentModel.IContainer components = null;
 
-        private TableLayoutPanel tlpMian;
+        private TableLayoutPanel tlpMain;
         private TableLayoutPanel tlpFooter;
         private Button btnCancel;
-        private Button btnStart;
-        private Label lbChooseRecoveryFile;
-        private TableLayoutPanel tlpTable1;
+        private Button btnSave;
+        private Label lbChooseFile;
+        private TableLayoutPanel tlpFile;
         private Button btnChooseFile;
         private Label lbChoosePath;
         private Label lbFileComment;
@@ -52,72 +52,72 @@ namespace JalvaTor.Grain.Forms.certificate
         /// </summary>
         private void InitializeComponent()
         {
-            this.tlpMian = new System.Windows.Forms.TableLayoutPanel();
-            this.lbChooseRecoveryFile = new System.Windows.Forms.Label();
-            this.tlpTable1 = new System.Windows.Forms.TableLayoutPanel();
+            this.tlpMain = new System.Windows.Forms.TableLayoutPanel();
+            this.lbChooseFile = new System.Windows.Forms.Label();
+            this.tlpFile = new System.Windows.Forms.TableLayoutPanel();
             this.btnChooseFile = new System.Windows.Forms.Button();
             this.lbChoosePath = new System.Windows.Forms.Label();
             this.tlpFooter = new System.Windows.Forms.TableLayoutPanel();
             this.btnCancel = new System.Windows.Forms.Button();
-            this.btnStart = new System.Windows.Forms.Button();
+            this.btnSave = new System.Windows.Forms.Button();
             this.lbFileComment = new System.Windows.Forms.Label();
             this.tbFileComment = new System.Windows.Forms.RichTextBox();
             this.btnDeleteFile = new System.Windows.Forms.Button();
-            this.tlpMian.SuspendLayout();
-            this.tlpTable1.SuspendLayout();
+            this.tlpMain.SuspendLayout();
+            this.tlpFile.SuspendLayout();
             this.tlpFooter.SuspendLayout();
             this.SuspendLayout();
             // 
-            // tlpMian
+            // tlpMain
             // 
-            this.tlpMian.ColumnCount = 1;
-            this.tlpMian.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
-            this.tlpMian.Controls.Add(this.lbChooseRecoveryFile, 0, 0);
-            this.tlpMian.Controls.Add(this.tlpTable1, 0, 1);
-            this.tlpMian.Controls.Add(this.tlpFooter, 0, 4);
-            this.tlpMian.Controls.Add(this.lbFileComment, 0, 2);
-            this.tlpMian.Controls.Add(this.tbFileComment, 0, 3);
-            this.tlpMian.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.tlpMian.Location = new System.Drawing.Point(0, 0);
-            this.tlpMian.Name = "tlpMian";
-            this.tlpMian.RowCount = 5;
-            this.tlpMian.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 90F));
-            this.tlpMian.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 40F));
-            this.tlpMian.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 36F));
-            this.tlpMian.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
-            this.tlpMian.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 40F));
-            this.tlpMian.Size = new System.Drawing.Size(492, 272);
-            this.tlpMian.TabIndex = 1;
+            this.tlpMain.ColumnCount = 1;
+            this.tlpMain.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.tlpMain.Controls.Add(this.lbChooseFile, 0, 0);
+            this.tlpMain.Controls.Add(this.tlpFile, 0, 1);
+            this.tlpMain.Controls.Add(this.tlpFooter, 0, 4);
+            this.tlpMain.Controls.Add(this.lbFileComment, 0, 2);
+            this.tlpMain.Controls.Add(this.tbFileComment, 0, 3);
+            this.tlpMain.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.tlpMain.Location = new System.Drawing.Point(0, 0);
+            this.tlpMain.Name = "tlpMain";
+            this.tlpMain.RowCount = 5;
+            this.tlpMain.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 90F));
+            this.tlpMain.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 40F));
+            this.tlpMain.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 36F));
+            this.tlpMain.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.tlpMain.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 40F));
+            this.tlpMain.Size = new System.Drawing.Size(492, 272);
+            this.tlpMain.TabIndex = 1;
             // 
-            // lbChooseRecoveryFile
+            // lbChooseFile
             // 
-            this.lbChooseRecoveryFile.AutoSize = true;
-            this.lbChooseRecoveryFile.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.lbChooseRecoveryFile.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Bold);
-            this.lbChooseRecoveryFile.ImeMode = System.Windows.Forms.ImeMode.NoControl;
-            this.lbChooseRecoveryFile.Location = new System.Drawing.Point(3, 0);
-            this.lbChooseRecoveryFile.Name = "lbChooseRecoveryFile";
-            this.lbChooseRecoveryFile.Size = new System.Drawing.Size(486, 90);
-            this.lbChooseRecoveryFile.TabIndex = 7;
-            this.lbChooseRecoveryFile.Text = "Выбирите файл и добавьте комментарий";
-            this.lbChooseRecoveryFile.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this.lbChooseFile.AutoSize = true;
+            this.lbChooseFile.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.lbChooseFile.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Bold);
+            this.lbChooseFile.ImeMode = System.Windows.Forms.ImeMode.NoControl;
+            this.lbChooseFile.Location = new System.Drawing.Point(3, 0);
+            this.lbChooseFile.Name = "lbChooseFile";
+            this.lbChooseFile.Size = new System.Drawing.Size(486, 90);
+            this.lbChooseFile.TabIndex = 7;
+            this.lbChooseFile.Text = "Выбирите файл и добавьте комментарий";
+            this.lbChooseFile.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             // 
-            // tlpTable1
+            // tlpFile
             // 
-            this.tlpTable1.ColumnCount = 3;
-            this.tlpTable1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
-            this.tlpTable1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 40F));
-            this.tlpTable1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 40F));
-            this.tlpTable1.Controls.Add(this.btnDeleteFile, 2, 0);
-            this.tlpTable1.Controls.Add(this.btnChooseFile, 1, 0);
-            this.tlpTable1.Controls.Add(this.lbChoosePath, 0, 0);
-            this.tlpTable1.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.tlpTable1.Location = new System.Drawing.Point(3, 93);
-            this.tlpTable1.Name = "tlpTable1";
-            this.tlpTable1.RowCount = 1;
-            this.tlpTable1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
-            this.tlpTable1.Size = new System.Drawing.Size(486, 34);
-            this.tlpTable1.TabIndex = 8;
+            this.tlpFile.ColumnCount = 3;
+            this.tlpFile.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.tlpFile.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 40F));
+            this.tlpFile.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 40F));
+            this.tlpFile.Controls.Add(this.btnDeleteFile, 2, 0);
+            this.tlpFile.Controls.Add(this.btnChooseFile, 1, 0);
+            this.tlpFile.Controls.Add(this.lbChoosePath, 0, 0);
+            this.tlpFile.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.tlpFile.Location = new System.Drawing.Point(3, 93);
+            this.tlpFile.Name = "tlpFile";
+            this.tlpFile.RowCount = 1;
+            this.tlpFile.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.tlpFile.Size = new System.Drawing.Size(486, 34);
+            this.tlpFile.TabIndex = 8;
             // 
             // btnChooseFile
             // 
@@ -150,7 +150,7 @@ namespace JalvaTor.Grain.Forms.certificate
             this.tlpFooter.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
             this.tlpFooter.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
             this.tlpFooter.Controls.Add(this.btnCancel, 0, 0);
-            this.tlpFooter.Controls.Add(this.btnStart, 0, 0);
+            this.tlpFooter.Controls.Add(this.btnSave, 0, 0);
             this.tlpFooter.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tlpFooter.Location = new System.Drawing.Point(3, 235);
             this.tlpFooter.Name = "tlpFooter";
@@ -172,18 +172,18 @@ namespace JalvaTor.Grain.Forms.certificate
             this.btnCancel.Text = "Отмена";
             this.btnCancel.UseVisualStyleBackColor = true;
             // 
-            // btnStart
+            // btnSave
             // 
-            this.btnStart.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.btnStart.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Bold);
-            this.btnStart.ImeMode = System.Windows.Forms.ImeMode.NoControl;
-            this.btnStart.Location = new System.Drawing.Point(3, 3);
-            this.btnStart.Name = "btnStart";
-            this.btnStart.Size = new System.Drawing.Size(237, 28);
-            this.btnStart.TabIndex = 1;
-            this.btnStart.Text = "Сохранить";
-            this.btnStart.UseVisualStyleBackColor = true;
-            this.btnStart.Click += new System.EventHandler(this.btnStart_Click);
+            this.btnSave.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.btnSave.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Bold);
+            this.btnSave.ImeMode = System.Windows.Forms.ImeMode.NoControl;
+            this.btnSave.Location = new System.Drawing.Point(3, 3);
+            this.btnSave.Name = "btnSave";
+            this.btnSave.Size = new System.Drawing.Size(237, 28);
+            this.btnSave.TabIndex = 1;
+            this.btnSave.Text = "Сохранить";
+            this.btnSave.UseVisualStyleBackColor = true;
+            this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
             // 
             // lbFileComment
             // 
@@ -225,16 +225,16 @@ namespace JalvaTor.Grain.Forms.certificate
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.btnCancel;
             this.ClientSize = new System.Drawing.Size(492, 272);
-            this.Controls.Add(this.tlpMian);
+            this.Controls.Add(this.tlpMain);
             this.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(204)));
             this.Margin = new System.Windows.Forms.Padding(4);
             this.Name = "FrmUploadFile";
             this.Text = "Прикрепить файл к сертификату";
             this.Load += new System.EventHandler(this.FrmUploadFile_Load);
-            this.tlpMian.ResumeLayout(false);
-            this.tlpMian.PerformLayout();
-            this.tlpTable1.ResumeLayout(false);
-            this.tlpTable1.PerformLayout();
+            this.tlpMain.ResumeLayout(false);
+            this.tlpMain.PerformLayout();
+            this.tlpFile.ResumeLayout(false);
+            this.tlpFile.PerformLayout();
             this.tlpFooter.ResumeLayout(false);
             this.ResumeLayout(false);
 
@@ -255,14 +255,14 @@ namespace JalvaTor.Grain.Forms.certificate
         private void btnChooseFile_Click(Object sender, EventArgs e)
         {
             //проверка на наличие папки documents. если такой нет, то ее надо создать
-            DirectoryInfo dInfo =
+            DirectoryInfo documentsDir =
                 new DirectoryInfo(Path.GetDirectoryName(Application.ExecutablePath) + "\\documents");
 
-            if (!dInfo.Exists)
+            if (!documentsDir.Exists)
             {
                 try
                 {
-                    dInfo.Create();
+                    documentsDir.Create();
                 }
                 catch (IOException ex)
                 {
@@ -272,16 +272,16 @@ namespace JalvaTor.Grain.Forms.certificate
             }
 
             //выбор файла и запись в таблицу
-            using (var d = new OpenFileDialog()
+            using (var dialog = new OpenFileDialog()
             {
                 Title = "Выбирите файл",
                 InitialDirectory = Path.GetDirectoryName(Application.ExecutablePath)
             })
             {
-                if (d.ShowDialog() == DialogResult.OK)
+                if (dialog.ShowDialog() == DialogResult.OK)
                 {
-                    lbChoosePath.Text = d.SafeFileName;
-                    filePath = d.FileName;
+                    lbChoosePath.Text = dialog.SafeFileName;
+                    filePath = dialog.FileName;
                 }
             }
         }
@@ -291,18 +291,18 @@ namespace JalvaTor.Grain.Forms.certificate
             lbChoosePath.Text = currentCertificate.FileName;
             tbFileComment.Text = currentCertificate.FileComment;
 
-            lbChooseRecoveryFile.Text = "Выбирите файл и добавьте комментарий для сертификата № " + currentCertificate.ReferenceNo;
+            lbChooseFile.Text = "Выбирите файл и добавьте комментарий для сертификата № " + currentCertificate.ReferenceNo;
         }
 
-        private void btnStart_Click(Object sender, EventArgs e)
+        private void btnSave_Click(Object sender, EventArgs e)
         {
-            CertificateManager cm = CertificateManager.Instance;
+            CertificateManager manager = CertificateManager.Instance;
 
             if (String.IsNullOrEmpty(lbChoosePath.Text) && String.IsNullOrEmpty(filePath))
             {
                 try
                 {
-                    cm.DetachFile(currentCertificate);
+                    manager.DetachFile(currentCertificate);
                 }
                 catch (AppException apex)
                 {
@@ -317,7 +317,7 @@ namespace JalvaTor.Grain.Forms.certificate
             {
                 try
                 {
-                    cm.SetUploadFile(lbChoosePath.Text, filePath, tbFileComment.Text, currentCertificate);
+                    manager.SetUploadFile(lbChoosePath.Text, filePath, tbFileComment.Text, currentCertificate);
                 }
                 catch (AppException apex)
                 {

@@ -38,7 +38,7 @@ namespace JalvaTor.Grain.Forms.reference
             InitializeComponent();
 
             bsAcod.DataSource = currentAction.List;
-            this.btnSearch_Click(null, null);
+            this.Search();
 
             InitGrid();
         }
@@ -93,7 +93,7 @@ namespace JalvaTor.Grain.Forms.reference
             this.btnChoose_Click(sender, null);
         }
 
-        private void btnSearch_Click(object sender, EventArgs e)
+        private void Search()
         {
             this.currentAction.find();
             bsAcod.DataSource = this.currentAction.List;
@@ -139,8 +139,8 @@ namespace JalvaTor.Grain.Forms.reference
 
         private void dgvAcod_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
-            DataGridViewColumn newColumn = this.dgvAcod.Columns[e.ColumnIndex];
-            string propertyName = newColumn.DataPropertyName;
+            DataGridViewColumn column = this.dgvAcod.Columns[e.ColumnIndex];
+            string propertyName = column.DataPropertyName;
             // Columns without a DataPropertyName cannot be sorted.
             if (String.IsNullOrEmpty(propertyName))
                 return;
@@ -150,7 +150,7 @@ namespace JalvaTor.Grain.Forms.reference
             this.bsAcod.ResetBindings(false);
 
             // A null sort field for this property shows as ascending.
-            newColumn.HeaderCell.SortGlyphDirection =
+            column.HeaderCell.SortGlyphDirection =
                     this.currentAction.getSortField(propertyName) == null ||
                     this.currentAction.getSortField(propertyName).isAsc() ?
                     SortOrder.Ascending : SortOrder.Descending;

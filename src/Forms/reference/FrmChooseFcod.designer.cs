@@ -103,7 +103,7 @@ namespace JalvaTor.Grain.Forms.reference
             resources.ApplyResources(this.btnChoose, "btnChoose");
             this.btnChoose.Name = "btnChoose";
             this.btnChoose.UseVisualStyleBackColor = true;
-            this.btnChoose.Click += new System.EventHandler(this.btnOk_Click);
+            this.btnChoose.Click += new System.EventHandler(this.btnChoose_Click);
             // 
             // tbFilter
             // 
@@ -182,7 +182,7 @@ namespace JalvaTor.Grain.Forms.reference
             fcodType = type;
             currentAction.getExpression("Type").ExpValue = type;
             bsFcod.DataSource = currentAction.List;
-            btnSearch_Click(null, null);
+            Search();
 
             this.InitForm();
             this.InitGrid(type);
@@ -294,7 +294,7 @@ namespace JalvaTor.Grain.Forms.reference
             this.rowIdx = dgvFcod.CurrentCell.RowIndex; 
         }
 
-        private void btnOk_Click(object sender, EventArgs e)
+        private void btnChoose_Click(object sender, EventArgs e)
         {
             if (dgvFcod.CurrentRow == null)
             {
@@ -327,10 +327,10 @@ namespace JalvaTor.Grain.Forms.reference
             {
                 return;
             }
-            this.btnOk_Click(sender, null);
+            this.btnChoose_Click(sender, null);
         }
 
-        private void btnSearch_Click(object sender, EventArgs e)
+        private void Search()
         {
             currentAction.getExpression("Description").ExpValue =
                 String.IsNullOrEmpty(tbFilter.Text.Trim()) ? null : tbFilter.Text.Trim();

@@ -97,10 +97,10 @@ namespace JalvaTor.Grain.Forms.reference {
             this.localRm = new System.Resources.ResourceManager(typeof(FrmContragents));
             // formMode 0 is the maintenance mode: add, edit and delete are enabled and Choose is
             // hidden. Any other value is the pick mode.
-            this.btnChoose.Visible = formMode == 0 ? false : true;
-			this.btnNew.Enabled = this.formMode == 0;
-			this.btnEdit.Enabled = this.formMode == 0;
-			this.btnDelete.Enabled = this.formMode == 0;
+            this.btnChoose.Visible = formMode != (uint)FormMode.IndependentMode;
+			this.btnNew.Enabled = this.formMode == (uint)FormMode.IndependentMode;
+			this.btnEdit.Enabled = this.formMode == (uint)FormMode.IndependentMode;
+			this.btnDelete.Enabled = this.formMode == (uint)FormMode.IndependentMode;
             this.currentAction.RowCount = 1000;
             this.bsContragents.DataSource = new BindingList<Contragent>(this.currentAction.List);
             var scroller = this.currentAction.getScroller();
@@ -218,7 +218,7 @@ namespace JalvaTor.Grain.Forms.reference {
 
 			// In maintenance mode a double-click opens the editor. In pick mode subscribers get
 			// the model before the form closes.
-			if (this.formMode == 0) {
+			if (this.formMode == (uint)FormMode.IndependentMode) {
 				this.btnEdit_Click(this, new EventArgs());
 				return;
 			}
@@ -232,8 +232,8 @@ namespace JalvaTor.Grain.Forms.reference {
 		}
 
 		private void dgvContragents_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e) {
-			DataGridViewColumn selectedColumn = this.dgvContragents.Columns[e.ColumnIndex];
-			String fieldName = selectedColumn.DataPropertyName;
+			DataGridViewColumn column = this.dgvContragents.Columns[e.ColumnIndex];
+			String fieldName = column.DataPropertyName;
 
             if (String.IsNullOrEmpty(fieldName))
                 return;
@@ -243,7 +243,7 @@ namespace JalvaTor.Grain.Forms.reference {
             this.bsContragents.ResetBindings(false);
 
             // The arrow shows ascending when the action has no sort entry for the field.
-            selectedColumn.HeaderCell.SortGlyphDirection = this.currentAction.getSortField(fieldName) == null || this.currentAction.getSortField(fieldName).isAsc() ? SortOrder.Ascending : SortOrder.Descending;
+            column.HeaderCell.SortGlyphDirection = this.currentAction.getSortField(fieldName) == null || this.currentAction.getSortField(fieldName).isAsc() ? SortOrder.Ascending : SortOrder.Descending;
             this.dgvContragents.Refresh();            
 		}
 
@@ -294,7 +294,7 @@ namespace JalvaTor.Grain.Forms.reference {
 		/// Pick mode always opens in a normal window state.
 		/// </summary>
 		private void FrmContragents_Shown(object sender, EventArgs e) {
-			if (this.formMode != 0)
+			if (this.formMode != (uint)FormMode.IndependentMode)
 				this.WindowState = FormWindowState.Normal;
         }
 

@@ -53,8 +53,8 @@ namespace JalvaTor.Grain.Forms.reference {
 			localRm = new ResourceManager(typeof(FrmEcod));
 			// Choose is offered only in list mode, and the add/edit/delete toolbar only in
 			// independent mode.
-			btnChoose.Visible = (formMode == (uint)FormMode.ListMode) ? true : false;
-			toolStrip1.Enabled = (formMode == (uint)FormMode.IndependentMode) ? true : false;
+			btnChoose.Visible = formMode == (uint)FormMode.ListMode;
+			toolStrip1.Enabled = formMode == (uint)FormMode.IndependentMode;
 		}
 
 		protected void InitGrid() {
@@ -107,19 +107,19 @@ namespace JalvaTor.Grain.Forms.reference {
 			Close();
 		}
 		private void dgvEcod_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e) {
-			var newColumn = dgvEcod.Columns[e.ColumnIndex];
+			var column = dgvEcod.Columns[e.ColumnIndex];
 			// The column's bound property doubles as the sort key, so unbound columns cannot be
 			// sorted.
-			string hql = newColumn.DataPropertyName;
-			if (string.IsNullOrEmpty(hql)) {
+			string propertyName = column.DataPropertyName;
+			if (string.IsNullOrEmpty(propertyName)) {
 				return;
 			}
-			currentAction.sort(hql);
+			currentAction.sort(propertyName);
 			// Rebound because sorting may replace the action's list.
 			bsEcod.DataSource = currentAction.List;
 			bsEcod.ResetBindings(false);
 			// Shown as ascending when no sort field is recorded for the column.
-			newColumn.HeaderCell.SortGlyphDirection = (currentAction.getSortField(hql) == null || currentAction.getSortField(hql).isAsc()) ?
+			column.HeaderCell.SortGlyphDirection = (currentAction.getSortField(propertyName) == null || currentAction.getSortField(propertyName).isAsc()) ?
 				SortOrder.Ascending : SortOrder.Descending;
 			dgvEcod.Refresh();
 		}
