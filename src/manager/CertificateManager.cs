@@ -576,7 +576,7 @@ namespace JalvaTor.Grain.manager
         /// <summary>
         /// Year digit, chamber number and the next number of the range, e.g. "6123000045".
         /// </summary>
-        public string GenerateReferenceNr(Arm arm, string CountryIssued, int refNrStart, int refNrEnd)
+        public string GenerateReferenceNr(Arm arm, string countryIssued, int refNrStart, int refNrEnd)
         {
             return YearDigit() + arm.Belmevel.Idx.ToString("000") + GenerateNextReferenceNr(arm, refNrStart, refNrEnd).ToString("000000");
         }

@@ -16,8 +16,8 @@ using JalvaTor.Framework.events;
 namespace JalvaTor.Grain.manager
 {
     /// <summary>
-    /// Manager for the activity-code directory: full replacement from XML plus lookups by title or
-    /// code.
+    /// Manager for the country directory (code A): full replacement from XML plus lookups by title
+    /// or code.
     /// </summary>
     public class CodAManager : OrmModelManager<Acod>, ICodAManager
     {
@@ -112,11 +112,11 @@ namespace JalvaTor.Grain.manager
         /// </summary>
         public string GetCodeByTitle(string title)
         {
-            ICollection<Expression> filterTemp = new List<Expression>();
-            filterTemp.Add(new Expression(Condition.EQUALS, "Title", false, false, null, title));
-            IList<Acod> l = getList(null, filterTemp, null).RetList;
-            if (l != null && l.Count > 0)
-                return l[0].Code;
+            ICollection<Expression> filter = new List<Expression>();
+            filter.Add(new Expression(Condition.EQUALS, "Title", false, false, null, title));
+            IList<Acod> matches = getList(null, filter, null).RetList;
+            if (matches != null && matches.Count > 0)
+                return matches[0].Code;
             else return null;
         }
 
@@ -125,21 +125,20 @@ namespace JalvaTor.Grain.manager
         /// </summary>
         public IList<Acod> GetAcodByTitleMask(string title)
         {
-            ICollection<Expression> filterTemp = new List<Expression>();
-            filterTemp.Add(new Expression(Condition.CONTAINS, "Title", false, false, null, title));
-            IList<Acod> l = getList(null, filterTemp, null).RetList;
-            return l;
+            ICollection<Expression> filter = new List<Expression>();
+            filter.Add(new Expression(Condition.CONTAINS, "Title", false, false, null, title));
+            return getList(null, filter, null).RetList;
         }
         /// <summary>
         /// Returns the first match, or null when the code is not found.
         /// </summary>
         public Acod GetAcodByCode(string code)
         {
-            ICollection<Expression> filterTemp = new List<Expression>();
-            filterTemp.Add(new Expression(Condition.EQUALS, "Code", false, false, null, code));
-            IList<Acod> l = getList(null, filterTemp, null).RetList;
-            if (l != null && l.Count > 0)
-                return l[0];
+            ICollection<Expression> filter = new List<Expression>();
+            filter.Add(new Expression(Condition.EQUALS, "Code", false, false, null, code));
+            IList<Acod> matches = getList(null, filter, null).RetList;
+            if (matches != null && matches.Count > 0)
+                return matches[0];
             else return null;
         }
 
@@ -151,18 +150,18 @@ namespace JalvaTor.Grain.manager
         {
             // The content is read as UTF-8. An empty file leaves the directory and the saved
             // version untouched.
-            string acodStream;
+            string content;
             using (StreamReader sr = new StreamReader(e.Content, Encoding.UTF8))
             {
-                acodStream = sr.ReadToEnd();
+                content = sr.ReadToEnd();
             }
-            if (string.IsNullOrEmpty(acodStream))
+            if (string.IsNullOrEmpty(content))
                 return;
             try
             {
                 // Parsing checks the XML against acod.xsd. A list that parses empty also returns
                 // before anything is deleted, so an empty download cannot wipe the directory.
-                IList<Acod> acodList = XmlParser.ParseAcod(acodStream, "acod.xsd");
+                IList<Acod> acodList = XmlParser.ParseAcod(content, "acod.xsd");
                 if (acodList == null || acodList.Count == 0)
                     return;
                 // The records are replaced in one transaction, so a record that fails to insert
@@ -225,17 +224,17 @@ namespace JalvaTor.Grain.manager
         {
             // With no stored version row for this arm and file name, nothing is saved and no error
             // is raised.
-            IArmFileVersionManager afvManager = ArmFileVersionManager.Instance;
-            ArmFileVersion fv = afvManager.GetArmFileVersion(arm, fileVersion.name);
-            if (fv == null)
+            IArmFileVersionManager armFileVersionManager = ArmFileVersionManager.Instance;
+            ArmFileVersion armFileVersion = armFileVersionManager.GetArmFileVersion(arm, fileVersion.name);
+            if (armFileVersion == null)
                 return;
             try
             {
                 // The version must be an integer string: for example "12" saves 12, while "1.2" or
                 // an empty string throws. That error is reported under a key ending in the file
                 // name.
-                fv.Version = int.Parse(fileVersion.version);
-                afvManager.updateModel(fv);
+                armFileVersion.Version = int.Parse(fileVersion.version);
+                armFileVersionManager.updateModel(armFileVersion);
             }
             catch (AppException ae)
             {

@@ -153,9 +153,9 @@ namespace JalvaTor.Grain.manager
 
         private void SaveReferenceFileVersion(Arm arm, FileVersion fileVersion)
         {
-            IArmFileVersionManager ARMFileVersionManager = ArmFileVersionManager.Instance;
+            IArmFileVersionManager armFileVersionManager = ArmFileVersionManager.Instance;
             // With no version record for this arm and file name, nothing is saved.
-            ArmFileVersion armFileVersion = ARMFileVersionManager.GetArmFileVersion(arm, fileVersion.name);
+            ArmFileVersion armFileVersion = armFileVersionManager.GetArmFileVersion(arm, fileVersion.name);
             if (armFileVersion == null)
             {
                 return;
@@ -165,7 +165,7 @@ namespace JalvaTor.Grain.manager
             {
                 // A non-numeric version is wrapped in an error that carries the file name.
                 armFileVersion.Version = int.Parse(fileVersion.version);
-                ARMFileVersionManager.updateModel(armFileVersion);
+                armFileVersionManager.updateModel(armFileVersion);
             }
             catch (AppException ex)
             {

@@ -18,7 +18,7 @@ namespace JalvaTor.Grain.manager
     {
         #region Singelton
         /// <summary>
-        /// Прилаьный доступ к синглетону
+        /// Статичный доступ к синглетону
         /// </summary>
         public static ContragentManager Instance { get { return Nested.ContragentManager; } }
         #endregion

@@ -48,7 +48,7 @@ namespace JalvaTor.Grain.manager
         /// Builds the full reference string from the country of issue and the next number in the
         /// given range.
         /// </summary>
-        string GenerateReferenceNr(Arm arm, string CountryIssued, int refNrStart, int refNrEnd);
+        string GenerateReferenceNr(Arm arm, string countryIssued, int refNrStart, int refNrEnd);
         Certificate UpdateSyncCertificate(Certificate model);
         int GetCountCertificatesByStatus(Arm arm, CertificateStatus status);
         Certificate GetCertificateByBlankNr(Arm arm, int blankNr);

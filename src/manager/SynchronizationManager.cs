@@ -133,7 +133,7 @@ namespace JalvaTor.Grain.manager
 
 			try
 			{
-				IDictionary<int, Certificate> dict = new Dictionary<int, Certificate>();
+				IDictionary<int, Certificate> certificatesByChangeId = new Dictionary<int, Certificate>();
 				IList<CertificateChange> notExist = new List<CertificateChange>();
 
 				foreach (CertificateChange change in changes.certificateList)
@@ -149,7 +149,7 @@ namespace JalvaTor.Grain.manager
 					// first so the whole batch can be reported at once. A repeated change id makes
 					// Dictionary.Add throw, which the catch below wraps as
 					// error_sync_##_cantupdatecert.
-					dict.Add(change.id, certificate);
+					certificatesByChangeId.Add(change.id, certificate);
 				}
 
 				if (notExist.Count != 0)
@@ -159,7 +159,7 @@ namespace JalvaTor.Grain.manager
 
 				// Every change must have matched a stored certificate before any is updated, so
 				// one miss leaves all certificates unchanged after the deletes above.
-				foreach (KeyValuePair<int, Certificate> foundCertificate in dict)
+				foreach (KeyValuePair<int, Certificate> foundCertificate in certificatesByChangeId)
 				{
 					// Single throws unless exactly one change carries this id. Duplicates have
 					// already failed at the Add above, so each key maps back to its own change.
@@ -213,14 +213,14 @@ namespace JalvaTor.Grain.manager
 				{
 					// blankNr comes from the server as text; a value that is not an integer makes
 					// int.Parse throw.
-					Certificate com = cm.GetByBlankNr(_currentArm, int.Parse(error.blankNr));
+					Certificate certificate = cm.GetByBlankNr(_currentArm, int.Parse(error.blankNr));
 
-					if (com == null)
+					if (certificate == null)
 					{
 						throw new AppSyncException("error_sync_cantfind_certificate");
 					}
 
-					cm.UpdateSyncCertificate(com);
+					cm.UpdateSyncCertificate(certificate);
 				}
 			}
 		}
@@ -242,14 +242,14 @@ namespace JalvaTor.Grain.manager
 			{
 				if (error.status <= 1)
 				{
-					Certificate cer = cm.GetByBlankNr(_currentArm, int.Parse(error.blankNr));
+					Certificate certificate = cm.GetByBlankNr(_currentArm, int.Parse(error.blankNr));
 
-					if (cer == null)
+					if (certificate == null)
 					{
 						throw new AppSyncException("error_sync_cantfind_certificate");
 					}
 
-					cm.UpdateSyncCertificate(cer);
+					cm.UpdateSyncCertificate(certificate);
 				}
 			}
 		}
@@ -261,7 +261,7 @@ namespace JalvaTor.Grain.manager
 
 		private void SaveSyncZipFile(Stream stream)
 		{
-			byte[] e;
+			byte[] received;
 			using (var memoryStream = new MemoryStream())
 			{
 				int readCout;
@@ -270,11 +270,11 @@ namespace JalvaTor.Grain.manager
 				{
 					memoryStream.Write(buffer, 0, readCout);
 				}
-				e = memoryStream.ToArray();
+				received = memoryStream.ToArray();
 			}
 			// The restore archive is written encrypted with the workstation's armKey, so the bytes
 			// on disk differ from the bytes received.
-			byte[] secret = AESDecryptor.Encrypt(e, _currentArm.ArmIcod.IcodInfo.armKey);
+			byte[] encrypted = AESDecryptor.Encrypt(received, _currentArm.ArmIcod.IcodInfo.armKey);
 
 			FileStream fs = null;
 			BinaryWriter bw = null;
@@ -282,7 +282,7 @@ namespace JalvaTor.Grain.manager
 			{
 				fs = new FileStream(syncZipFilePath, FileMode.Create, FileAccess.Write, FileShare.Write);
 				bw = new BinaryWriter(fs);
-				bw.Write(secret);
+				bw.Write(encrypted);
 			}
 			catch (Exception ex)
 			{
@@ -298,7 +298,7 @@ namespace JalvaTor.Grain.manager
 
 		protected override Type GetReferenceUpdater(FileVersion fileVersion)
 		{
-			Assembly nAssembly = Assembly.GetExecutingAssembly();
+			Assembly assembly = Assembly.GetExecutingAssembly();
 			IArmFileVersionManager armFileVersionManager = ArmFileVersionManager.Instance;
 			ArmFileVersion armFileVersion = armFileVersionManager.GetArmFileVersion(_currentArm, fileVersion.name);
 
@@ -309,7 +309,7 @@ namespace JalvaTor.Grain.manager
 
 			// Only types in this assembly under JalvaTor.Grain.models are looked up. A null from
 			// here means there is no updater for the file, which is not an error.
-			Type type = nAssembly.GetType("JalvaTor.Grain.models." + armFileVersion.Clazz);
+			Type type = assembly.GetType("JalvaTor.Grain.models." + armFileVersion.Clazz);
 
 			if (type == null)
 			{
@@ -323,14 +323,14 @@ namespace JalvaTor.Grain.manager
 				return null;
 			}
 
-			Framework.util.attribute.ManagerClassAttribute tableAttribute = (Framework.util.attribute.ManagerClassAttribute)attr[0];
+			Framework.util.attribute.ManagerClassAttribute managerAttribute = (Framework.util.attribute.ManagerClassAttribute)attr[0];
 
-			if (tableAttribute == null)
+			if (managerAttribute == null)
 			{
 				return null;
 			}
 
-			return tableAttribute.manager;
+			return managerAttribute.manager;
 		}
 
 		protected override string GetArmTypeStr()
@@ -394,9 +394,7 @@ namespace JalvaTor.Grain.manager
 
 			try
 			{
-				// The buffer size makes no difference here; the loop stops on the read that
-				// returns 0, and that read writes nothing.
-				byte[] buffer = new byte[4097];
+				byte[] buffer = new byte[4096];
 				Stream stream = e.Content;
 				MemoryStream memory = new MemoryStream();
 				int load;
@@ -627,16 +625,16 @@ namespace JalvaTor.Grain.manager
 			private static byte[] GetMultipartFormData(Dictionary<string, object> postParameters, string boundary)
 			{
 				Stream formDataStream = new System.IO.MemoryStream();
-				bool needsCLRF = false;
+				bool needsCRLF = false;
 
 				foreach (var param in postParameters)
 				{
 					// Add a CRLF to allow multiple parameters to be added.
 					// Skip it on the first parameter, add it to subsequent parameters.
-					if (needsCLRF)
+					if (needsCRLF)
 						formDataStream.Write(Encoding.UTF8.GetBytes("\r\n"), 0, Encoding.UTF8.GetByteCount("\r\n"));
 
-					needsCLRF = true;
+					needsCRLF = true;
 
 					if (param.Value is FileParameter)
 					{
@@ -740,13 +738,13 @@ namespace JalvaTor.Grain.manager
 
 			try
 			{
-				Stopwatch stopwatch1 = new Stopwatch();
-				stopwatch1.Start();
+				Stopwatch helloTimer = new Stopwatch();
+				helloTimer.Start();
 
 				base.HelloStepHandler(urlConstructor, x509Certificate);
 
-				stopwatch1.Stop();
-				log.Info(string.Format("Hello request: {0}", stopwatch1.Elapsed));
+				helloTimer.Stop();
+				log.Info(string.Format("Hello request: {0}", helloTimer.Elapsed));
 			}
 
 			catch (System.Net.WebException e)
@@ -756,31 +754,31 @@ namespace JalvaTor.Grain.manager
 			int step = 0;
 			// If cdbCfg is empty, no save is attempted and the method ends without an error after
 			// logging its total time.
-			foreach (ProtoCfgInfo protota in helloResponse.cdbCfg)
+			foreach (ProtoCfgInfo cdbConfig in helloResponse.cdbCfg)
 			{
 				try
 				{
 					step++;
-					urlConstructor.Update(protota);
+					urlConstructor.Update(cdbConfig);
 
-					Stopwatch stopwatch2 = new Stopwatch();
-					stopwatch2.Start();
+					Stopwatch buildTimer = new Stopwatch();
+					buildTimer.Start();
 
 					string postData = XmlBuilder.BuildCertificatePackage(_currentArm, certificates);
 
-					stopwatch2.Stop();
-					log.Info(string.Format("certBuild: {0}", stopwatch2.Elapsed));
+					buildTimer.Stop();
+					log.Info(string.Format("certBuild: {0}", buildTimer.Elapsed));
 
 					SaveStep saveStep = new SaveStep(_currentArm, x509Certificate);
 					saveStep.AfterStepExecute += new AfterStepExecuteEventHandler(base.OnAfterSaveStepExecute);
 
-					Stopwatch stopwatch3 = new Stopwatch();
-					stopwatch3.Start();
+					Stopwatch saveTimer = new Stopwatch();
+					saveTimer.Start();
 
 					saveStep.Execute(urlConstructor, postData);
 
-					stopwatch3.Stop();
-					log.Info(string.Format("Save request: {0}", stopwatch3.Elapsed));
+					saveTimer.Stop();
+					log.Info(string.Format("Save request: {0}", saveTimer.Elapsed));
 
 					// saveCertificate is filled by base.OnAfterSaveStepExecute while
 					// saveStep.Execute runs, so this call must follow Execute.
@@ -835,12 +833,12 @@ namespace JalvaTor.Grain.manager
 				throw new AppSyncConnectionException("error_sync_##_connectionerror", e);
 			}
 			int step = 0;
-			foreach (ProtoCfgInfo protota in helloResponse.cdbCfg) 
+			foreach (ProtoCfgInfo cdbConfig in helloResponse.cdbCfg) 
 			{
 				try
 				{
 					step++;
-					urlConstructor.Update(protota);
+					urlConstructor.Update(cdbConfig);
 
 					string postData = XmlBuilder.BuildCertificatePackage(_currentArm, certificates);
 					
@@ -917,13 +915,13 @@ namespace JalvaTor.Grain.manager
 				HelloStepHandler(urlConstructor, x509Certificate);
 
 				int step = 0;
-				foreach (ProtoCfgInfo protota in helloResponse.cdbCfg)
+				foreach (ProtoCfgInfo cdbConfig in helloResponse.cdbCfg)
 				{
 					try
 					{
 						step++;	
 
-						urlConstructor.Update(protota);
+						urlConstructor.Update(cdbConfig);
 
 						VersionStepHandler(urlConstructor, x509Certificate);
 
@@ -952,9 +950,9 @@ namespace JalvaTor.Grain.manager
 					}
 				}
 			}
-			catch (AppSyncNewVersion eu)
+			catch (AppSyncNewVersion ex)
 			{
-				throw eu;
+				throw ex;
 			}
 			catch (System.Exception e)
 			{
@@ -980,13 +978,13 @@ namespace JalvaTor.Grain.manager
 
 			try
 			{
-				Stopwatch stopwatch1 = new Stopwatch();
-				stopwatch1.Start();
+				Stopwatch helloTimer = new Stopwatch();
+				helloTimer.Start();
 
 				HelloStepHandler(urlConstructor, x509Certificate);
 
-				stopwatch1.Stop();
-				log.Info(string.Format("Hello request: {0}", stopwatch1.Elapsed));
+				helloTimer.Stop();
+				log.Info(string.Format("Hello request: {0}", helloTimer.Elapsed));
 			}
 
 			catch (System.Net.WebException e)
@@ -994,23 +992,23 @@ namespace JalvaTor.Grain.manager
 				throw new AppSyncConnectionException("error_sync_##_connectionerror", e);
 			}
 			int step = 0;
-			foreach (ProtoCfgInfo protota in helloResponse.cdbCfg)
+			foreach (ProtoCfgInfo cdbConfig in helloResponse.cdbCfg)
 			{
 				try
 				{
 					step++;
-					urlConstructor.Update(protota);
+					urlConstructor.Update(cdbConfig);
 
 					SaveWithDocumentStep saveStep = new SaveWithDocumentStep(_currentArm, x509Certificate);
 					saveStep.AfterStepExecute += new AfterStepExecuteEventHandler(base.OnAfterSaveStepExecute);
 										
-					Stopwatch stopwatch3 = new Stopwatch();
-					stopwatch3.Start();
+					Stopwatch saveTimer = new Stopwatch();
+					saveTimer.Start();
 
 					saveStep.Execute(urlConstructor, certificate, _currentArm);
 
-					stopwatch3.Stop();
-					log.Info(string.Format("Save request: {0}", stopwatch3.Elapsed));
+					saveTimer.Stop();
+					log.Info(string.Format("Save request: {0}", saveTimer.Elapsed));
 
 					MakeSyncPostedCertificate(saveCertificate, certificate.GetBlankNo());
 					return;

@@ -31,13 +31,13 @@ namespace JalvaTor.Grain.models
         private string _lastError = "";
 
         /// <summary>
-        /// Defaults for a new record: status 12, issuing country preset, an empty goods list, and
-        /// font size 10 for all thirteen print fields fSize1..fSize13.
+        /// Defaults for a new record: status DOCUMENT, issuing country preset, an empty goods list,
+        /// and font size 10 for all thirteen print fields fSize1..fSize13.
         /// </summary>
         public Certificate()
         {
             certificateType = CertificateType.NA;
-            status = 12;
+            status = (int)CertificateStatus.DOCUMENT;
             issuedIn = "RUSSIAN FEDERATION";
             items = new List<CertificateItem>();
             renderingSetup = "fSize1=10, fSize2=10, fSize3=10, fSize4=10, fSize5=10, fSize6=10, fSize7=10, fSize8=10, fSize9=10, fSize10=10, fSize11=10, fSize12=10, fSize13=10";
@@ -88,7 +88,7 @@ namespace JalvaTor.Grain.models
         /// </summary>
         public string GetBlankNo()
         {
-            return (blankNo).ToString("0000000");
+            return blankNo.ToString("0000000");
         }
 
         [XmlAttribute(AttributeName = "referenceNo")]
@@ -260,7 +260,7 @@ namespace JalvaTor.Grain.models
         }
         private int armNumber;
 
-        [XmlAttribute(AttributeName = ("armNumber"))]
+        [XmlAttribute(AttributeName = "armNumber")]
         public int ArmNumber
         {
             // The getter reads from Arm, which must be loaded. A value set here is kept in
@@ -274,8 +274,7 @@ namespace JalvaTor.Grain.models
         {
             get
             {
-                CertificateItem[] ret = items.ToArray();
-                return ret;
+                return items.ToArray();
             }
             set
             {
@@ -623,39 +622,38 @@ namespace JalvaTor.Grain.models
         /// </summary>
         public Certificate Clone()
         {
-            var e = (Certificate)base.Clone();
+            var copy = (Certificate)base.Clone();
             // Id 0 makes NHibernate treat the copy as new, so the increment generator assigns a
             // fresh Id.
-            e.Id = 0;
-            var type = e.GetType();
-            var prop = type.GetProperty("Modified");
+            copy.Id = 0;
             // Setting Modified to null does not reset CreatedModified, so the copy keeps the
             // source's value.
-            prop.SetValue(e, null, null);
-            e.ModificationComment = null;
-            e.modifierExpert = null;
+            copy.Modified = null;
+            copy.ModificationComment = null;
+            copy.modifierExpert = null;
             // The copy gets its own list before the items are copied. The loop below reads this
             // record's Items, not the copy's.
-            e.Items = new List<CertificateItem>();
-            e.DuplicateFor = null;
-            e.HasDuplicate = null;
-            e.ReplacedBy = null;
-            e.ReplacementFor = null;
-            e.Sync = 0;
-            e.FileComment = string.Empty;
-            e.FileName = string.Empty;
-            e.ActDate = null;
-            e.ActNumber = null;
-            e.ActPresent = 0;
-            foreach (var c in from v in Items let c = v.Clone() select c)
+            copy.Items = new List<CertificateItem>();
+            copy.DuplicateFor = null;
+            copy.HasDuplicate = null;
+            copy.ReplacedBy = null;
+            copy.ReplacementFor = null;
+            copy.Sync = 0;
+            copy.FileComment = string.Empty;
+            copy.FileName = string.Empty;
+            copy.ActDate = null;
+            copy.ActNumber = null;
+            copy.ActPresent = 0;
+            foreach (CertificateItem item in Items)
             {
+                CertificateItem itemCopy = item.Clone();
                 // Each cloned item must point at the copy, because the inverse mapping saves the
                 // link from the item side.
-                c.Certificate = e;
-                e.Items.Add(c);
+                itemCopy.Certificate = copy;
+                copy.Items.Add(itemCopy);
             }
 
-            return e;
+            return copy;
         }
 
         /// <summary>
@@ -663,9 +661,9 @@ namespace JalvaTor.Grain.models
         /// </summary>
         public CertificateItem AddCertificateItem()
         {
-            CertificateItem e = new CertificateItem { Certificate = this };
-            Items.Add(e);
-            return e;
+            CertificateItem item = new CertificateItem { Certificate = this };
+            Items.Add(item);
+            return item;
         }
 
         /// <summary>
@@ -685,11 +683,11 @@ namespace JalvaTor.Grain.models
         /// </summary>
         public CertificateItem InsertCertificateItem(int index)
         {
-            CertificateItem e = new CertificateItem { Certificate = this };
-            Items.Insert(index, e);
+            CertificateItem item = new CertificateItem { Certificate = this };
+            Items.Insert(index, item);
             for (var i = index; i < Items.Count; i++)
                 Items[i].Idx = i + 1;
-            return e;
+            return item;
         }
 
         [XmlIgnore]
