@@ -31,15 +31,12 @@ namespace JalvaTor.Framework.exception
     {
         public AppLoginException(string message) : base(message) { }
     }
-}
 
-namespace JalvaTor.Framework.exception
-{
     /// <summary>
     /// XML that could not be built.
     /// </summary>
     public class AppXMLBuiderException : AppException
     {
-        public AppXMLBuiderException(string message, System.Exception inner) : base(message, inner) { }
+        public AppXMLBuiderException(string message, Exception inner) : base(message, inner) { }
     }
 }

@@ -56,7 +56,7 @@ namespace JalvaTor.Grain.util
 
             // The upper bound is the end of the target day, so any time on that day still counts
             // as inside the period.
-            return date2.Value.CompareTo(EndOfDay(specifiedDate)) != 1;
+            return date.CompareTo(EndOfDay(specifiedDate)) != 1;
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace JalvaTor.Grain.util
                 return false;
             }
 
-            return date2.Value.CompareTo(EndOfDay(specifiedDate)) != 1;
+            return date.CompareTo(EndOfDay(specifiedDate)) != 1;
         }
     }
 }

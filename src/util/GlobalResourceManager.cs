@@ -23,12 +23,12 @@ namespace JalvaTor.Grain.util
 
         private void InitManager()
         {
-            Assembly a = Assembly.GetExecutingAssembly();
-            _currentResourseManager = new ResourceManager("JalvaTor.Grain.Properties.Resources", a);
+            Assembly assembly = Assembly.GetExecutingAssembly();
+            _currentResourseManager = new ResourceManager("JalvaTor.Grain.Properties.Resources", assembly);
             // Lookups ignore key case, so "Title" and "title" resolve to the same entry.
             _currentResourseManager.IgnoreCase = true;
-            a = System.Reflection.Assembly.GetAssembly(typeof(JalvaTor.Framework.util.DateUtil));
-            _frmwrkResourseManager = new ResourceManager("JalvaTor.Framework.Properties.Resources", a);
+            assembly = System.Reflection.Assembly.GetAssembly(typeof(JalvaTor.Framework.util.DateUtil));
+            _frmwrkResourseManager = new ResourceManager("JalvaTor.Framework.Properties.Resources", assembly);
             _frmwrkResourseManager.IgnoreCase = true;
         }
 

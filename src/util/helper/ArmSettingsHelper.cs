@@ -62,7 +62,6 @@ namespace JalvaTor.Grain.util.helper
             {
                 arm.ArmSettings.SetInt("Grafa12FontSize", 10);
             }
-            bool OKcodReferenceUpdated = arm.ArmSettings.GetBool("IsOkcodReferenceUpdated");
 
             // Saves before publishing the arm, so the current arm always matches what was just
             // stored.

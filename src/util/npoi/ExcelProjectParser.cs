@@ -41,39 +41,39 @@ namespace JalvaTor.Grain.util.npoi
             certificate.Sender = reader.GetString(reader.GetCell(1, 0));
 
             // Проверяем значения на корректность ввода.
-            string validate = certificate["Sender"];
+            string error = certificate["Sender"];
 
             // Если данные не верены.
-            if (!string.IsNullOrEmpty(validate))
+            if (!string.IsNullOrEmpty(error))
             {
                 // Добавляем запись в результат парсинга.
-                result.addResultRecord(1, 0, validate, null, certificate.Sender);
+                result.addResultRecord(1, 0, error, null, certificate.Sender);
             }
 
             // Получаем значения графы 2.
             certificate.Recipient = reader.GetString(reader.GetCell(5, 0));
 
             // Проверяем значения на корректность ввода.
-            validate = certificate["Recipient"];
+            error = certificate["Recipient"];
 
             // Если данные не верены.
-            if (!string.IsNullOrEmpty(validate))
+            if (!string.IsNullOrEmpty(error))
             {
                 // Добавляем запись в результат парсинга.
-                result.addResultRecord(5, 0, validate, null, certificate.Recipient);
+                result.addResultRecord(5, 0, error, null, certificate.Recipient);
             }
 
             // Конкатенируем значения графы 3.
             certificate.SupportInfo = certificate.SupportInfo + " " + reader.GetString(reader.GetCell(8,3));
 
             // Проверяем значения на корректность ввода.
-            validate = certificate["SupportInfo"];
+            error = certificate["SupportInfo"];
 
             // Если данные не верены.
-            if (!string.IsNullOrEmpty(validate))
+            if (!string.IsNullOrEmpty(error))
             {
                 // Добавляем запись в результат парсинга.
-                result.addResultRecord(8, 3, validate, null, certificate.SupportInfo);         
+                result.addResultRecord(8, 3, error, null, certificate.SupportInfo);         
             }
 
             // Получаем значение товаров.
@@ -99,13 +99,13 @@ namespace JalvaTor.Grain.util.npoi
                 // Получаем коммент из ячейки с номерами товаров.
                 comment = currentRow.GetCell(0)?.CellComment;
                 // Учитываем еще проверку на 12 графу.
-                string val = reader.GetString(currentRow.GetCell(0));
+                string firstCellText = reader.GetString(currentRow.GetCell(0));
 
                 // Если это последняя строка,
                 if ((comment != null && !string.IsNullOrEmpty(comment.String.String)
                     && comment.String.String.Equals("Grafa12")) ||
-                    (!string.IsNullOrEmpty(val)
-                    && val.Equals("12. Certification")))
+                    (!string.IsNullOrEmpty(firstCellText)
+                    && firstCellText.Equals("12. Certification")))
                 {
                     // Прерываем цикл
                     break;
@@ -132,34 +132,34 @@ namespace JalvaTor.Grain.util.npoi
                     int rowIdx = currentRow.RowNum;
 
                     // Проверка номера товара
-                    validate = item["ItemOrder"];
+                    error = item["ItemOrder"];
 
                     // Если данные не верены.
-                    if (!string.IsNullOrEmpty(validate))
+                    if (!string.IsNullOrEmpty(error))
                     {
                        // Добавляем запись в результат парсинга.
-                        result.addResultRecord(rowIdx, 0, validate, null, item.ItemOrder);
+                        result.addResultRecord(rowIdx, 0, error, null, item.ItemOrder);
                     }
                     
                     // Проверка количества упаковок
-                    validate = item["PackageCount"];
+                    error = item["PackageCount"];
 
                     // Если данные не верены.
-                    if (!string.IsNullOrEmpty(validate))
+                    if (!string.IsNullOrEmpty(error))
                     {
                        // Добавляем запись в результат парсинга.
-                        result.addResultRecord(rowIdx, 2, validate, null, item.PackageCount);
+                        result.addResultRecord(rowIdx, 2, error, null, item.PackageCount);
                     }
 
                     // Проверяем значения на корректность ввода.
                     // Проверка наименования товара.
-                    validate = item["Title"];
+                    error = item["Title"];
 
                     // Если данные не верены.
-                    if (!string.IsNullOrEmpty(validate))
+                    if (!string.IsNullOrEmpty(error))
                     {
                         // Добавляем запись в результат парсинга.
-                        result.addResultRecord(rowIdx, 3, validate, null, item.Title);
+                        result.addResultRecord(rowIdx, 3, error, null, item.Title);
                     }
                     item.rowNumber = rowIdx;
                     // И добавляем его в кссллекцию.
@@ -196,10 +196,7 @@ namespace JalvaTor.Grain.util.npoi
         public ExcelImportResult PreformParse(Certificate certificate)
         {
             // Делаем предварительный расчет.
-            ExcelImportResult res = this.Parse(certificate);
-
-            // Возращаем результат.
-            return res;
+            return this.Parse(certificate);
         }
     }
 }

@@ -8,6 +8,7 @@ using System.IO;
 using System.Management;
 using Microsoft.Win32;
 using System.Runtime.InteropServices;
+using JalvaTor.Framework.util.enumeration;
 
 namespace JalvaTor.Grain.util.xml
 {
@@ -79,36 +80,36 @@ namespace JalvaTor.Grain.util.xml
 
             public void SetArmInfo(JalvaTor.Framework.model.Arm arm) {
                 JalvaTor.Grain.manager.ICertificateManager certManager = new JalvaTor.Grain.manager.CertificateManager();
-                JalvaTor.Framework.manager.IArmSyncInfoManager armManager = new JalvaTor.Framework.manager.ArmSyncInfoManager();
+                JalvaTor.Framework.manager.IArmSyncInfoManager syncInfoManager = new JalvaTor.Framework.manager.ArmSyncInfoManager();
 
-                JalvaTor.Framework.model.ArmSyncInfo info = armManager.GetLastArmSyncInfo(arm);
+                JalvaTor.Framework.model.ArmSyncInfo info = syncInfoManager.GetLastArmSyncInfo(arm);
                 // Without a sync record, lastKnownChange stays 0.
                 if (info != null) {
                     this.lastKnownChange = info.LastChangeId;
                 }
 
-                IList<object[]> stat = certManager.GetCertificatesStatusCount(arm);
+                IList<object[]> statusCounts = certManager.GetCertificatesStatusCount(arm);
                 ComputerInfo compInfo = new ComputerInfo();
 
                 // Each row holds a status code and its count. Codes without a matching stat field
                 // are ignored, and a missing code leaves its field at 0.
-                foreach (object[] o in stat) {
-                    if (o != null) {
-                        switch ((int)o[0]) {
-                            case 7:
-                                this.stat7 = (int)o[1];
+                foreach (object[] row in statusCounts) {
+                    if (row != null) {
+                        switch ((int)row[0]) {
+                            case (int)CertificateStatus.ISSUED:
+                                this.stat7 = (int)row[1];
                                 break;
-                            case 8:
-                                this.stat8 = (int)o[1];
+                            case (int)CertificateStatus.CANCELED:
+                                this.stat8 = (int)row[1];
                                 break;
-                            case 9:
-                                this.stat9 = (int)o[1];
+                            case (int)CertificateStatus.CORRUPTED:
+                                this.stat9 = (int)row[1];
                                 break;
-                            case 10:
-                                this.stat10 = (int)o[1];
+                            case (int)CertificateStatus.DUPLICATE:
+                                this.stat10 = (int)row[1];
                                 break;
-                            case 11:
-                                this.stat11 = (int)o[1];
+                            case (int)CertificateStatus.REPLACED:
+                                this.stat11 = (int)row[1];
                                 break;
                             default:
                                 break;
@@ -121,12 +122,10 @@ namespace JalvaTor.Grain.util.xml
                 try {
                     WqlObjectQuery query = new WqlObjectQuery("Select * from Win32_Processor");
                     ManagementObjectSearcher searcher = new ManagementObjectSearcher(query);
-                    int i = 0;
                     foreach (ManagementObject mo in searcher.Get()) { 
                         // One processor name is appended per WMI instance, separated by spaces, so
                         // a machine with two sockets lists both names.
                         this.cpu += mo["Name"] + " ";
-                        i++;
                     }
 
                     this.cpu = this.cpu.Trim();
@@ -145,12 +144,12 @@ namespace JalvaTor.Grain.util.xml
                     // 8192.
                     this.memory = (compInfo.TotalPhysicalMemory / 1024 / 1024).ToString();
 
-                    string search_str = "file:\\";
-                    string code_base = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                    string fileUriPrefix = "file:\\";
+                    string codeBaseDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
                     // GetDirectoryName turns the CodeBase URI into a form starting with "file:\",
                     // so dropping its 6 characters leaves a plain folder, e.g. "file:\C:\App"
                     // becomes "C:\App".
-                    this.programPath = code_base.Substring(search_str.Length);
+                    this.programPath = codeBaseDir.Substring(fileUriPrefix.Length);
                     if (this.programPath.Length > 1024) {
                         this.programPath = this.programPath.Trim().Substring(0, 1024);
                     }
@@ -158,8 +157,8 @@ namespace JalvaTor.Grain.util.xml
                     // The two characters after the "file:\" prefix are the drive designator, e.g.
                     // "file:\C:\App" gives "C:", so the disk queried is the one the program runs
                     // from.
-                    string HDDLetter = "\\root\\cimv2:Win32_LogicalDisk.DeviceID='" + code_base.Substring(code_base.IndexOf(search_str) + search_str.Length, 2) + "'";
-                    ManagementObject disk = new ManagementObject(HDDLetter);
+                    string diskPath = "\\root\\cimv2:Win32_LogicalDisk.DeviceID='" + codeBaseDir.Substring(codeBaseDir.IndexOf(fileUriPrefix) + fileUriPrefix.Length, 2) + "'";
+                    ManagementObject disk = new ManagementObject(diskPath);
                     // Size and FreeSpace are bytes; dividing by 1048576 (1024 * 1024) gives whole
                     // MiB, e.g. 500107862016 becomes 476940.
                     this.driveCapacity = ((ulong)disk["Size"] / 1048576).ToString();

@@ -46,9 +46,7 @@ namespace JalvaTor.Grain.util.xml
         public static IList<Fcod> ParseFcod(string content, string schema)
         {
             XmlDocument doc = JalvaTor.Framework.util.xml.XmlParser.Instance.PreParse(content, schema);
-            IList<Fcod> result = GetFcod(doc);
-
-            return result;
+            return GetFcod(doc);
         }
 
         private static IList<Fcod> GetFcod(XmlDocument doc)
@@ -67,9 +65,9 @@ namespace JalvaTor.Grain.util.xml
                 return null;
             }
 
-            XmlNodeList menusWrapper = root.SelectNodes("descendant::ROWDATA/ROW");
+            XmlNodeList rows = root.SelectNodes("descendant::ROWDATA/ROW");
 
-            if (menusWrapper == null)
+            if (rows == null)
             {
                 return null;
             }
@@ -78,7 +76,7 @@ namespace JalvaTor.Grain.util.xml
             Fcod fcod;
 
             // Rows are returned in document order; duplicates are kept as separate entries.
-            foreach (XmlElement element in menusWrapper)
+            foreach (XmlElement element in rows)
             {
                 fcod = new Fcod();
 
@@ -108,9 +106,7 @@ namespace JalvaTor.Grain.util.xml
         public static IList<Ecod> ParseEcod(string content, string schema)
         {
             XmlDocument doc = JalvaTor.Framework.util.xml.XmlParser.Instance.PreParse(content, schema);
-            IList<Ecod> result = GetEcod(doc);
-
-            return result;
+            return GetEcod(doc);
         }
 
         private static IList<Ecod> GetEcod(XmlDocument doc)
@@ -128,9 +124,9 @@ namespace JalvaTor.Grain.util.xml
             }
 
 
-            XmlNodeList menusWrapper = root.SelectNodes("descendant::ROWDATA/ROW");
+            XmlNodeList rows = root.SelectNodes("descendant::ROWDATA/ROW");
 
-            if (menusWrapper == null)
+            if (rows == null)
             {
                 return null;
             }
@@ -138,7 +134,7 @@ namespace JalvaTor.Grain.util.xml
             IList<Ecod> list = new List<Ecod>();
             Ecod ecod;
 
-            foreach (XmlElement element in menusWrapper)
+            foreach (XmlElement element in rows)
             {
                 ecod = new Ecod();
 
@@ -167,9 +163,7 @@ namespace JalvaTor.Grain.util.xml
         public static IList<Acod> ParseAcod(string content, string schema)
         {
             XmlDocument doc = JalvaTor.Framework.util.xml.XmlParser.Instance.PreParse(content, schema);
-            IList<Acod> result = GetAcod(doc);
-
-            return result;
+            return GetAcod(doc);
         }
 
         private static IList<Acod> GetAcod(XmlDocument doc)
@@ -187,9 +181,9 @@ namespace JalvaTor.Grain.util.xml
             }
 
 
-            XmlNodeList menusWrapper = root.SelectNodes("descendant::ROWDATA/ROW");
+            XmlNodeList rows = root.SelectNodes("descendant::ROWDATA/ROW");
 
-            if (menusWrapper == null)
+            if (rows == null)
             {
                 return null;
             }
@@ -197,7 +191,7 @@ namespace JalvaTor.Grain.util.xml
             IList<Acod> list = new List<Acod>();
             Acod acod;
 
-            foreach (XmlElement element in menusWrapper)
+            foreach (XmlElement element in rows)
             {
                 acod = new Acod();
 
@@ -225,7 +219,7 @@ namespace JalvaTor.Grain.util.xml
             }
 
             IXsdSchemaManager manager = new XsdSchemaManager();
-            Framework.model.XsdSchema xsd = (manager.GetXsdSchemaByFileName(schema));
+            Framework.model.XsdSchema xsd = manager.GetXsdSchemaByFileName(schema);
             if (xsd == null)
             {
                 throw new AppParseException("error_loading_xsd_" + schema);
@@ -256,8 +250,8 @@ namespace JalvaTor.Grain.util.xml
             }
 
             // A valid document without any row yields null, not an exception.
-            XmlNode singleNode = root.SelectSingleNode("descendant::row");
-            if (singleNode == null)
+            XmlNode rowNode = root.SelectSingleNode("descendant::row");
+            if (rowNode == null)
             {
                 return null;
             }
@@ -267,16 +261,16 @@ namespace JalvaTor.Grain.util.xml
             try
             {
                 XmlSerializer ser = new XmlSerializer(typeof(Certificate));
-                XmlElement elm = (XmlElement)singleNode;
-                XmlReader reader = XmlReader.Create(new StringReader(elm.OuterXml));
+                XmlElement rowElement = (XmlElement)rowNode;
+                XmlReader reader = XmlReader.Create(new StringReader(rowElement.OuterXml));
                 cert = (Certificate)ser.Deserialize(reader);
 
                 // Dates are not mapped by the serializer and are read from the attributes. A
                 // missing created or modified date becomes DateTime.MinValue; a missing issued
                 // date becomes the current time.
-                cert.Created = GetDate(elm, "created") ?? DateTime.MinValue;
-                cert.Modified = GetDate(elm, "modified") ?? DateTime.MinValue;
-                cert.Issued = GetDate(elm, "issued") ?? DateTime.Now;
+                cert.Created = GetDate(rowElement, "created") ?? DateTime.MinValue;
+                cert.Modified = GetDate(rowElement, "modified") ?? DateTime.MinValue;
+                cert.Issued = GetDate(rowElement, "issued") ?? DateTime.Now;
             }
             catch (Exception ex)
             {
@@ -368,22 +362,22 @@ namespace JalvaTor.Grain.util.xml
 
 
 
-            foreach (XmlElement cert in nodeList)
+            foreach (XmlElement row in nodeList)
             {
                 try
                 {
-                    XmlReader reader = XmlReader.Create(new StringReader(cert.OuterXml));
-                    Certificate result = (Certificate)ser.Deserialize(reader);
+                    XmlReader reader = XmlReader.Create(new StringReader(row.OuterXml));
+                    Certificate certificate = (Certificate)ser.Deserialize(reader);
 
                     // Unlike ParseSimProject, a missing issued date here is MinValue and a missing
                     // modified or actDate is null.
-                    result.Created = GetDate(cert, "created") ?? DateTime.MinValue;
-                    result.Modified = GetDate(cert, "modified");
-                    result.Issued = GetDate(cert, "issued") ?? DateTime.MinValue;
-                    result.ActDate = GetDate(cert, "actDate");
-                    result.Arm = arm;
+                    certificate.Created = GetDate(row, "created") ?? DateTime.MinValue;
+                    certificate.Modified = GetDate(row, "modified");
+                    certificate.Issued = GetDate(row, "issued") ?? DateTime.MinValue;
+                    certificate.ActDate = GetDate(row, "actDate");
+                    certificate.Arm = arm;
 
-                    certPackage.certificates.Add(result);
+                    certPackage.certificates.Add(certificate);
                 }
                 catch (Exception ex)
                 {
@@ -416,7 +410,7 @@ namespace JalvaTor.Grain.util.xml
             }
 
             IXsdSchemaManager manager = new XsdSchemaManager();
-            Framework.model.XsdSchema xsd = (manager.GetXsdSchemaByFileName(schema));
+            Framework.model.XsdSchema xsd = manager.GetXsdSchemaByFileName(schema);
             if (xsd == null)
             {
                 throw new AppParseException("error_loading_xsd_" + schema);
@@ -449,10 +443,10 @@ namespace JalvaTor.Grain.util.xml
             XmlReader reader = XmlReader.Create(new StringReader(root.InnerXml));
             PojoClasses.ValidateCertificate validateResult = (PojoClasses.ValidateCertificate)ser.Deserialize(reader);
 
-            XmlNode certNodeList = root.SelectSingleNode("descendant::certificate");
-            if (certNodeList != null)
+            XmlNode certNode = root.SelectSingleNode("descendant::certificate");
+            if (certNode != null)
             {
-                XmlNodeList errors = certNodeList.SelectNodes("descendant::error");
+                XmlNodeList errors = certNode.SelectNodes("descendant::error");
                 if (errors != null && errors.Count > 0)
                 {
                     foreach (XmlElement error in errors)
@@ -461,13 +455,13 @@ namespace JalvaTor.Grain.util.xml
                         {
                             XmlSerializer errorSer = new XmlSerializer(typeof(ErrorMap));
                             XmlReader errorReader = XmlReader.Create(new StringReader(error.OuterXml));
-                            ErrorMap resultErrorMap = (ErrorMap)errorSer.Deserialize(errorReader);
-                            if (resultErrorMap != null)
+                            ErrorMap errorMap = (ErrorMap)errorSer.Deserialize(errorReader);
+                            if (errorMap != null)
                             {
                                 // Each error keeps its element text as the message, on top of the
                                 // fields the serializer maps.
-                                resultErrorMap.errorMsg = error.InnerText;
-                                validateResult.errorMaps.Add(resultErrorMap);
+                                errorMap.errorMsg = error.InnerText;
+                                validateResult.errorMaps.Add(errorMap);
                             }
                         }
                     }

@@ -39,62 +39,62 @@ namespace JalvaTor.Grain.util.xml {
             IcodInfo info = new IcodInfo();
             // GetElementsByTagName searches at any depth and takes the first match. With no match
             // the indexer yields null, which the check below catches.
-            XmlElement atmp = (XmlElement)root.GetElementsByTagName("url")[0];
-            if (atmp == null || string.IsNullOrEmpty(atmp.InnerText)) {
+            XmlElement element = (XmlElement)root.GetElementsByTagName("url")[0];
+            if (element == null || string.IsNullOrEmpty(element.InnerText)) {
                 throw new AppParseException("error_parse_icod_url");
             }
-            string url = atmp.InnerText;
-            string[] urls = url.Split(':');
-            if (urls.Length == 2) {
-                urls[1] = (urls[1].EndsWith("/") ? urls[1].Substring(0, urls[1].Length - 1) : urls[1]);
+            string url = element.InnerText;
+            string[] hostAndPort = url.Split(':');
+            if (hostAndPort.Length == 2) {
+                hostAndPort[1] = (hostAndPort[1].EndsWith("/") ? hostAndPort[1].Substring(0, hostAndPort[1].Length - 1) : hostAndPort[1]);
                 int port;
-                if (!int.TryParse(urls[1], out port)) {
+                if (!int.TryParse(hostAndPort[1], out port)) {
                     throw new AppParseException("error_parse_icod_url");
                 }
-                info.serverAddr = urls[0];
+                info.serverAddr = hostAndPort[0];
                 info.serverPort = port;
             } else {
                 throw new AppParseException("error_parse_icod_url");
             }
-            atmp = (XmlElement)root.GetElementsByTagName("belmevelKey")[0];
-            if (atmp == null || string.IsNullOrEmpty(atmp.InnerText)) {
+            element = (XmlElement)root.GetElementsByTagName("belmevelKey")[0];
+            if (element == null || string.IsNullOrEmpty(element.InnerText)) {
                 throw new AppParseException("error_parse_icod_armkey");
             }
-            info.armKey = atmp.InnerText;
-            atmp = (XmlElement)root.GetElementsByTagName("NumLocale")[0];
-            if (atmp == null || string.IsNullOrEmpty(atmp.InnerText)) {
+            info.armKey = element.InnerText;
+            element = (XmlElement)root.GetElementsByTagName("NumLocale")[0];
+            if (element == null || string.IsNullOrEmpty(element.InnerText)) {
                 throw new AppParseException("error_parse_icod_numlocale");
             }
             int armNr;
-            if (!int.TryParse(atmp.InnerText, out armNr)) {
+            if (!int.TryParse(element.InnerText, out armNr)) {
                 throw new AppParseException("error_parse_icod_numlocale");
             }
             info.armNr = armNr;
-            atmp = (XmlElement)root.GetElementsByTagName("dateEnd")[0];
-            if (atmp == null || string.IsNullOrEmpty(atmp.InnerText)) {
+            element = (XmlElement)root.GetElementsByTagName("dateEnd")[0];
+            if (element == null || string.IsNullOrEmpty(element.InnerText)) {
                 throw new AppParseException("error_parse_icod_kend");
             }
-            info.keyExpiration = DateUtil.GetDateFromString(atmp.InnerText);
-            atmp = (XmlElement)root.GetElementsByTagName("belmevelName")[0];
-            if (atmp == null || string.IsNullOrEmpty(atmp.InnerText)) {
+            info.keyExpiration = DateUtil.GetDateFromString(element.InnerText);
+            element = (XmlElement)root.GetElementsByTagName("belmevelName")[0];
+            if (element == null || string.IsNullOrEmpty(element.InnerText)) {
                 throw new AppParseException("error_parse_icod_tppname");
             }
-            info.belmevelName = atmp.InnerText;
-            atmp = (XmlElement)root.GetElementsByTagName("belmevelNumber")[0];
-            if (atmp == null || string.IsNullOrEmpty(atmp.InnerText)) {
+            info.belmevelName = element.InnerText;
+            element = (XmlElement)root.GetElementsByTagName("belmevelNumber")[0];
+            if (element == null || string.IsNullOrEmpty(element.InnerText)) {
                 throw new AppParseException("error_parse_icod_tppn");
             }
             int belmevelNr;
-            if (!int.TryParse(atmp.InnerText, out belmevelNr)) {
+            if (!int.TryParse(element.InnerText, out belmevelNr)) {
                 throw new AppParseException("error_parse_icod_tppn");
             }
             info.belmevelNr = belmevelNr;
             // Assumes the root element has an ARM attribute.
             info.sertType = root.Attributes.GetNamedItem("ARM").InnerText;
             // Optional: stays unset when absent or empty.
-            atmp = (XmlElement)root.GetElementsByTagName("belmevelCity")[0];
-            if (atmp != null && !string.IsNullOrEmpty(atmp.InnerText)) {
-                info.belmevelCity = atmp.InnerText;
+            element = (XmlElement)root.GetElementsByTagName("belmevelCity")[0];
+            if (element != null && !string.IsNullOrEmpty(element.InnerText)) {
+                info.belmevelCity = element.InnerText;
             }
             return info;
         }
