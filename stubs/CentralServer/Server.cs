@@ -47,7 +47,7 @@ namespace CentralServer
         private readonly Dictionary<string, Workstation> store = new Dictionary<string, Workstation>();
         private readonly List<string> cdbs = new List<string>();
         private readonly int port;
-        private readonly string data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
+        private readonly string dataFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
         private readonly string programVersion;
         private readonly bool fail;
         private readonly List<string> log = new List<string>();
@@ -77,7 +77,7 @@ namespace CentralServer
             {
                 switch (args[i])
                 {
-                    case "--data": data = args[++i]; break;
+                    case "--data": dataFolder = args[++i]; break;
                     case "--cdb": cdbs.Add(args[++i]); break;
                     case "--program-version": programVersion = args[++i]; break;
                     case "--fail": fail = true; break;
@@ -158,20 +158,20 @@ namespace CentralServer
             }
         }
 
-        private byte[] Answer(string step, NameValueCollection q, HttpListenerRequest request, ref string note)
+        private byte[] Answer(string step, NameValueCollection query, HttpListenerRequest request, ref string note)
         {
-            int belmevelNr = Number(q, "belmevelNr"), armNr = Number(q, "armNr");
+            int belmevelNr = Number(query, "belmevelNr"), armNr = Number(query, "armNr");
             string key = belmevelNr + "-" + armNr;
-            Workstation ws;
-            if (!store.TryGetValue(key, out ws))
+            Workstation workstation;
+            if (!store.TryGetValue(key, out workstation))
             {
-                store[key] = ws = new Workstation();
+                store[key] = workstation = new Workstation();
             }
             XElement answer;
             switch (step)
             {
                 case "hello":
-                    answer = new XElement("hello", Messages().Concat(new[] { "Рабочее место " + key + ": сертификатов в ЦБД " + ws.Rows.Count + ", изменений " + ws.Changes.Count })
+                    answer = new XElement("hello", Messages().Concat(new[] { "Рабочее место " + key + ": сертификатов в ЦБД " + workstation.Rows.Count + ", изменений " + workstation.Changes.Count })
                         .Select(m => new XElement("msg", m)));
                     foreach (string cdb in cdbs.Concat(new[] { "127.0.0.1:" + port }))
                     {
@@ -193,7 +193,7 @@ namespace CentralServer
                             accepted++;
                             if (step == "save")
                             {
-                                ws.Rows[int.Parse(Attr(row, "blankNo"))] = new XElement(row);
+                                workstation.Rows[int.Parse(Attr(row, "blankNo"))] = new XElement(row);
                             }
                         }
                     }
@@ -212,50 +212,50 @@ namespace CentralServer
                     note = accepted + " of " + rows + " accepted";
                     break;
                 case "changes":
-                    int known = q["lastKnownChange"] == null ? 0 : Number(q, "lastKnownChange");
-                    answer = new XElement("changes", new XAttribute("lastChangeId", Math.Max(known, ws.Changes.Count)), ws.Changes.Skip(known));
-                    note = Math.Max(0, ws.Changes.Count - known) + " changes";
+                    int known = query["lastKnownChange"] == null ? 0 : Number(query, "lastKnownChange");
+                    answer = new XElement("changes", new XAttribute("lastChangeId", Math.Max(known, workstation.Changes.Count)), workstation.Changes.Skip(known));
+                    note = Math.Max(0, workstation.Changes.Count - known) + " changes";
                     break;
                 case "version":
-                    answer = new XElement("versions", new XElement("program", new XAttribute("name", q["program"] + "-setup.exe"), new XAttribute("version", programVersion ?? q["version"] ?? "")),
+                    answer = new XElement("versions", new XElement("program", new XAttribute("name", query["program"] + "-setup.exe"), new XAttribute("version", programVersion ?? query["version"] ?? "")),
                         ReferenceFiles().Select(f => new XElement("file", new XAttribute("name", f.Key), new XAttribute("version", f.Value.Key))));
                     break;
                 case "file":
                     KeyValuePair<int, string> file;
-                    if (q["name"] == null || !ReferenceFiles().TryGetValue(q["name"], out file))
+                    if (query["name"] == null || !ReferenceFiles().TryGetValue(query["name"], out file))
                     {
-                        throw new HttpError(404, "no reference file " + q["name"]);
+                        throw new HttpError(404, "no reference file " + query["name"]);
                     }
                     note = Path.GetFileName(file.Value);
                     return File.ReadAllBytes(file.Value);
                 case "program":
-                    string installer = Path.Combine(data, Path.GetFileName(q["name"] ?? ""));
+                    string installer = Path.Combine(dataFolder, Path.GetFileName(query["name"] ?? ""));
                     return File.Exists(installer) ? File.ReadAllBytes(installer) : new byte[0];
                 case "icod":
                     // The stand-in never issues a new identity file: an empty answer refuses the renewal.
                     note = "renewal refused";
                     return new byte[0];
                 case "restore":
-                    note = ws.Rows.Count + " certificates";
+                    note = workstation.Rows.Count + " certificates";
                     return Zip(new XDocument(new XDeclaration("1.0", "UTF-8", "yes"), new XElement("dataPacket", new XAttribute("version", "2.0"), new XAttribute("name", "mcod"),
                         new XAttribute("NumBELMEVEL", belmevelNr), new XAttribute("NumARM", armNr), new XAttribute("DateOfCreate", DateTime.Now.ToString("dd.MM.yyyy")),
-                        new XElement("arm", new XAttribute("lastKnownChange", ws.Changes.Count)), ws.Rows.Values)));
+                        new XElement("arm", new XAttribute("lastKnownChange", workstation.Changes.Count)), workstation.Rows.Values)));
                 case "simproject":
-                    XElement project = store.Where(w => w.Key.StartsWith(belmevelNr + "-")).SelectMany(w => w.Value.Rows.Values).FirstOrDefault(r => Attr(r, "referenceNo") == q["id"]);
+                    XElement project = store.Where(w => w.Key.StartsWith(belmevelNr + "-")).SelectMany(w => w.Value.Rows.Values).FirstOrDefault(r => Attr(r, "referenceNo") == query["id"]);
                     answer = project == null
-                        ? new XElement("error", new XAttribute("code", "404"), "Проект " + q["id"] + " не найден")
-                        : new XElement("simProject", new XAttribute("id", q["id"]), new XElement(project.Name, project.Attributes().Where(a => a.Value.Length > 0), project.Elements()));
+                        ? new XElement("error", new XAttribute("code", "404"), "Проект " + query["id"] + " не найден")
+                        : new XElement("simProject", new XAttribute("id", query["id"]), new XElement(project.Name, project.Attributes().Where(a => a.Value.Length > 0), project.Elements()));
                     break;
                 case "admin/change":
                     XElement stored;
-                    if (!ws.Rows.TryGetValue(Number(q, "blankNo"), out stored))
+                    if (!workstation.Rows.TryGetValue(Number(query, "blankNo"), out stored))
                     {
-                        throw new HttpError(404, "no certificate " + q["blankNo"] + " of " + key);
+                        throw new HttpError(404, "no certificate " + query["blankNo"] + " of " + key);
                     }
-                    answer = new XElement("change", new XAttribute("id", ws.Changes.Count + 1),
+                    answer = new XElement("change", new XAttribute("id", workstation.Changes.Count + 1),
                         new XAttribute("oldBlankNo", Attr(stored, "blankNo")), new XAttribute("oldReferenceNo", Attr(stored, "referenceNo")), new XAttribute("oldStatus", Attr(stored, "status")),
-                        new XAttribute("newBlankNo", Attr(stored, "blankNo")), new XAttribute("newReferenceNo", q["referenceNo"] ?? Attr(stored, "referenceNo")), new XAttribute("newStatus", Number(q, "status")));
-                    ws.Changes.Add(answer);
+                        new XAttribute("newBlankNo", Attr(stored, "blankNo")), new XAttribute("newReferenceNo", query["referenceNo"] ?? Attr(stored, "referenceNo")), new XAttribute("newStatus", Number(query, "status")));
+                    workstation.Changes.Add(answer);
                     stored.SetAttributeValue("referenceNo", Attr(answer, "newReferenceNo"));
                     stored.SetAttributeValue("status", Attr(answer, "newStatus"));
                     break;
@@ -344,7 +344,7 @@ namespace CentralServer
         private Dictionary<string, KeyValuePair<int, string>> ReferenceFiles()
         {
             Dictionary<string, KeyValuePair<int, string>> files = new Dictionary<string, KeyValuePair<int, string>>();
-            foreach (string path in Directory.Exists(data) ? Directory.GetFiles(data) : new string[0])
+            foreach (string path in Directory.Exists(dataFolder) ? Directory.GetFiles(dataFolder) : new string[0])
             {
                 Match m = Regex.Match(Path.GetFileName(path), @"^(\w+)\.(\d+)\.xml$");
                 string name = m.Groups[1].Value + ".xml";
@@ -358,7 +358,7 @@ namespace CentralServer
 
         private IEnumerable<string> Messages()
         {
-            string path = Path.Combine(data, "messages.txt");
+            string path = Path.Combine(dataFolder, "messages.txt");
             return File.Exists(path) ? File.ReadAllLines(path).Where(l => l.Trim().Length > 0 && !l.StartsWith("#")) : new string[0];
         }
 
@@ -385,10 +385,10 @@ namespace CentralServer
             return fields;
         }
 
-        private static int Number(NameValueCollection q, string name)
+        private static int Number(NameValueCollection query, string name)
         {
             int value;
-            if (!int.TryParse(q[name], out value))
+            if (!int.TryParse(query[name], out value))
             {
                 throw new HttpError(400, name + " is not a number");
             }

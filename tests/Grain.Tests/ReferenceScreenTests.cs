@@ -160,7 +160,7 @@ namespace JalvaTor.Grain.Tests
                 foreach (string title in new[] { "Buyer Ltd", "Alpha AG", "Zeta AG" }) s.Save(new Contragent(1) { Title = title });
                 s.Save(new Contragent(0) { Title = "Seller Ltd" });
             });
-            using (FrmContragents form = new FrmContragents(1, 1))
+            using (FrmContragents form = new FrmContragents((uint)FormMode.ListMode, 1))
             {
                 Contragent chosen = null;
                 form.ChooseModel += (s, e) => chosen = e.ChoosenModel;
@@ -179,7 +179,7 @@ namespace JalvaTor.Grain.Tests
         public void SendersPageThroughMoreRowsThanOnePage()
         {
             db.Execute(s => { for (int i = 0; i < 1005; i++) s.Save(new Contragent(0) { Title = "Отправитель " + i }); });
-            using (FrmContragents form = new FrmContragents(0, 0))
+            using (FrmContragents form = new FrmContragents((uint)FormMode.IndependentMode, 0))
             {
                 form.Show();
                 DataGridView g = Get<DataGridView>(form, "dgvContragents");
@@ -204,7 +204,7 @@ namespace JalvaTor.Grain.Tests
         [Fact]
         public void SenderCreatedEditedAndDeleted()
         {
-            using (FrmContragents form = new FrmContragents(0, 0))
+            using (FrmContragents form = new FrmContragents((uint)FormMode.IndependentMode, 0))
             {
                 form.Show();
                 DataGridView g = Get<DataGridView>(form, "dgvContragents");

@@ -5,6 +5,7 @@ using System.Text;
 using JalvaTor.Framework.events.InternetSyncEventArgs;
 using JalvaTor.Framework.exception;
 using JalvaTor.Framework.manager;
+using JalvaTor.Framework.util.enumeration;
 using JalvaTor.Framework.util.xml.PojoClasses;
 using JalvaTor.Grain.action;
 using JalvaTor.Grain.manager;
@@ -118,9 +119,9 @@ namespace JalvaTor.Grain.Tests
         {
             db.Execute(session =>
             {
-                session.Save(new Certificate { Arm = db.Arm, Status = 7, Sender = " ООО Зерно ", Recipient = "Buyer Ltd" });
-                session.Save(new Certificate { Arm = db.Arm, Status = 7, Sender = "ООО Зерно", Recipient = "Other Ltd" });
-                session.Save(new Certificate { Arm = db.Arm, Status = 12, Sender = "Draft sender", Recipient = "Draft buyer" });
+                session.Save(new Certificate { Arm = db.Arm, Status = (int)CertificateStatus.ISSUED, Sender = " ООО Зерно ", Recipient = "Buyer Ltd" });
+                session.Save(new Certificate { Arm = db.Arm, Status = (int)CertificateStatus.ISSUED, Sender = "ООО Зерно", Recipient = "Other Ltd" });
+                session.Save(new Certificate { Arm = db.Arm, Status = (int)CertificateStatus.DOCUMENT, Sender = "Draft sender", Recipient = "Draft buyer" });
             });
             db.Execute(session => session.Save(new Contragent(0) { Title = "stale" }));
 

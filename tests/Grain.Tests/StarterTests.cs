@@ -64,8 +64,8 @@ namespace JalvaTor.Grain.Tests
         [Fact]
         public void StarterEndsCriticallyWithoutIcod()
         {
-            string literal = Path.GetDirectoryName(Application.ExecutablePath) + "\\Data\\DBGRAIN.FDB";
-            Database.Run("ln", "-sfn " + db.FilePath + " '" + literal + "'");
+            string backslashDbPath = Path.GetDirectoryName(Application.ExecutablePath) + "\\Data\\DBGRAIN.FDB";
+            Database.Run("ln", "-sfn " + db.FilePath + " '" + backslashDbPath + "'");
             FrmStarter starter = new FrmStarter();
             try
             {
@@ -86,7 +86,7 @@ namespace JalvaTor.Grain.Tests
             finally
             {
                 starter.Dispose();
-                File.Delete(literal);
+                File.Delete(backslashDbPath);
                 db.Configure();
             }
         }

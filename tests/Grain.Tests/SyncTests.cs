@@ -33,7 +33,7 @@ namespace JalvaTor.Grain.Tests
         private const string ArmKey = "key-123-3";
         private readonly Database db;
         private readonly List<Server> servers = new List<Server>();
-        private readonly CertificateManager cm = new CertificateManager();
+        private readonly CertificateManager manager = new CertificateManager();
         private readonly ArmIcod previousIcod;
 
         public SyncTests(Database db)
@@ -85,7 +85,7 @@ namespace JalvaTor.Grain.Tests
                 Created = DateTime.Now, Sender = "ООО Зерно", Recipient = "Buyer Ltd", Expert = "Иванов", SupportInfo = "", BelmevelCity = "Москва", BelmevelInfo = "ТПП"
             };
             c.AddCertificateItem().Title = "wheat";
-            return cm.SaveCertificate(c);
+            return manager.SaveCertificate(c);
         }
 
         private static string Folder(params string[] files)
@@ -108,7 +108,7 @@ namespace JalvaTor.Grain.Tests
             CodAManager.Instance.InsertNewData(new List<Acod> { new Acod { Code = "XX", Title = "Old" } });
             new SynchronizationManager(db.Arm).DoSyncCertificate(new List<Certificate> { Cert(41, CertificateStatus.ISSUED) });
             // the central database's staff cancel it
-            new WebClient().DownloadString("http://127.0.0.1:" + server.Port + "/admin/change?belmevelNr=123&armNr=3&blankNo=41&status=8");
+            new WebClient().DownloadString("http://127.0.0.1:" + server.Port + "/admin/change?belmevelNr=123&armNr=3&blankNo=41&status=" + (int)CertificateStatus.CANCELED);
             Cert(42, CertificateStatus.ISSUED);
 
             // a user who is not an administrator
@@ -132,8 +132,8 @@ namespace JalvaTor.Grain.Tests
             Assert.All(dialogs, d => Assert.StartsWith("Подождите", d));
             Assert.Contains("Плановые работы в субботу", log);
             Assert.Contains("сертификатов в ЦБД 1, изменений 1", log);
-            Assert.Equal(1u, cm.GetByBlankNr(db.Arm, 42).Sync);
-            Assert.Equal((int)CertificateStatus.CANCELED, cm.GetByBlankNr(db.Arm, 41).Status);
+            Assert.Equal(1u, manager.GetByBlankNr(db.Arm, 42).Sync);
+            Assert.Equal((int)CertificateStatus.CANCELED, manager.GetByBlankNr(db.Arm, 41).Status);
             Assert.Equal(1, new ArmSyncInfoManager().GetLastArmSyncInfo(db.Arm).LastChangeId);
             Assert.Equal(new[] { "BY", "KZ" }, new CodAListAction().List.Select(a => a.Code).OrderBy(c => c));
             Assert.Equal(2, ArmFileVersionManager.Instance.GetArmFileVersion(db.Arm, "acod.xml").Version);
@@ -149,7 +149,7 @@ namespace JalvaTor.Grain.Tests
             new SynchronizationManager(db.Arm).DoSync();
             Assert.Contains(failing.Log, l => l.StartsWith("POST /save 500"));
             Assert.Contains(server.Log, l => l.StartsWith("POST /save 200 1 of 1"));
-            Assert.Equal(1u, cm.GetByBlankNr(db.Arm, 42).Sync);
+            Assert.Equal(1u, manager.GetByBlankNr(db.Arm, 42).Sync);
         }
 
         [Fact]
@@ -157,8 +157,8 @@ namespace JalvaTor.Grain.Tests
         {
             Server server = Start();
             PointAt(server);
-            Certificate issued = cm.DoIssueOnline(Cert(43, CertificateStatus.DOCUMENT), "Петров", db.Arm, CertificateStatus.DOCUMENT);
-            Certificate read = cm.getModelById(issued.Id);
+            Certificate issued = manager.DoIssueOnline(Cert(43, CertificateStatus.DOCUMENT), "Петров", db.Arm, CertificateStatus.DOCUMENT);
+            Certificate read = manager.getModelById(issued.Id);
             Assert.Equal(CertificateStatus.ISSUED, read.CertificateStatus);
             Assert.Equal(1u, read.Sync);
             Assert.Contains(server.Log, l => l.StartsWith("POST /validate 200 1 of 1"));
@@ -171,9 +171,9 @@ namespace JalvaTor.Grain.Tests
             Server server = Start();
             PointAt(server);
             Certificate draft = Cert(44, CertificateStatus.DOCUMENT, chamber: "999");
-            AppSyncValidateException e = Assert.Throws<AppSyncValidateException>(() => cm.DoIssueOnline(draft, "Петров", db.Arm, CertificateStatus.DOCUMENT));
+            AppSyncValidateException e = Assert.Throws<AppSyncValidateException>(() => manager.DoIssueOnline(draft, "Петров", db.Arm, CertificateStatus.DOCUMENT));
             Assert.Equal("Регистрационный номер 5999000044 выдан не ТПП 123", e.GetErrorString());
-            Certificate read = cm.getModelById(draft.Id);
+            Certificate read = manager.getModelById(draft.Id);
             Assert.Equal(CertificateStatus.DOCUMENT, read.CertificateStatus);
             Assert.Equal(0u, read.Sync);
             Assert.DoesNotContain(server.Log, l => l.StartsWith("POST /save"));
